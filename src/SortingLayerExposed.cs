@@ -1,0 +1,10 @@
+using UnityEngine;
+
+
+
+/// <summary>
+/// Has no members; it only exists as a component that can be attached.
+/// </summary>
+public class SortingLayerExposed : MonoBehaviour
+{
+}
