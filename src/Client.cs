@@ -165,11 +165,7 @@ public class Client : MonoBehaviour {
 		if (mng.employeeMng.GetActiveEmployees () <= 0 || !mng.open) {
 
 			if (currentState != state.exit) {
-				bool clothes;
-				float quality;
-				int bonus;
-				float repModifier;
-				mng.stationCashierScript.RemoveClient (false, out clothes, out quality, out bonus, out repModifier, false);
+				mng.stationCashierScript.RemoveClient (this);
 				Exit ();
 			}
 		}

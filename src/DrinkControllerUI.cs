@@ -85,7 +85,7 @@ public class DrinkControllerUI : MonoBehaviour {
 
         // The seasonal badge is only switched on here and never switched off, so a reused row
         // keeps it from an earlier seasonal drink.
-        if (drink.seasonality != Enumerators.DrinkSeasonality.None) {
+        if (drink.seasonality != Enumerators.Seasons.None) {
             seasonal.sprite = mng.seasons[CommonHelpers.GetSeasonIndex(drink.seasonality)].logo;
             seasonal.gameObject.SetActive(true);
         }

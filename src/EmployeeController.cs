@@ -117,7 +117,7 @@ public class EmployeeController : MonoBehaviour {
 
     private void UpdateProgressUI()
     {
-        if (stats.onTraining && mng.activeScreen == Manager.screen.cafe && !mng.foodCameraEnabled)
+        if (stats.onTraining && mng.activeScreen == Enumerators.overScreen.None && !mng.foodCameraEnabled)
         {
             var viewPos = gameCamera.WorldToViewportPoint(new Vector3(transform.position.x, transform.position.y + 0.5f, transform.position.z));
             // Viewport 0..1 is scaled to canvas size, and y is shifted down by one height. For

@@ -57,7 +57,7 @@ public class FoodDisplayManager : MonoBehaviour {
 
 			// Hovering and the Remove button only work while the display camera is on, no screen,
 			// notification or store panel is covering it, and no slot is waiting for food.
-			if (mng.foodCameraEnabled && mng.activeScreen == Enumerators.overScreen.None && mng.activeNotification == Enumerators.Notifications.None && mng.storeRef.hidden && !foodButton) {
+			if (mng.foodCameraEnabled && mng.activeScreen == Enumerators.overScreen.None && mng.activeNotification == Enumerators.Notification.None && mng.storeRef.hidden && !foodButton) {
 				Ray ray = displayCamera.GetComponent<Camera>().ScreenPointToRay (Input.mousePosition);
 				RaycastHit hit;
 

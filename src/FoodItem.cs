@@ -73,7 +73,7 @@ public class FoodItem : MonoBehaviour {
 	void OnGUI () {
 		// The faded preview of the food is only drawn when the display is empty and nothing is
 		// covering the view.
-		if (mng.foodCameraEnabled && state == 0 && mng.activeScreen == Enumerators.overScreen.None && mng.activeNotification == Enumerators.Notifications.None && !mng.notificationMng.popupsMng.PopupActive() && mng.storeRef.hidden) {
+		if (mng.foodCameraEnabled && state == 0 && mng.activeScreen == Enumerators.overScreen.None && mng.activeNotification == Enumerators.Notification.None && !mng.notificationMng.popupsMng.PopupActive() && mng.storeRef.hidden) {
 			Vector3 pos = refCamera.WorldToScreenPoint (transform.position);
 
 			pos.x -= previewSize * 0.5f * mng.scale;

@@ -1122,7 +1122,7 @@ public class Manager : MonoBehaviour
 					empScript.SetStats(savingMng.activeCoffeeShop.employees[i].stats);
 					empScript.currentType = spawnPoints[savingMng.activeCoffeeShop.employees[i].stats.spawnPoint].GetComponent<EmployeeSP>().eType;
 
-					if(empScript.currentType == Enumerators.EmployeeType.Cashier) {
+					if(empScript.currentType == EmployeeController.employeeType.Cashier) {
 						stationCashierScript.cashierEmp = empScript;
 					}
 

@@ -611,6 +611,11 @@ public class NotificationScreen : MonoBehaviour
         }
     }
 
+    public void ShowMessageAvatar(Enumerators.Characters characterAvatar, string message)
+    {
+        ShowMessageAvatar(characterAvatar, message, true, false, true, true);
+    }
+
     /// <summary>
     /// A character missing from avatars gives index -1, and Find returns null, so .name throws.
     /// Every Enumerators.Characters value passed here needs an entry in avatars.

@@ -90,7 +90,7 @@ public class StationConfig : MonoBehaviour
     /// Places a machine into the first free slot of its type. It returns false when that type is
     /// full or the type name is unknown, and then nothing is created.
     /// </summary>
-    public bool AddMachine(Manager.Machine machine, GameObject machineInstance)
+    public bool AddMachine(Manager.Machine machine, GameObject machineInstance = null)
     {
         switch (machine.machineType)
         {
@@ -273,7 +273,7 @@ public class StationConfig : MonoBehaviour
     /// Indexes at or beyond the list count change nothing and return false. The menu is refreshed
     /// in every case.
     /// </summary>
-    public bool StoreSellMachine(string machineType, int index, bool store)
+    public bool StoreSellMachine(string machineType, int index, bool store = false)
     {
         bool success = false;
         switch (machineType)

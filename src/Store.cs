@@ -626,7 +626,7 @@ public class Store : MonoBehaviour {
 		this.detail.FindChild("AirpotCapacity").gameObject.SetActive (false);
 
 		// Seasonal
-		if (drink.seasonality != Enumerators.CoffeeSeasonality.None) {
+		if (drink.seasonality != Enumerators.Seasons.None) {
 			GameObject seasonality = this.detail.FindChild ("SeasonalText").gameObject;
 			seasonality.GetComponent<Text> ().text = drink.seasonality.ToString () + " Drink";
 			seasonality.SetActive (true);

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using CommonObjects;
+using static CommonObjects;
 
 /// <summary>
 /// IMGUI tooltip that appears only after it has been requested for showTime seconds, fades in along

@@ -1,0 +1,92 @@
+// Stands in for UnityEngine.Animator, AnimatorStateInfo and StateMachineBehaviour: named states, parameters, timed transitions.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public struct AnimatorStateInfo
+	{
+		readonly string state;
+
+		internal AnimatorStateInfo(string state) { this.state = state; }
+
+		public bool IsName(string name) { return name == state; }
+	}
+
+	/// Attached to a state by the host (StandIn.AnimatorState); told when the animator leaves that state.
+	public abstract class StateMachineBehaviour : Object
+	{
+		public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+	}
+
+	public class Animator : Behaviour
+	{
+		internal class State
+		{
+			internal float length;
+			internal string next;
+			internal StateMachineBehaviour[] behaviours;
+		}
+
+		internal Dictionary<string, State> states = new Dictionary<string, State>();
+		Dictionary<string, bool> bools = new Dictionary<string, bool>();
+		Dictionary<int, float> layerWeights = new Dictionary<int, float>();
+		internal string defaultState;
+		string current = "";
+		float stateTime;
+
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(current); }
+
+		public bool GetBool(string name) { return bools.TryGetValue(name, out bool v) && v; }
+		public void SetBool(string name, bool value) { bools[name] = value; }
+
+		/// Remembered only: no state here is led by a trigger.
+		public void SetTrigger(string name) { bools[name] = true; }
+
+		public void SetLayerWeight(int layerIndex, float weight) { layerWeights[layerIndex] = weight; }
+
+		/// Enters the state (staying in it if it is the current one).
+		public void Play(string stateName)
+		{
+			if (stateName == current) return;
+			string left = current;
+			current = stateName;
+			stateTime = 0;
+			if (states.TryGetValue(left, out State s) && s.behaviours != null)
+				foreach (StateMachineBehaviour b in s.behaviours)
+				{
+					try { b.OnStateExit(this, new AnimatorStateInfo(left), 0); }
+					catch (System.Exception e) { Engine.LogException(b.GetType().Name + ".OnStateExit", e); }
+				}
+		}
+
+		/// When enabled again Unity starts over from the default state.
+		internal void Restart()
+		{
+			if (defaultState == null) return;
+			current = defaultState;
+			stateTime = 0;
+		}
+
+		internal void SetDefault(string state)
+		{
+			defaultState = state;
+			current = state;
+			stateTime = 0;
+		}
+
+		internal override void Tick()
+		{
+			if (!states.TryGetValue(current, out State s) || s.length <= 0 || s.next == null) return;
+			stateTime += Time.deltaTime;
+			if (stateTime >= s.length) Play(s.next);
+		}
+
+		internal override void Cloned(Component original)
+		{
+			var o = (Animator)original;
+			states = o.states;
+			bools = new Dictionary<string, bool>(o.bools);
+			layerWeights = new Dictionary<int, float>(o.layerWeights);
+		}
+	}
+}

@@ -1,0 +1,169 @@
+// Stands in for Unity's value types and maths: Vector2, Vector3, Quaternion, Color, Rect, Ray, Bounds, LayerMask, Mathf, Random.
+using System;
+
+namespace UnityEngine
+{
+	public struct Vector2 : IEquatable<Vector2>
+	{
+		public float x;
+		public float y;
+
+		public Vector2(float x, float y) { this.x = x; this.y = y; }
+
+		public static Vector2 zero { get { return new Vector2(0, 0); } }
+
+		public float this[int index]
+		{
+			get { return index == 0 ? x : index == 1 ? y : throw new IndexOutOfRangeException(); }
+			set { if (index == 0) x = value; else if (index == 1) y = value; else throw new IndexOutOfRangeException(); }
+		}
+
+		public static bool operator ==(Vector2 a, Vector2 b) { return a.x == b.x && a.y == b.y; }
+		public static bool operator !=(Vector2 a, Vector2 b) { return !(a == b); }
+		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
+
+		public bool Equals(Vector2 other) { return this == other; }
+		public override bool Equals(object other) { return other is Vector2 v && this == v; }
+		public override int GetHashCode() { return HashCode.Combine(x, y); }
+		public override string ToString() { return "(" + x + ", " + y + ")"; }
+	}
+
+	public struct Vector3 : IEquatable<Vector3>
+	{
+		public float x;
+		public float y;
+		public float z;
+
+		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
+
+		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
+		public static Vector3 up { get { return new Vector3(0, 1, 0); } }
+		public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
+
+		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
+		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
+
+		internal static Vector3 Sub(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
+
+		internal static float Distance(Vector3 a, Vector3 b)
+		{
+			Vector3 d = Sub(a, b);
+			return (float)Math.Sqrt(d.x * d.x + d.y * d.y + d.z * d.z);
+		}
+
+		public bool Equals(Vector3 other) { return x == other.x && y == other.y && z == other.z; }
+		public override bool Equals(object other) { return other is Vector3 v && Equals(v); }
+		public override int GetHashCode() { return HashCode.Combine(x, y, z); }
+		public override string ToString() { return "(" + x + ", " + y + ", " + z + ")"; }
+	}
+
+	/// Keeps the Euler angles it was made from; no rotation maths.
+	public struct Quaternion : IEquatable<Quaternion>
+	{
+		internal Vector3 euler;
+
+		public static Quaternion identity { get { return new Quaternion(); } }
+
+		public static Quaternion Euler(Vector3 euler) { return new Quaternion { euler = euler }; }
+
+		public bool Equals(Quaternion other) { return euler.Equals(other.euler); }
+		public override bool Equals(object other) { return other is Quaternion q && Equals(q); }
+		public override int GetHashCode() { return euler.GetHashCode(); }
+	}
+
+	public struct Color : IEquatable<Color>
+	{
+		internal float r, g, b, a;
+
+		public Color(float r, float g, float b) : this(r, g, b, 1f) { }
+		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+
+		internal static Color white { get { return new Color(1, 1, 1, 1); } }
+
+		public bool Equals(Color o) { return r == o.r && g == o.g && b == o.b && a == o.a; }
+		public override bool Equals(object other) { return other is Color c && Equals(c); }
+		public override int GetHashCode() { return HashCode.Combine(r, g, b, a); }
+		public override string ToString() { return "RGBA(" + r + ", " + g + ", " + b + ", " + a + ")"; }
+	}
+
+	public struct Rect
+	{
+		internal float x, y, width, height;
+
+		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+		public Rect(Vector2 position, Vector2 size) : this(position.x, position.y, size.x, size.y) { }
+	}
+
+	public struct Ray
+	{
+		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction; }
+
+		public Vector3 origin { get; set; }
+		public Vector3 direction { get; set; }
+	}
+
+	public struct Bounds
+	{
+		internal Bounds(Vector3 center, Vector3 extents) { this.center = center; this.extents = extents; }
+
+		internal Vector3 center;
+		public Vector3 extents { get; set; }
+	}
+
+	public struct LayerMask
+	{
+		int mask;
+
+		public int value { get { return mask; } set { mask = value; } }
+
+		public static implicit operator LayerMask(int intVal) { return new LayerMask { mask = intVal }; }
+		public static implicit operator int(LayerMask mask) { return mask.mask; }
+	}
+
+	public struct Mathf
+	{
+		public const float PI = (float)Math.PI;
+
+		public static float Abs(float f) { return Math.Abs(f); }
+		public static float Floor(float f) { return (float)Math.Floor(f); }
+		public static float Sin(float f) { return (float)Math.Sin(f); }
+		public static float Max(float a, float b) { return a > b ? a : b; }
+		public static int Max(int a, int b) { return a > b ? a : b; }
+		public static float Min(float a, float b) { return a < b ? a : b; }
+		public static int Min(int a, int b) { return a < b ? a : b; }
+
+		public static int Max(params int[] values)
+		{
+			if (values.Length == 0) return 0;
+			int m = values[0];
+			foreach (int v in values) if (v > m) m = v;
+			return m;
+		}
+
+		public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
+		public static int Clamp(int value, int min, int max) { return value < min ? min : value > max ? max : value; }
+
+		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp(t, 0f, 1f); }
+
+		public static float LerpAngle(float a, float b, float t)
+		{
+			float delta = (b - a) % 360f;
+			if (delta < 0) delta += 360f;
+			if (delta > 180f) delta -= 360f;
+			return a + delta * Clamp(t, 0f, 1f);
+		}
+	}
+
+	public static class Random
+	{
+		static System.Random rng = new System.Random(0);
+
+		internal static void Seed(int seed) { rng = new System.Random(seed); }
+
+		/// Max exclusive, as Unity's int overload.
+		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
+
+		/// Max inclusive, as Unity's float overload.
+		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
+	}
+}

@@ -1,0 +1,111 @@
+// Stands in for UnityEngine.Transform, RectTransform, RectTransformUtility and Space.
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public enum Space { Self = 1 }
+
+	/// Position: world = parent world + local (no rotation or scale maths); rotation is kept as a value.
+	public class Transform : Component, IEnumerable
+	{
+		[NoClone] internal Transform parentTf;
+		[NoClone] internal List<Transform> children = new List<Transform>();
+		Vector3 local;
+		Quaternion rot = Quaternion.identity;
+
+		public Transform parent { get { return parentTf; } set { SetParent(value, true); } }
+
+		public int childCount { get { return children.Count; } }
+
+		public Transform GetChild(int index) { return children[index]; }
+
+		public Vector3 localPosition { get { return local; } set { local = value; } }
+
+		public Vector3 position
+		{
+			get { return parentTf == null ? local : parentTf.position + local; }
+			set { local = parentTf == null ? value : Vector3.Sub(value, parentTf.position); }
+		}
+
+		public Quaternion rotation { get { return rot; } set { rot = value; } }
+		public Quaternion localRotation { get { return rot; } set { rot = value; } }
+		public Vector3 eulerAngles { get { return rot.euler; } set { rot.euler = value; } }
+		public Vector3 localEulerAngles { get { return rot.euler; } set { rot.euler = value; } }
+
+		public void Rotate(Vector3 eulers) { rot.euler = rot.euler + eulers; }
+
+		public void Translate(Vector3 translation, Space relativeTo) { position = position + translation; }
+
+		public void Translate(float x, float y, float z, Space relativeTo) { Translate(new Vector3(x, y, z), relativeTo); }
+
+		public void SetParent(Transform p) { SetParent(p, true); }
+
+		public void SetParent(Transform p, bool worldPositionStays)
+		{
+			Vector3 world = position;
+			if (parentTf != null) parentTf.children.RemoveAll(c => ReferenceEquals(c, this));
+			parentTf = p;
+			if (p != null) p.children.Add(this);
+			if (worldPositionStays) position = world;
+		}
+
+		/// A direct child by name, or an "a/b" path of children; inactive children count.
+		public Transform Find(string name)
+		{
+			Transform t = this;
+			foreach (string part in name.Split('/'))
+			{
+				Transform next = null;
+				foreach (Transform c in t.children)
+					if (c.go.name == part) { next = c; break; }
+				if (next == null) return null;
+				t = next;
+			}
+			return t;
+		}
+
+		public Transform FindChild(string name) { return Find(name); }
+
+		/// Over a copy, so the game may reparent or destroy children while iterating.
+		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
+	}
+
+	public class RectTransform : Transform
+	{
+		public enum Edge { Left = 0, Right = 1, Top = 2, Bottom = 3 }
+		public enum Axis { Horizontal = 0, Vertical = 1 }
+
+		public Vector2 anchoredPosition { get; set; }
+		public Vector2 sizeDelta { get; set; }
+		public Vector2 offsetMin { get; set; }
+
+		/// Pivot taken as the centre: the position is the inset plus half the size from that edge.
+		public void SetInsetAndSizeFromParentEdge(Edge edge, float inset, float size)
+		{
+			Vector2 p = anchoredPosition, s = sizeDelta;
+			float offset = inset + size * 0.5f;
+			if (edge == Edge.Left || edge == Edge.Right) { p.x = edge == Edge.Left ? offset : -offset; s.x = size; }
+			else { p.y = edge == Edge.Bottom ? offset : -offset; s.y = size; }
+			anchoredPosition = p;
+			sizeDelta = s;
+		}
+
+		public void SetSizeWithCurrentAnchors(Axis axis, float size)
+		{
+			Vector2 s = sizeDelta;
+			s[(int)axis] = size;
+			sizeDelta = s;
+		}
+	}
+
+	public static class RectTransformUtility
+	{
+		/// There is no screen layout: the pointer is never inside a UI rectangle.
+		public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam) { return false; }
+	}
+
+	/// Marks engine bookkeeping fields that Instantiate must not copy.
+	[System.AttributeUsage(System.AttributeTargets.Field)]
+	sealed class NoCloneAttribute : System.Attribute { }
+}
