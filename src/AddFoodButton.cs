@@ -4,11 +4,27 @@ using UnityEngine;
 /// The button of a food display slot: hover visuals, and a click picks the slot for a food.
 /// </summary>
 public class AddFoodButton : MonoBehaviour {
+	Manager mng;
+
+	void Start () {
+		mng = GameObject.Find("Manager").GetComponent<Manager>();
+	}
+
 	public void SetHover()
 	{
 	}
 
 	public void SetNormal()
 	{
+	}
+
+	/// <summary>
+	/// A click on the slot while the food camera shows it picks the slot; the click that opened the
+	/// camera (justSet) is ignored.
+	/// </summary>
+	void OnMouseOver () {
+		if (Input.GetMouseButtonDown (0) && mng.foodCameraEnabled && mng.activeScreen == Enumerators.overScreen.None && !mng.stationConfig.foodManager.justSet) {
+			mng.stationConfig.foodManager.SelectItem (this);
+		}
 	}
 }

@@ -28,7 +28,9 @@ namespace UnityEngine
 		}
 
 		internal Dictionary<string, State> states = new Dictionary<string, State>();
+		internal List<(string from, string trigger, string to)> transitions = new List<(string, string, string)>();
 		Dictionary<string, bool> bools = new Dictionary<string, bool>();
+		HashSet<string> triggers = new HashSet<string>();
 		Dictionary<int, float> layerWeights = new Dictionary<int, float>();
 		internal string defaultState;
 		string current = "";
@@ -39,8 +41,8 @@ namespace UnityEngine
 		public bool GetBool(string name) { return bools.TryGetValue(name, out bool v) && v; }
 		public void SetBool(string name, bool value) { bools[name] = value; }
 
-		/// Remembered only: no state here is led by a trigger.
-		public void SetTrigger(string name) { bools[name] = true; }
+		/// Stays set until a transition declared with StandIn.AnimatorTrigger uses it.
+		public void SetTrigger(string name) { triggers.Add(name); }
 
 		public void SetLayerWeight(int layerIndex, float weight) { layerWeights[layerIndex] = weight; }
 
@@ -76,6 +78,12 @@ namespace UnityEngine
 
 		internal override void Tick()
 		{
+			foreach (var t in transitions)
+				if ((t.from == null || t.from == current) && triggers.Remove(t.trigger))
+				{
+					Play(t.to);
+					return;
+				}
 			if (!states.TryGetValue(current, out State s) || s.length <= 0 || s.next == null) return;
 			stateTime += Time.deltaTime;
 			if (stateTime >= s.length) Play(s.next);
@@ -85,7 +93,9 @@ namespace UnityEngine
 		{
 			var o = (Animator)original;
 			states = o.states;
+			transitions = o.transitions;
 			bools = new Dictionary<string, bool>(o.bools);
+			triggers = new HashSet<string>(o.triggers);
 			layerWeights = new Dictionary<int, float>(o.layerWeights);
 		}
 	}

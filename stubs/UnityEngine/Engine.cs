@@ -17,7 +17,6 @@ namespace UnityEngine
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
 		internal static Building building;
-		internal static bool inFrame;
 		internal static string sceneName = "";
 		internal static string pendingLevel;
 
@@ -100,11 +99,11 @@ namespace UnityEngine
 
 		// ---- destroying
 
+		/// As in Unity, the object goes at the end of the frame (a call between frames: at the end of the next one),
+		/// so loops over children that destroy them still see them all.
 		internal static void Destroy(Object obj)
 		{
-			if (Object.Dead(obj)) return;
-			if (inFrame) pendingDestroy.Add(obj);
-			else DestroyNow(obj);
+			if (!Object.Dead(obj)) pendingDestroy.Add(obj);
 		}
 
 		static void DestroyNow(Object obj)
@@ -179,7 +178,6 @@ namespace UnityEngine
 			scenes.Clear();
 			prefabs.Clear();
 			building = Building.None;
-			inFrame = false;
 			sceneName = "";
 			pendingLevel = null;
 			pointed = null;
@@ -242,7 +240,6 @@ namespace UnityEngine
 
 		internal static void Frame(float seconds)
 		{
-			inFrame = true;
 			Time.Begin(seconds);
 			Input.BeginFrame();
 			Component[] all = components.ToArray();
@@ -262,13 +259,12 @@ namespace UnityEngine
 			foreach (Component c in components.ToArray())
 				if (c is MonoBehaviour mb && mb.started && Runs(mb)) Call(mb, "OnGUI", null);
 			GUI.inOnGUI = false;
-			inFrame = false;
 			foreach (Object o in pendingDestroy.ToArray()) DestroyNow(o);
 			pendingDestroy.Clear();
+			Input.EndFrame();
 			string level = pendingLevel;
 			pendingLevel = null;
 			if (level != null) LoadScene(level);
-			Input.EndFrame();
 		}
 
 		static void PointerMessages()

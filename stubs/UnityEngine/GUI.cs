@@ -5,6 +5,7 @@ namespace UnityEngine
 {
 	public enum TextAnchor { MiddleLeft = 3, MiddleCenter = 4 }
 
+	[Serializable]
 	public class RectOffset
 	{
 		public int left { get; set; }
@@ -22,13 +23,17 @@ namespace UnityEngine
 		public static GUIContent none { get { return new GUIContent(""); } }
 	}
 
+	[Serializable]
 	public class GUIStyleState
 	{
 		public Texture2D background { get; set; }
 	}
 
+	[Serializable]
 	public class GUIStyle
 	{
+		/// An image button (empty text) is clicked by its style's name.
+		public string name { get; set; }
 		public GUIStyleState normal { get; set; } = new GUIStyleState();
 		public RectOffset padding { get; set; } = new RectOffset();
 		public TextAnchor alignment { get; set; }
@@ -56,8 +61,8 @@ namespace UnityEngine
 		public static GUISkin skin { get; set; }
 		public static int depth { get; set; }
 
-		/// True in OnGUI on the frame after the host clicked this label (StandIn.ClickGui).
-		public static bool Button(Rect position, string text, GUIStyle style) { return inOnGUI && clickedLabel != null && text == clickedLabel; }
+		/// True in OnGUI on the frame after the host clicked this label (StandIn.ClickGui); a button without text by its style's name.
+		public static bool Button(Rect position, string text, GUIStyle style) { return inOnGUI && clickedLabel != null && (string.IsNullOrEmpty(text) && style != null ? style.name : text) == clickedLabel; }
 
 		public static void Label(Rect position, string text) { }
 		public static void Label(Rect position, string text, GUIStyle style) { }

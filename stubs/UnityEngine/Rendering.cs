@@ -107,9 +107,7 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
-		readonly int w, h;
-
-		public Texture2D(int width, int height) { w = width; h = height; }
+		public Texture2D(int width, int height) { }
 
 		public void SetPixel(int x, int y, Color color) { }
 

@@ -1,4 +1,4 @@
-// Stands in for UnityEngine.Resources and TextAsset: text files beside the program, registered prefabs, blank art.
+// Stands in for UnityEngine.Resources and TextAsset: text files beside the program, registered prefabs, blank art and silent clips.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -17,7 +17,8 @@ namespace UnityEngine
 		internal static string folder = Path.Combine(AppContext.BaseDirectory, "Resources");
 		static readonly Dictionary<string, Object> art = new Dictionary<string, Object>();
 
-		/// TextAsset: <folder>/<path>.txt; GameObject: the prefab registered under path; Sprite/Texture2D: a blank placeholder.
+		/// TextAsset: <folder>/<path>.txt; GameObject: the prefab registered under path; Sprite/Texture2D: a blank placeholder;
+		/// AudioClip: a silent clip of 2 s.
 		public static Object Load(string path, Type systemTypeInstance)
 		{
 			if (systemTypeInstance == typeof(TextAsset))
@@ -37,6 +38,12 @@ namespace UnityEngine
 					art[key] = placeholder;
 				}
 				return placeholder;
+			}
+			if (systemTypeInstance == typeof(AudioClip))
+			{
+				if (!art.TryGetValue("AudioClip:" + path, out Object clip))
+					art["AudioClip:" + path] = clip = new AudioClip { name = Path.GetFileName(path), length = 2f };
+				return clip;
 			}
 			return null;
 		}

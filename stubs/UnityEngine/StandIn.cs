@@ -76,6 +76,9 @@ namespace UnityEngine
 			a.states[state] = new Animator.State { length = length, next = next, behaviours = behaviours };
 		}
 
+		/// While in `from` (null: any state), SetTrigger(trigger) leads to `to` on the animator's next update; the trigger is used up.
+		public static void AnimatorTrigger(Animator a, string from, string trigger, string to) { a.transitions.Add((from, trigger, to)); }
+
 		/// The state the animator starts in and returns to when its object is activated again; entered now.
 		public static void AnimatorDefault(Animator a, string state) { a.SetDefault(state); }
 	}

@@ -1,0 +1,244 @@
+// The store, placing and editing items, research, the drink menu and the Manager menu (JOBS.md J9-J11, J15, J17-J19).
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using static TestKit;
+
+public class StoreTests
+{
+	/// <summary>In the new shop with the tutorial skipped.</summary>
+	static Manager Shop()
+	{
+		Manager mng = EnterGame();
+		Cmd("call Manager NotificationScreen ClickSecondary");
+		return mng;
+	}
+
+	static void Buy(string tab, int k)
+	{
+		Cmd("call Store/Tabs/Tab" + tab + " Tab SelectTab");
+		Cmd("call Store/Content/" + tab + "/" + (tab == "Drinks" ? "StoreSlotCoffee" : "StoreSlot") + "(Clone)#" + k + " StoreSlot Click");
+		Cmd("call Store/Detail/Buy BuyItem Buy");
+	}
+
+	/// <summary>The held item goes over cell (x, z) of the floor, is dropped there and confirmed.</summary>
+	static void Drop(float x, float z)
+	{
+		Cmd("wait 0.5");
+		Cmd("point Grid " + x + " 0 " + z);
+		Cmd("click");
+		Cmd("gui OK");
+	}
+
+	static GameObject Placed(string id) { return Commands.Find(id + "(Clone)"); }
+
+	[Fact]
+	public void J9_TabsShowPricesLevelLocksPagesAndNewTags()
+	{
+		Shop();
+		Cmd("call Store/Tabs/TabDrinks Tab SelectTab");
+		Assert.StartsWith("Regular Co..\n$500\nEspresso\n$1500\nAmericano\n$2000\nLevel 2\n", Screen("Store/Content/Drinks"));
+		Cmd("call Store Store NextItems");
+		Assert.True(Commands.Find("Store/PrevArrow").activeSelf);
+		Cmd("call Manager Manager ModifyRep 1000");
+		Cmd("call Manager NotificationScreen ClickPrimary");
+		Cmd("call Store/Tabs/TabStations Tab SelectTab");
+		Assert.Equal("Starter St..\n$10000\nPro Statio..\n$25000", Screen("Store/Content/Stations"));
+		Assert.True(Commands.Find("Store/Content/Stations/StoreSlot(Clone)#1/New").activeSelf);
+	}
+
+	[Fact]
+	public void ItemAboveThePlayersLevelCannotBeBought()
+	{
+		Shop();
+		Cmd("call Store/Tabs/TabStations Tab SelectTab");
+		Cmd("call Store/Content/Stations/StoreSlot(Clone)#1 StoreSlot Click");
+		Assert.False(Commands.Find("Store/Detail/Buy").activeSelf);
+		Assert.Contains("Level 2 required", Screen("Store/Detail"));
+	}
+
+	[Fact]
+	public void J10_BoughtStationIsPlacedOnTheGridAndServesAsTheStation()
+	{
+		Manager mng = Shop();
+		Buy("Stations", 0);
+		Assert.Equal(30000, mng.money);
+		Assert.Same(Placed("Workstation1").transform.FindChild("Cashier"), mng.stationCashier);
+		Assert.Equal(2, mng.spawnPoints.Count);
+		Drop(4.5f, 2.5f);
+		Assert.Equal(new Vector3(4.5f, 0, 2.5f), Placed("Workstation1").transform.position);
+		Assert.Equal("Workstation1", mng.activeItems.Single().assetId);
+		Assert.False(mng.GridHasActiveItem());
+	}
+
+	[Fact]
+	public void J10_PlacedTableGetsTheChairPutBesideIt()
+	{
+		Manager mng = Shop();
+		Buy("Items", 0);
+		Drop(2.5f, 5.5f);
+		Buy("Items", 2);
+		Drop(1.5f, 5.5f);
+		Table table = Placed("Table1").GetComponentInChildren<Table>();
+		Assert.Equal(Placed("Chair1").transform, table.chairs.Single());
+		Assert.Same(table.transform.parent.gameObject, mng.GetTable(1));
+		Assert.Equal(40000 - 500 - 200, mng.money);
+	}
+
+	[Fact]
+	public void UsedCellRefusesADrop()
+	{
+		Manager mng = Shop();
+		Buy("Items", 4);
+		Drop(1.5f, 1.5f);
+		Buy("Items", 4);
+		Drop(1.5f, 1.5f);
+		Assert.Single(mng.activeItems);
+		Assert.True(mng.GridHasActiveItem());
+	}
+
+	[Fact]
+	public void J11_EditModeMovesRotatesStoresAndSellsItems()
+	{
+		Manager mng = Shop();
+		Buy("Items", 4);
+		Drop(1.5f, 1.5f);
+		Buy("Items", 0);
+		Drop(5.5f, 5.5f);
+		Cmd("call MainUI MainUIController SetNormal");
+		Assert.Equal(Enumerators.overScreen.None, mng.activeScreen);
+		Cmd("call MainUI MainUIController SetEdit");
+		Cmd("point Plant1(Clone)");
+		Cmd("click");
+		Cmd("point Grid 7.5 0 1.5");
+		Cmd("click");
+		Cmd("gui Rotate");
+		Cmd("gui OK");
+		Assert.Equal(new Vector3(7.5f, 0, 1.5f), Placed("Plant1").transform.position);
+		Assert.Equal(90, Placed("Plant1").transform.eulerAngles.y);
+		Cmd("point Plant1(Clone)");
+		Cmd("click");
+		Cmd("call DragOptions DragItemOptionsController Store");
+		Assert.Equal(1, mng.storedItems.Single(g => g.item.assetId == "Plant1").count);
+		float money = mng.money;
+		Cmd("point Table1(Clone)");
+		Cmd("click");
+		Cmd("call DragOptions DragItemOptionsController Sell");
+		Assert.Equal(money + 350, mng.money);
+		Assert.Empty(mng.activeItems);
+		Assert.Empty(mng.tables);
+	}
+
+	[Fact]
+	public void J15_StoredItemIsPlacedBackOrSold()
+	{
+		Manager mng = Shop();
+		Buy("Items", 4);
+		Drop(1.5f, 1.5f);
+		Buy("Items", 4);
+		Drop(2.5f, 1.5f);
+		Cmd("point Plant1(Clone)#1");
+		Cmd("click");
+		Cmd("call DragOptions DragItemOptionsController Store");
+		Cmd("point Plant1(Clone)");
+		Cmd("click");
+		Cmd("call DragOptions DragItemOptionsController Store");
+		Cmd("call MainUI MainUIController SetNormal");
+		Cmd("call MainUI MainUIController ShowManager");
+		Cmd("call ManagerMenu/Sections ManagerSectionController ShowItems");
+		Assert.Equal("Potted Plant\nA green plant for a corner.\n2", Screen("ManagerMenu/Items"));
+		Cmd("call ItemControllerUI(Clone) ItemControllerUI Place false");
+		Drop(6.5f, 6.5f);
+		Assert.Equal(new Vector3(6.5f, 0, 6.5f), Placed("Plant1").transform.position);
+		Cmd("call MainUI MainUIController SetNormal");
+		Cmd("call MainUI MainUIController ShowManager");
+		Cmd("call ManagerMenu/Sections ManagerSectionController ShowItems");
+		float money = mng.money;
+		Cmd("call ItemControllerUI(Clone) ItemControllerUI Sell");
+		Assert.Equal(money + 210, mng.money);
+		Assert.Empty(mng.storedItems);
+		Assert.Single(mng.activeItems);
+	}
+
+	[Fact]
+	public void J17_ResearchedDrinkAndFoodAreOwnedAndAvailable()
+	{
+		Manager mng = Shop();
+		Buy("Drinks", 1);
+		Assert.Equal(38500, mng.money);
+		Assert.Contains("Espresso", mng.ownedDrinks);
+		Assert.Equal("Espresso", mng.menuDrinks.Single().assetId);
+		Assert.Contains("Espresso\nOwned\n", Screen("Store/Content/Drinks"));
+		Assert.True(Commands.Find("Store/Detail/Owned").activeSelf);
+		Buy("Food", 0);
+		Assert.Equal(37700, mng.money);
+		Assert.Equal("ChocolateCookies", mng.availableFood.Single().assetId);
+	}
+
+	[Fact]
+	public void NotEnoughMoneyRefusesAPurchase()
+	{
+		Manager mng = Shop();
+		Cmd("set Manager Manager money 1000");
+		Buy("Drinks", 1);
+		Assert.Equal(1000, mng.money);
+		Assert.Empty(mng.ownedDrinks);
+		Assert.True(Commands.Find("Store/Detail/Buy").activeSelf);
+	}
+
+	[Fact]
+	public void J18_DrinkMenuAddsRemovesAndUsesTheSeasonalMenu()
+	{
+		Manager mng = Shop();
+		Buy("Drinks", 0);
+		Buy("Drinks", 1);
+		Cmd("call MainUI MainUIController ShowManager");
+		Cmd("call Manager NotificationScreen ClickPrimary");
+		Assert.EndsWith("Using Normal Menu", Screen("ManagerMenu/MenuSupply/Drinks"));
+		Cmd("call DrinkControllerNewMenuUI(Clone)#0 DrinkControllerNewMenuUI RemoveFromMenu");
+		Assert.Equal("RegularCoffee", mng.menuDrinks.Single().assetId);
+		Cmd("call ManagerMenu/MenuSupply/Drinks DrinksMenuController AddDrinks");
+		Cmd("call Manager NotificationScreen ClickPrimary");
+		Cmd("call AddDrinksMenu/Panel/DrinkControllerUI(Clone) DrinkControllerUI Add");
+		Assert.Equal(2, mng.menuDrinks.Count);
+		Cmd("call AddDrinksMenu AddDrinksController Close");
+		Cmd("call ManagerMenu/MenuSupply/Drinks DrinksMenuController ClickManageMenu");
+		Cmd("call Manager NotificationScreen ClickPrimary");
+		string season = mng.currentSeason.ToString();
+		Cmd("call MenuManage/" + season + "/Button EditCreateMenuButton EditMenu");
+		Cmd("call ManagerMenu/MenuSupply/Drinks DrinksMenuController AddDrinks");
+		Cmd("call AddDrinksMenu/Panel/DrinkControllerUI(Clone)#0 DrinkControllerUI Add");
+		Cmd("call AddDrinksMenu AddDrinksController Close");
+		Cmd("call ManagerMenu/MenuSupply/Drinks DrinksMenuController GoBackFromEdit");
+		Cmd("set UseSeasonal Toggle isOn true");
+		Cmd("call ManagerMenu/MenuSupply/Drinks DrinksMenuController UseSeasonalToggle");
+		Assert.Equal(season, mng.drinkMenus.Single(m => m.active).name);
+		Assert.Single(mng.menuDrinks);
+	}
+
+	[Fact]
+	public void DrinkWithAMachineMissingIsFlagged()
+	{
+		Shop();
+		Buy("Drinks", 0);
+		Cmd("call MainUI MainUIController ShowManager");
+		Assert.Contains("Regular Coffee\nH\nNot enough machines", Screen("ManagerMenu/MenuSupply/Drinks"));
+	}
+
+	[Fact]
+	public void J19_ManagerMenuOpensAndSwitchesSections()
+	{
+		Manager mng = Shop();
+		Cmd("call MainUI MainUIController ShowManager");
+		Assert.Equal(Enumerators.overScreen.Manager, mng.activeScreen);
+		Assert.True(Commands.Find("ManagerMenu/MenuSupply/Drinks").activeInHierarchy);
+		Cmd("call ManagerMenu/Sections ManagerSectionController ShowReports");
+		Assert.False(Commands.Find("ManagerMenu/MenuSupply").activeSelf);
+		Assert.True(Commands.Find("ManagerMenu/Reports").activeSelf);
+		Cmd("call ManagerMenu/Sections ManagerSectionController ShowItems");
+		Assert.True(Commands.Find("ManagerMenu/Items/Group/Empty Text").activeSelf);
+		Cmd("call ManagerMenu ManagerMenuController Close");
+		Assert.Null(GameObject.Find("ManagerMenu"));
+		Assert.Equal(Enumerators.overScreen.None, mng.activeScreen);
+	}
+}
