@@ -40,6 +40,9 @@ public static partial class GameScene
 	static void World()
 	{
 		GameObject gameCamera = N(null, "Game Camera:Camera,GameCamera,EffectsManager");
+		// The screen effects (EffectsManager.effects, by Enumerators.Effects), off until started.
+		Set<EffectsManager>(gameCamera, "effects=LevelUp|MissionComplete");
+		foreach (string effect in new[] { "LevelUp", "MissionComplete" }) N(gameCamera.transform, effect).SetActive(false);
 		gameCamera.transform.position = new Vector3(5f, 12f, -12f);
 		gameCamera.transform.eulerAngles = new Vector3(45f, 0f, 0f);
 		GameObject menuCamera = N(null, "Menu Camera:Camera");
@@ -149,9 +152,6 @@ public static partial class GameScene
 			"emotionsScreen=/EmotionsMenu", "MachineReplaceScreen=/MachineReplace", "dragOptionsScreen=/DragOptions",
 			"coffeeAwards=/Awards", "loadingMng=/Loading", "missionsMng=/Missions");
 		Manager m = manager.GetComponent<Manager>();
-		// The placing item's image buttons (no text): `gui Rotate`, `gui OK`.
-		m.rotateButtonStyle = new GUIStyle { name = "Rotate" };
-		m.okButtonStyle = new GUIStyle { name = "OK" };
 		// DragObject's image buttons (no text): the player clicks them by these names.
 		m.okButtonStyle = new GUIStyle { name = "OK" };
 		m.rotateButtonStyle = new GUIStyle { name = "Rotate" };
@@ -170,7 +170,11 @@ public static partial class GameScene
 		Set<IconNotifications>(manager, "testImg=#");
 		Set<Tooltip>(manager, "background=#", "header=#", "grinderTexture=#", "brewerTexture=#", "espressoTexture=#", "blenderTexture=#");
 		Set<ContextHandler>(manager, "employeeContextMenu=/EmployeeContextMenu");
-		Set<SoundManager>(manager, "audioSettings=/Settings");
+		Set<SoundManager>(manager, "audioSettings=/Settings", "sounds=" + string.Join("|",
+			new[] { "Money", "LevelUp", "ReputationUp", "AwardsIntro", "AwardsReveal", "Delivery", "Objective" }.Select(s => "Sounds/" + s + ":AudioSource")));
+		Set<MusicManager>(manager, "backgroundMusic=Music/Background:AudioSource", "awardsMusic=Music/Awards:AudioSource",
+			"drumRoll=Music/DrumRoll:AudioSource", "drumRollEnd=Music/DrumRollEnd:AudioSource");
+		foreach (AudioSource source in manager.transform.GetComponentsInChildren<AudioSource>()) source.clip = Resources.Load<AudioClip>(source.transform.parent.name + "/" + source.name);
 	}
 
 	static Manager.Seasons Season(string name, string description)

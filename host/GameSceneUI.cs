@@ -47,14 +47,14 @@ public static partial class GameScene
 		Us(ui, "Top/Time:Text", "Top/Cash:Text", "Top/Clients:Text", "Top/Reputation:Text", "Top/ReputationChange:Text",
 			"Top/RepProgress", "Top/Boost/BoostText:Text", "Top/Date:Text", "Top/Season:Image", "Top/Level:Text",
 			"Top/LevelProgressBar", "Top/AirpotsCount:Text", "Top/CoffeeCount:Text", "Top/FoodCount:Text",
-			"Bottom/Open:Button", "Bottom/Close:Button", "Bottom/Pause:Button", "Bottom/Play:Button", "Bottom/Speed:Button",
-			"Bottom/CameraMode:Toggle", "Bottom/Save:Button", "Bottom/Exit:Button", "Bottom/Settings:Button",
+			"Bottom/OpenButton:Button", "Bottom/CloseButton:Button", "Bottom/PauseButton:Button", "Bottom/PlayButton:Button", "Bottom/SpeedButton:Button",
+			"Bottom/CameraMode:Toggle", "Bottom/SaveButton:Button", "Bottom/ExitButton:Button", "Bottom/SettingsButton:Button",
 			"Bottom/ManagerButton:Button", "Bottom/SupplyButton:Button", "Bottom/WorkstationButton:Button,WorkstationButton",
 			"Edit:Button", "Normal:Button", "FoodBack:Button",
 			"Top/Mission/MissionName:Text", "Top/Mission/MissionProgress:Text", "Top/Mission/MissionProgressBorder:Image",
 			"Top/Mission/Objective:Animator", "Top/Mission/Objective/ObjectiveText:Text", "Top/Mission/Objective/CompletedCheck:Image");
-		Set<MainUIController>(ui, "panels=Top|Bottom", "openButton=Bottom/Open", "closeButton=Bottom/Close",
-			"pauseButton=Bottom/Pause", "playButton=Bottom/Play", "editButton=Edit", "normalButton=Normal", "foodBackButton=FoodBack",
+		Set<MainUIController>(ui, "panels=Top|Bottom", "openButton=Bottom/OpenButton", "closeButton=Bottom/CloseButton",
+			"pauseButton=Bottom/PauseButton", "playButton=Bottom/PlayButton", "editButton=Edit", "normalButton=Normal", "foodBackButton=FoodBack",
 			"season=Top/Season", "date=Top/Date", "timeText=Top/Time", "cash=Top/Cash", "clients=Top/Clients",
 			"reputation=Top/Reputation", "reputationChange=Top/ReputationChange", "repProgress=Top/RepProgress",
 			"boost=Top/Boost", "boostText=Top/Boost/BoostText", "cameraMode=Bottom/CameraMode",
@@ -249,7 +249,7 @@ public static partial class GameScene
 		At(reports, "Detail").SetActive(false);
 
 		Set<MarketingMenuController>(At(mm, "Marketing"), "itemsPanel=Group/Panel", "itemSlotPrefab=@MarketingControllerUI",
-			"itemsGroup=Group", "emptyText=Group/Empty Text:Text");
+			"itemsGroup=Group", "emptyText=Empty Text:Text");
 
 		foreach (string s in new[] { "MenuSupply", "Trending", "Items", "Machines", "Reports", "Marketing" }) At(mm, s).SetActive(false);
 		mm.SetActive(false);
@@ -341,7 +341,7 @@ public static partial class GameScene
 		replace.SetActive(false);
 
 		GameObject drag = U(null, "DragOptions:Canvas");
-		Set<DragItemOptionsController>(drag, "storeButton=Store", "sellButton=Sell");
+		Set<DragItemOptionsController>(drag, "storeButton=StoreButton", "sellButton=SellButton");
 		drag.SetActive(false);
 
 		GameObject context = U(null, "EmployeeContextMenu:Image,CanvasGroup,EmployeeContextMenuUI");

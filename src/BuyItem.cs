@@ -71,7 +71,7 @@ public class BuyItem : MonoBehaviour {
 
 	/// <summary>
 	/// The Buy click. Machines and items are built anew on every purchase, so two bought copies
-	/// never share one record.
+	/// never share one record. Only drinks and food change how the store shows them once bought.
 	/// </summary>
 	public void Buy()
 	{
@@ -88,8 +88,7 @@ public class BuyItem : MonoBehaviour {
 				SetOwned ();
 			break;
 		case "Machine":
-			if (mng.BuyMachine (new Manager.Machine (itemName, description, price, machineType, preview, quality, speed, maintenanceCost, assetId, capacity)))
-				mng.storeRef.RefreshTabs ();
+			mng.BuyMachine (new Manager.Machine (itemName, description, price, machineType, preview, quality, speed, maintenanceCost, assetId, capacity));
 			break;
 		case "Item":
 			mng.BuyItem (new Manager.Item (assetId, itemName, description, price, preview, level, itemType, slots), false);

@@ -36,6 +36,9 @@ public class ItemControllerUI : MonoBehaviour {
             DragObject dg = i.GetComponentInChildren<DragObject>();
             dg.itemRef = itemGroup.item;
             dg.Grab(true);
+            if (dg.parentSlot.GetComponent<GridConfig>().type == Grid.GridType.Table) {
+                mng.tables.Add(i);
+            }
             mng.storeRef.Hide();
             EditShader[] shaders = Object.FindObjectsOfType<EditShader>();
             for (int j = 0; j < shaders.Length; j++) { shaders[j].SetEditShader(); }

@@ -137,6 +137,7 @@ public class Trending : MonoBehaviour
                     var endedName = trendingDrink.name;
                     SetTrending();
                     mng.notificationMng.ShowMessage(5, endedName, true);
+                    mng.drinkReputationMng.UpdateDrinksReputation();
                 }
             }
         }

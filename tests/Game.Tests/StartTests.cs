@@ -58,6 +58,19 @@ public class StartTests
 	}
 
 	[Fact]
+	public void J3_InGameSettingsAreSaved()
+	{
+		Manager mng = EnterGame();
+		Cmd("call MainUI MainUIController ShowSettings");
+		Assert.Equal(Enumerators.Notification.Settings, mng.activeNotification);
+		Cmd("set Settings/Screen/Music Slider value 40");
+		Cmd("set Settings/Screen/Autosave Toggle isOn false");
+		Cmd("call MainUI MainUIController HideSettings");
+		Assert.Equal(-40, mng.savingMng.mainSettings.musicVolume);
+		Assert.Contains("<autosave>false</autosave>", PlayerPrefs.GetString("Settings"));
+	}
+
+	[Fact]
 	public void J4_CreditsOpenAndClose()
 	{
 		Start();

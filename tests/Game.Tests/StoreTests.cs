@@ -30,7 +30,16 @@ public class StoreTests
 		Cmd("gui OK");
 	}
 
+	/// <summary>Points at a placed item and clicks it (in edit mode: picks it up).</summary>
+	static void Pick(string obj)
+	{
+		Cmd("point " + obj);
+		Cmd("click");
+	}
+
 	static GameObject Placed(string id) { return Commands.Find(id + "(Clone)"); }
+
+	static bool Active(string obj) { return Commands.Find(obj).activeSelf; }
 
 	[Fact]
 	public void J9_TabsShowPricesLevelLocksPagesAndNewTags()
@@ -39,12 +48,12 @@ public class StoreTests
 		Cmd("call Store/Tabs/TabDrinks Tab SelectTab");
 		Assert.StartsWith("Regular Co..\n$500\nEspresso\n$1500\nAmericano\n$2000\nLevel 2\n", Screen("Store/Content/Drinks"));
 		Cmd("call Store Store NextItems");
-		Assert.True(Commands.Find("Store/PrevArrow").activeSelf);
+		Assert.True(Active("Store/PrevArrow"));
 		Cmd("call Manager Manager ModifyRep 1000");
 		Cmd("call Manager NotificationScreen ClickPrimary");
 		Cmd("call Store/Tabs/TabStations Tab SelectTab");
 		Assert.Equal("Starter St..\n$10000\nPro Statio..\n$25000", Screen("Store/Content/Stations"));
-		Assert.True(Commands.Find("Store/Content/Stations/StoreSlot(Clone)#1/New").activeSelf);
+		Assert.True(Active("Store/Content/Stations/StoreSlot(Clone)#1/New"));
 	}
 
 	[Fact]
@@ -53,7 +62,7 @@ public class StoreTests
 		Shop();
 		Cmd("call Store/Tabs/TabStations Tab SelectTab");
 		Cmd("call Store/Content/Stations/StoreSlot(Clone)#1 StoreSlot Click");
-		Assert.False(Commands.Find("Store/Detail/Buy").activeSelf);
+		Assert.False(Active("Store/Detail/Buy"));
 		Assert.Contains("Level 2 required", Screen("Store/Detail"));
 	}
 
@@ -108,21 +117,16 @@ public class StoreTests
 		Cmd("call MainUI MainUIController SetNormal");
 		Assert.Equal(Enumerators.overScreen.None, mng.activeScreen);
 		Cmd("call MainUI MainUIController SetEdit");
-		Cmd("point Plant1(Clone)");
-		Cmd("click");
-		Cmd("point Grid 7.5 0 1.5");
-		Cmd("click");
+		Pick("Plant1(Clone)");
 		Cmd("gui Rotate");
-		Cmd("gui OK");
+		Drop(7.5f, 1.5f);
 		Assert.Equal(new Vector3(7.5f, 0, 1.5f), Placed("Plant1").transform.position);
 		Assert.Equal(90, Placed("Plant1").transform.eulerAngles.y);
-		Cmd("point Plant1(Clone)");
-		Cmd("click");
+		Pick("Plant1(Clone)");
 		Cmd("call DragOptions DragItemOptionsController Store");
 		Assert.Equal(1, mng.storedItems.Single(g => g.item.assetId == "Plant1").count);
 		float money = mng.money;
-		Cmd("point Table1(Clone)");
-		Cmd("click");
+		Pick("Table1(Clone)");
 		Cmd("call DragOptions DragItemOptionsController Sell");
 		Assert.Equal(money + 350, mng.money);
 		Assert.Empty(mng.activeItems);
@@ -133,23 +137,21 @@ public class StoreTests
 	public void J15_StoredItemIsPlacedBackOrSold()
 	{
 		Manager mng = Shop();
+		Buy("Items", 0);
+		Drop(2.5f, 2.5f);
 		Buy("Items", 4);
-		Drop(1.5f, 1.5f);
-		Buy("Items", 4);
-		Drop(2.5f, 1.5f);
-		Cmd("point Plant1(Clone)#1");
-		Cmd("click");
+		Drop(6.5f, 2.5f);
+		Pick("Table1(Clone)");
 		Cmd("call DragOptions DragItemOptionsController Store");
-		Cmd("point Plant1(Clone)");
-		Cmd("click");
+		Pick("Plant1(Clone)");
 		Cmd("call DragOptions DragItemOptionsController Store");
 		Cmd("call MainUI MainUIController SetNormal");
 		Cmd("call MainUI MainUIController ShowManager");
 		Cmd("call ManagerMenu/Sections ManagerSectionController ShowItems");
-		Assert.Equal("Potted Plant\nA green plant for a corner.\n2", Screen("ManagerMenu/Items"));
-		Cmd("call ItemControllerUI(Clone) ItemControllerUI Place false");
-		Drop(6.5f, 6.5f);
-		Assert.Equal(new Vector3(6.5f, 0, 6.5f), Placed("Plant1").transform.position);
+		Assert.Equal("Small Table\nA table for two.\n1\nPotted Plant\nA green plant for a corner.\n1", Screen("ManagerMenu/Items"));
+		Cmd("call ItemControllerUI(Clone)#0 ItemControllerUI Place false");
+		Drop(4.5f, 5.5f);
+		Assert.Same(Placed("Table1"), mng.GetTable(0));
 		Cmd("call MainUI MainUIController SetNormal");
 		Cmd("call MainUI MainUIController ShowManager");
 		Cmd("call ManagerMenu/Sections ManagerSectionController ShowItems");
@@ -157,7 +159,7 @@ public class StoreTests
 		Cmd("call ItemControllerUI(Clone) ItemControllerUI Sell");
 		Assert.Equal(money + 210, mng.money);
 		Assert.Empty(mng.storedItems);
-		Assert.Single(mng.activeItems);
+		Assert.Equal("Table1", mng.activeItems.Single().assetId);
 	}
 
 	[Fact]
@@ -169,7 +171,7 @@ public class StoreTests
 		Assert.Contains("Espresso", mng.ownedDrinks);
 		Assert.Equal("Espresso", mng.menuDrinks.Single().assetId);
 		Assert.Contains("Espresso\nOwned\n", Screen("Store/Content/Drinks"));
-		Assert.True(Commands.Find("Store/Detail/Owned").activeSelf);
+		Assert.True(Active("Store/Detail/Owned"));
 		Buy("Food", 0);
 		Assert.Equal(37700, mng.money);
 		Assert.Equal("ChocolateCookies", mng.availableFood.Single().assetId);
@@ -183,7 +185,7 @@ public class StoreTests
 		Buy("Drinks", 1);
 		Assert.Equal(1000, mng.money);
 		Assert.Empty(mng.ownedDrinks);
-		Assert.True(Commands.Find("Store/Detail/Buy").activeSelf);
+		Assert.True(Active("Store/Detail/Buy"));
 	}
 
 	[Fact]
@@ -233,10 +235,10 @@ public class StoreTests
 		Assert.Equal(Enumerators.overScreen.Manager, mng.activeScreen);
 		Assert.True(Commands.Find("ManagerMenu/MenuSupply/Drinks").activeInHierarchy);
 		Cmd("call ManagerMenu/Sections ManagerSectionController ShowReports");
-		Assert.False(Commands.Find("ManagerMenu/MenuSupply").activeSelf);
-		Assert.True(Commands.Find("ManagerMenu/Reports").activeSelf);
+		Assert.False(Active("ManagerMenu/MenuSupply"));
+		Assert.True(Active("ManagerMenu/Reports"));
 		Cmd("call ManagerMenu/Sections ManagerSectionController ShowItems");
-		Assert.True(Commands.Find("ManagerMenu/Items/Group/Empty Text").activeSelf);
+		Assert.True(Active("ManagerMenu/Items/Group/Empty Text"));
 		Cmd("call ManagerMenu ManagerMenuController Close");
 		Assert.Null(GameObject.Find("ManagerMenu"));
 		Assert.Equal(Enumerators.overScreen.None, mng.activeScreen);

@@ -1,50 +1,181 @@
-// Supplies and the food display (JOBS.md J20-J22, J25).
+// Supplies and the food display (JOBS.md J20-J22, J25): ordering beans and crates, the stock, the display slots.
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 using static TestKit;
 
 public class SupplyTests
 {
-	readonly ITestOutputHelper o;
-	public SupplyTests(ITestOutputHelper o) { this.o = o; }
+	const string Supply = "ManagerMenu/MenuSupply/Supply";
 
+	/// <summary>In the new shop, tutorial skipped, time running.</summary>
 	static Manager Shop()
 	{
 		Manager mng = EnterGame();
 		Cmd("call Manager NotificationScreen ClickSecondary");
+		Cmd("call MainUI MainUIController Play");
+		return mng;
+	}
+
+	/// <summary>From the Manager menu's Supply section: opens the order screen (OrderCoffee/OrderFood), clicks a row's buy option, closes it.</summary>
+	static void Order(string screen, string buy)
+	{
+		Cmd("call MainUI MainUIController ShowManagerSupply");
+		Cmd("call " + Supply + " SupplyMenuController " + screen);
+		Cmd("call " + buy);
+		Cmd("call SupplyMenu SupplyScreenController Close");
+		Cmd("wait 0.1");
+	}
+
+	/// <summary>The shop with the starter station placed, cookies researched and a delivered Bakery crate in use; menus closed.</summary>
+	static Manager Display()
+	{
+		Manager mng = Shop();
+		Cmd("call Store/Tabs/TabStations Tab SelectTab");
+		Cmd("call Store/Content/Stations/StoreSlot(Clone)#0 StoreSlot Click");
+		Cmd("call Store/Detail/Buy BuyItem Buy");
+		Cmd("point Grid 4.5 0 2.5");
+		Cmd("click");
+		Cmd("gui OK");
+		Cmd("call MainUI MainUIController SetNormal");
+		Cmd("call Store/Tabs/TabFood Tab SelectTab");
+		Cmd("call Store/Content/Food/StoreSlot(Clone)#0 StoreSlot Click");
+		Cmd("call Store/Detail/Buy BuyItem Buy");
+		Cmd("call MainUI MainUIController Play");
+		Order("OrderFood", "FoodControllerUI(Clone)#0 FoodControllerUI BuyFood 0");
+		Cmd("wait 30");
+		Cmd("call " + Supply + " SupplyMenuController CreateItems 1");
+		Cmd("call CrateControllerUI(Clone) CrateControllerUI Use");
+		Cmd("call ManagerMenu ManagerMenuController Close");
+		Cmd("point none");
 		return mng;
 	}
 
 	[Fact]
-	public void Explore()
+	public void J20_OrderedBeansArriveAsABatchAfterTheDelivery()
 	{
 		Manager mng = Shop();
-		Cmd("call MainUI MainUIController Play");
-		o.WriteLine("money " + mng.money + " time " + mng.timeRunning + " screen " + mng.activeScreen + " tut " + mng.onTutorial);
-		Cmd("call MainUI MainUIController ShowManagerSupply");
-		Cmd("call ManagerMenu/MenuSupply/Supply SupplyMenuController OrderCoffee");
-		Cmd("call BeanControllerUI(Clone)#1 BeanControllerUI BuyCoffee 1");
-		Cmd("call SupplyMenu SupplyScreenController Close");
-		Cmd("call ManagerMenu/MenuSupply/Supply SupplyMenuController OrderFood");
-		o.WriteLine("screen " + mng.activeScreen + "\n" + Screen("SupplyMenu"));
-		Cmd("call FoodControllerUI(Clone)#0 FoodControllerUI BuyFood 0");
-		o.WriteLine("money " + mng.money + " pending " + mng.pendingSupplies.Count);
-		Cmd("call SupplyMenu SupplyScreenController Close");
-		Cmd("wait 10");
-		o.WriteLine("screen " + mng.activeScreen + "\n" + Screen("ManagerMenu"));
-		Cmd("wait 21");
-		o.WriteLine("screen " + mng.activeScreen + " batches " + mng.availableBatches.Count + " crates " + mng.foodOrders.Count + "\n" + Screen("ManagerMenu"));
-		foreach (var g in StandIn.SceneObjects) if (g.name.Contains("ControllerUI(Clone)")) o.WriteLine(g.name + " " + g.transform.parent?.parent?.parent?.name + " " + g.activeInHierarchy);
-		Cmd("call ManagerMenu/MenuSupply/Supply SupplyMenuController CreateItems 1");
-		o.WriteLine(Screen("ManagerMenu"));
-		Cmd("call CrateControllerUI(Clone) CrateControllerUI Use");
-		Cmd("wait 1");
-		o.WriteLine("food " + mng.remainingFood + "\n" + Screen("ManagerMenu"));
-		Cmd("call ManagerMenu/MenuSupply/Supply SupplyMenuController CreateItems 0");
+		Order("OrderCoffee", "BeanControllerUI(Clone)#1 BeanControllerUI BuyCoffee 1");
+		Assert.Equal(36000, mng.money);
+		Assert.Equal("Ordering House Blend 29s", Screen(Supply));
+		Cmd("wait 30");
+		Assert.Empty(mng.pendingSupplies);
+		Assert.Equal(60, mng.availableBatches.Single().cups);
+		Assert.Equal("House Blend\nFresh\n(60)", Screen(Supply));
+	}
+
+	[Fact]
+	public void J21_OrderedFoodArrivesAsACrateAfterTheDelivery()
+	{
+		Manager mng = Shop();
+		Order("OrderFood", "FoodControllerUI(Clone)#1 FoodControllerUI BuyFood 1");
+		Assert.Equal(32000, mng.money);
+		Cmd("call " + Supply + " SupplyMenuController CreateItems 1");
+		Assert.Equal("Ordering Deli Crate 29s", Screen(Supply));
+		Cmd("wait 30");
+		Manager.FoodCrate crate = mng.foodOrders.Single();
+		Assert.Equal(45, crate.servings);
+		Assert.False(crate.active);
+		Assert.Equal("Food Crate\nFresh\n(45)", Screen(Supply));
+	}
+
+	[Fact]
+	public void J22_StockShowsBatchesAndCratesThatAreRemovedOrUsed()
+	{
+		Manager mng = Shop();
+		Order("OrderCoffee", "BeanControllerUI(Clone)#0 BeanControllerUI BuyCoffee 0");
+		Order("OrderFood", "FoodControllerUI(Clone)#0 FoodControllerUI BuyFood 0");
+		Cmd("wait 30");
+		Cmd("call " + Supply + " SupplyMenuController CreateItems 0");
+		Assert.Equal("Sunrise Blonde\nFresh\n(20)", Screen(Supply));
 		Cmd("call BatchControllerUI(Clone) BatchControllerUI Remove");
-		Cmd("wait 1");
-		o.WriteLine("batches " + mng.availableBatches.Count + "\n" + Screen("ManagerMenu"));
+		Assert.Empty(mng.availableBatches);
+		Cmd("call " + Supply + " SupplyMenuController CreateItems 1");
+		Assert.Equal("Food Crate\nFresh\n(20)", Screen(Supply));
+		Cmd("call CrateControllerUI(Clone) CrateControllerUI Use");
+		Assert.True(mng.foodOrders.Single().active);
+		Assert.True(Commands.Find("CrateControllerUI(Clone)/Use").activeSelf);
+		Cmd("call CrateControllerUI(Clone) CrateControllerUI DontUse");
+		Assert.False(mng.foodOrders.Single().active);
+		Cmd("call CrateControllerUI(Clone) CrateControllerUI Remove");
+		Assert.Empty(mng.foodOrders);
+	}
+
+	[Fact]
+	public void J25_FoodSlotIsStockedWithAResearchedFoodAndEmptied()
+	{
+		Manager mng = Display();
+		Cmd("point Workstation1(Clone)/FoodDisplay");
+		Cmd("click");
+		Assert.True(mng.foodCameraEnabled);
+		Cmd("point FoodSlot1/AddFoodButton");
+		Cmd("click");
+		Assert.Equal("Chocolate Cookies\nCrunchy cookies with chocolate chips.", Screen("FoodManagerMenu"));
+		Cmd("wait 0.1");
+		Cmd("call FoodItemManagerControllerUI(Clone) FoodItemManagerControllerUI Assign");
+		Manager.FoodSlotConfig slot = mng.foodSlots.Single();
+		Assert.Equal(("ChocolateCookies", 1), (slot.food.assetId, slot.slot));
+		Assert.Equal(20, mng.remainingFood);
+		Assert.Equal("20", Screen("MainUI/Top/FoodCount"));
+		Assert.False(Commands.Find("ChocolateCookies(Clone)/Food3").activeSelf);
+		Assert.True(Commands.Find("ChocolateCookies(Clone)/Food2").activeSelf);
+		Assert.False(Commands.Find("FoodSlot1/AddFoodButton").activeSelf);
+		Cmd("point FoodSlot1/ChocolateCookies(Clone)");
+		Cmd("gui Remove");
+		Cmd("wait 0.1");
+		Assert.Empty(mng.foodSlots);
+		Assert.Null(GameObject.Find("ChocolateCookies(Clone)"));
+		Assert.True(Commands.Find("FoodSlot1/AddFoodButton").activeSelf);
+		Cmd("call MainUI MainUIController CloseFoodManager");
+		Assert.False(mng.foodCameraEnabled);
+	}
+
+	[Fact]
+	public void DeliveryArrivesOnlyWhenItsTimeHasRun()
+	{
+		Manager mng = Shop();
+		Order("OrderCoffee", "BeanControllerUI(Clone)#0 BeanControllerUI BuyCoffee 0");
+		Cmd("wait 29.5");
+		Cmd("call MainUI MainUIController Pause");
+		Cmd("wait 5");
+		Assert.Empty(mng.availableBatches);
+		Cmd("call MainUI MainUIController Play");
+		Cmd("wait 0.5");
+		Assert.Single(mng.availableBatches);
+	}
+
+	[Fact]
+	public void FreshnessFallsWithTheRatesAndAnOldBatchReadsOld()
+	{
+		Manager mng = Shop();
+		Order("OrderCoffee", "BeanControllerUI(Clone)#0 BeanControllerUI BuyCoffee 0");
+		Order("OrderFood", "FoodControllerUI(Clone)#0 FoodControllerUI BuyFood 0");
+		Cmd("wait 30");
+		Manager.CoffeeBatch batch = mng.availableBatches.Single();
+		Manager.FoodCrate crate = mng.foodOrders.Single();
+		float b0 = batch.freshness, c0 = crate.freshness;
+		// Game seconds in one-second frames; a player clicks Ok on the dialogs that pause the game.
+		for (int s = 0; s < 640; s++)
+		{
+			StandIn.Frame(1f);
+			if (mng.activeNotification == Enumerators.Notification.Block) Cmd("call Manager NotificationScreen ClickPrimary");
+			if (s == 99) Assert.Equal((11f, 9f), ((float)System.Math.Round(b0 - batch.freshness, 2), (float)System.Math.Round(c0 - crate.freshness, 2)));
+		}
+		Cmd("call " + Supply + " SupplyMenuController CreateItems 0");
+		Assert.Equal("Sunrise Blonde\nOLD\n(20)", Screen(Supply));
+		Cmd("call " + Supply + " SupplyMenuController CreateItems 1");
+		Assert.Equal("Food Crate\nOK\n(20)", Screen(Supply));
+	}
+
+	[Fact]
+	public void ServingsFallAsFoodIsSold()
+	{
+		Manager mng = Display();
+		float money = mng.money;
+		mng.ChargeFood(mng.availableFood.Single(), mng.stationCashier, out bool sold, out float freshness, out int quality);
+		Cmd("wait 0.1");
+		Assert.True(sold);
+		Assert.Equal((19, 19), (mng.foodOrders.Single().servings, mng.remainingFood));
+		Assert.Equal((money + 1100, 60), (mng.money, quality));
 	}
 }
