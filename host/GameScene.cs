@@ -62,6 +62,7 @@ public static partial class GameScene
 		spawner.transform.position = new Vector3(-3f, 0f, -4f);
 		Set<Spawner>(spawner, "clientMale=@Client", "clientFemale=@ClientFemale", "specialClient=@ClientSpecial",
 			"reviewerAvatar=@ClientReviewer", "spawnTime=5", "specialClientEnabled=true");
+		spawner.GetComponent<AudioSource>().clip = Resources.Load<AudioClip>("Sounds/Crowd");
 
 		GameObject exit = N(null, "Exit:Exit,Collider");
 		exit.transform.position = new Vector3(FloorColumns + 3f, 0f, -4f);

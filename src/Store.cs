@@ -472,7 +472,7 @@ public class Store : MonoBehaviour {
 					string[] items;
 
 					switch (this.tabs[x].name) {
-					case "Coffees":
+					case "Drinks":
                         this.traverseOffset = 126;
                         this.AddDrinkItems(this.tabs[x]);
 						break;

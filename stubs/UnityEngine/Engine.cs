@@ -242,13 +242,8 @@ namespace UnityEngine
 		{
 			Time.Begin(seconds);
 			Input.BeginFrame();
+			StartPending();
 			Component[] all = components.ToArray();
-			foreach (Component c in all)
-				if (c is MonoBehaviour mb && !mb.started && Runs(mb))
-				{
-					mb.started = true;
-					Call(mb, "Start", null);
-				}
 			foreach (Component c in all)
 				if (c is MonoBehaviour mb && mb.started && Runs(mb)) Call(mb, "Update", null);
 			foreach (Component c in all)
@@ -259,12 +254,23 @@ namespace UnityEngine
 			foreach (Component c in components.ToArray())
 				if (c is MonoBehaviour mb && mb.started && Runs(mb)) Call(mb, "OnGUI", null);
 			GUI.inOnGUI = false;
+			StartPending(); // what this frame created starts before the player's next input
 			foreach (Object o in pendingDestroy.ToArray()) DestroyNow(o);
 			pendingDestroy.Clear();
 			Input.EndFrame();
 			string level = pendingLevel;
 			pendingLevel = null;
 			if (level != null) LoadScene(level);
+		}
+
+		static void StartPending()
+		{
+			foreach (Component c in components.ToArray())
+				if (c is MonoBehaviour mb && !mb.started && Runs(mb))
+				{
+					mb.started = true;
+					Call(mb, "Start", null);
+				}
 		}
 
 		static void PointerMessages()

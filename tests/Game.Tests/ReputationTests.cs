@@ -211,11 +211,12 @@ public class ReputationTests
 	}
 
 	[Fact]
-	public void J37_ServedCustomerRaisesReputationAndLevelWithSoundAndEffect()
+	public void J37_ServedReviewerRaisesReputationLevelAndBoostWithSoundAndEffect()
 	{
 		Manager mng = Serving();
 		Cmd("set Manager Manager levelProgress 199.9");
 		Cmd("set Manager Manager repProgress 99.9");
+		GameObject.FindGameObjectsWithTag("Client")[0].GetComponent<Client>().review = true;
 		RunUntil(() => mng.totalDrinks == 1);
 		Assert.Equal(1, mng.currentLevel);
 		Assert.Equal(1, mng.currentRepLevel);
@@ -226,6 +227,11 @@ public class ReputationTests
 		Assert.False(Effect("LevelUp"));
 		Assert.Equal("Level 2", Screen("MainUI/Top/Level"));
 		Cmd("call Store/Tabs/TabDrinks Tab SelectTab");
-		Assert.StartsWith("Regular Co..\nOwned\nEspresso\n$1500\nAmericano\n$2000\n", Screen("Store/Content/Drinks"));
+		Assert.StartsWith("Regular Co..\nOwned\nEspresso\n$1500\nAmericano\n$2000\nIced Latte\n$2500\nGreen Tea\n$1000\nPumpkin La..\n$3000\nLevel 3", Screen("Store/Content/Drinks"));
+		Cmd("call MainUI MainUIController Play");
+		RunUntil(() => Screen("Dialog").Contains("Speed"), 30);
+		Cmd("call Manager NotificationScreen ClickPrimary");
+		Assert.InRange(mng.boost, 64, 80);
+		Assert.Equal(mng.boost.ToString(), Screen("MainUI/Top/Boost"));
 	}
 }

@@ -40,6 +40,23 @@ public class TimeSaveTests
 		Cmd("gui OK");
 	}
 
+	static string Shown(Manager m)
+	{
+		return string.Join("\n", m.money, m.currentLevel, m.repProgress,
+			string.Join(",", Object.FindObjectsOfType<DragObject>().Select(d => d.name + d.transform.position + d.itemId)),
+			string.Join(",", m.availableMachines.Select(x => x.assetId)),
+			string.Join(",", m.stationConfig.airpotControllers.Select(a => a.remainingCoffee + "/" + a.freshness)),
+			string.Join(",", m.stationConfig.brewerControllers.Select(a => a.activeBean?.bean.name)),
+			string.Join(",", m.employeeMng.employees.Select(e => e.stats.name + e.transform.position + e.currentType)),
+			string.Join(",", m.menuDrinks.Select(d => d.assetId)), string.Join(",", m.drinkMenus[0].drinks.Select(d => d.assetId)),
+			string.Join(",", m.availableBatches.Select(b => b.cups + "/" + b.freshness)), string.Join(",", m.foodOrders.Select(b => b.servings)),
+			string.Join(",", m.basicMarketing.Select(c => c.active + "/" + c.remainingTime)), m.boost,
+			string.Join(",", m.activeMissions.Select(x => x.key + x.completed + string.Join("", x.objectives.Select(b => b.completed ? 1 : 0)))),
+			string.Join(",", GameObject.FindGameObjectsWithTag("Client").Select(c => c.GetComponent<Client>()).Select(c => c.name + c.currentState + c.transform.position + c.holdingItem + c.ai.target?.name)),
+			string.Join(",", m.stationCashierScript.clients.Select(c => c.name)), string.Join(",", m.foodSlots.Select(f => f.slot + f.food.assetId)),
+			string.Join(",", Object.FindObjectsOfType<FoodSlot>().Select(f => f.slot + ":" + f.transform.childCount + f.transform.FindChild("AddFoodButton").gameObject.activeSelf)), m.remainingFood);
+	}
+
 	[Fact]
 	public void Explore2()
 	{
@@ -79,6 +96,17 @@ public class TimeSaveTests
 		Cmd("call BrewerMenu BrewingController Close");
 		Cmd("wait 31");
 		o.WriteLine("screen " + mng.activeScreen + " reg " + mng.remainingRegular + " food " + mng.foodOrders.Count + " menu " + mng.menuDrinks.Count);
+		Cmd("point Workstation1(Clone)/FoodDisplay");
+		Cmd("click");
+		Cmd("point FoodSlot1/AddFoodButton");
+		Cmd("click");
+		Cmd("wait 0.1");
+		Cmd("call FoodItemManagerControllerUI(Clone) FoodItemManagerControllerUI Assign");
+		Cmd("call MainUI MainUIController CloseFoodManager");
+		Cmd("wait 0.5");
+		Cmd("call Manager Manager ModifyRep 1000");
+		Cmd("call Manager NotificationScreen ClickPrimary");
+		Cmd("call Manager NotificationScreen ClickPrimary");
 		Cmd("call MainUI MainUIController ShowManager");
 		Cmd("call ManagerMenu/Sections ManagerSectionController ShowMarketing");
 		Cmd("call ManagerMenu/Marketing MarketingMenuController ShowBasic");
@@ -90,11 +118,13 @@ public class TimeSaveTests
 		o.WriteLine("screen " + mng.activeScreen + " clients " + GameObject.FindGameObjectsWithTag("Client").Length + " money " + mng.money + " rep " + mng.repProgress);
 		Cmd("call MainUI MainUIController Pause");
 		Cmd("call MainUI MainUIController Save");
+		string st1 = Shown(mng);
 		string xml1 = PlayerPrefs.GetString("Saves");
 		Cmd("call MainUI MainUIController Exit");
 		o.WriteLine(Screen("Dialog"));
 		Cmd("call Manager NotificationScreen ClickPrimary");
 		RunUntil(() => StandIn.SceneName == "StartScreen");
+		Cmd("wait 1");
 		Cmd("call ProfileSystem ProfileManager ShowProfiles");
 		Cmd("call SaveSlot(Clone)/Content SaveSlotUI Click");
 		Cmd("wait 1");
@@ -103,9 +133,49 @@ public class TimeSaveTests
 		mng = WaitForGame();
 		Cmd("call MainUI MainUIController Save");
 		string xml2 = PlayerPrefs.GetString("Saves");
+		o.WriteLine(st1); o.WriteLine("-----"); o.WriteLine(Shown(mng));
 		System.IO.File.WriteAllText("/tmp/tt/x1.xml", xml1);
 		System.IO.File.WriteAllText("/tmp/tt/x2.xml", xml2);
 		o.WriteLine("screen " + mng.activeScreen + " clients " + GameObject.FindGameObjectsWithTag("Client").Length + " money " + mng.money + " rep " + mng.repProgress + " run " + mng.timeRunning);
+	}
+
+	[Fact]
+	public void Explore3()
+	{
+		Manager mng = EnterGame();
+		Cmd("call Manager NotificationScreen ClickSecondary");
+		Cmd("call MainUI MainUIController Play");
+		var sw = System.Diagnostics.Stopwatch.StartNew();
+		Cmd("call Store Store Hide");
+		float m0 = mng.savingMng.activeProfile.money;
+		Cmd("call Store/Tabs/TabDrinks Tab SelectTab");
+		Cmd("call Store/Content/Drinks/StoreSlotCoffee(Clone)#0 StoreSlot Click");
+		Cmd("call Store/Detail/Buy BuyItem Buy");
+		Cmd("wait 899");
+		o.WriteLine("t " + sw.ElapsedMilliseconds + " saved " + mng.savingMng.activeProfile.money + " " + mng.money + " " + mng.year + "/" + mng.month + " act " + mng.activeNotification + " scr " + mng.activeScreen + " run " + mng.timeRunning);
+		Cmd("call MainUI MainUIController Exit");
+		Cmd("wait 2");
+		o.WriteLine("saved " + mng.savingMng.activeProfile.money + " " + mng.activeNotification);
+		Cmd("call Manager NotificationScreen ClickSecondary");
+		o.WriteLine("saved " + mng.savingMng.activeProfile.money + " " + mng.activeNotification);
+		Cmd("key Alpha3");
+		o.WriteLine("ts " + Time.timeScale + Screen("MainUI/Top/Time"));
+		Cmd("key Space");
+		o.WriteLine("ts " + Time.timeScale + " run " + mng.timeRunning + Screen("MainUI/Top/Time"));
+		Cmd("key Space");
+		o.WriteLine("ts " + Time.timeScale + " run " + mng.timeRunning + Screen("MainUI/Top/Time"));
+		Cmd("call MainUI MainUIController ChangeTime");
+		o.WriteLine("ts " + Time.timeScale + " run " + mng.timeRunning + Screen("MainUI/Top/Time"));
+		Cmd("call Manager Manager RemoveMoney 40000 false Misc");
+		Cmd("wait 1");
+		o.WriteLine("money " + mng.money + " scr " + mng.activeScreen + " run " + mng.timeRunning);
+		Cmd("call Manager Manager RemoveMoney 20000 false Misc");
+		Cmd("wait 1");
+		o.WriteLine("money " + mng.money + " scr " + mng.activeScreen + " run " + mng.timeRunning + " ts " + Time.timeScale);
+		Cmd("gui \"Revert to last\nSave\"");
+		Cmd("wait 2");
+		mng = WaitForGame();
+		o.WriteLine("money " + mng.money + " scr " + mng.activeScreen + " run " + mng.timeRunning + " ts " + Time.timeScale + " " + StandIn.SceneName);
 	}
 
 	[Fact]
