@@ -22,6 +22,7 @@ public static class Commands
 			case "call": Call(Find(Arg(a, 1)), Arg(a, 2), Arg(a, 3), a.Skip(4).ToArray()); break;
 			case "set": Set(Find(Arg(a, 1)), Arg(a, 2), Arg(a, 3), Arg(a, 4)); break;
 			case "key": StandIn.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), Arg(a, 1), true)); break;
+			case "scroll": StandIn.Scroll(Float(Arg(a, 1))); break;
 			case "gui": StandIn.ClickGui(rest.Trim('"').Replace("\\n", "\n")); break;
 			case "click": StandIn.Click(); break;
 			case "point":

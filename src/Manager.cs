@@ -3741,7 +3741,7 @@ public class Manager : MonoBehaviour
 			// successful call updates cups first, then quantity.
 			if(this.cups - cupsN >= 0) {				
 				this.cups -= cupsN;
-				this.quantity = ((this.cups - cupsN - 1) / this.bean.cups) + 1;
+				this.quantity = ((this.cups - 1) / this.bean.cups) + 1;
 
 				if(this.cups == 0)
 				{
@@ -3809,7 +3809,7 @@ public class Manager : MonoBehaviour
 		{
 			if(this.servings - foodN >= 0) {				
 				this.servings -= foodN;
-				this.quantity = ((this.servings - foodN - 1) / this.servingsPerCrate) + 1;
+				this.quantity = ((this.servings - 1) / this.servingsPerCrate) + 1;
 				
 				if(this.servings == 0)
 				{

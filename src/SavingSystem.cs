@@ -212,14 +212,7 @@ public class SavingSystem : MonoBehaviour
         public bool showTutorial;
         public List<sMachineGroup> storedMachines;
         public List<sItemGroup> storedItems;
-        /// <summary>
-        /// Because this initializer runs on deserialization too, every profile starts with
-        /// StarterShop in the list before the saved XML is read.
-        /// </summary>
-        public List<Enumerators.CoffeeShops> unlockedShops = new List<Enumerators.CoffeeShops>()
-        {
-            Enumerators.CoffeeShops.StarterShop
-        };
+        public List<Enumerators.CoffeeShops> unlockedShops = new List<Enumerators.CoffeeShops>();
         public List<string> ownedDrinks;
         public List<string> ownedFood;
 
@@ -251,6 +244,7 @@ public class SavingSystem : MonoBehaviour
             showTutorial = true;
             ownedDrinks = new List<string>();
             ownedFood = new List<string>();
+            unlockedShops.Add(Enumerators.CoffeeShops.StarterShop);
         }
     }
 

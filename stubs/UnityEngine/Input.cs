@@ -14,6 +14,8 @@ namespace UnityEngine
 		internal static bool clickPending;
 		static bool down, held, up, upNext;
 		internal static HashSet<KeyCode> pendingKeys = new HashSet<KeyCode>();
+		internal static float pendingScroll;
+		static float scroll;
 		static HashSet<KeyCode> keys = new HashSet<KeyCode>();
 		static Vector3 lastMouse = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
 
@@ -33,7 +35,8 @@ namespace UnityEngine
 		public static bool GetMouseButton(int button) { return button == 0 && held; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
-		public static float GetAxis(string axisName) { return 0f; }
+		/// "Mouse ScrollWheel": the host's scroll (StandIn.Scroll) during its frame; other axes 0.
+		public static float GetAxis(string axisName) { return axisName == "Mouse ScrollWheel" ? scroll : 0f; }
 
 		internal static void BeginFrame()
 		{
@@ -45,6 +48,8 @@ namespace UnityEngine
 			GUI.pendingLabel = null;
 			keys = pendingKeys;
 			pendingKeys = new HashSet<KeyCode>();
+			scroll = pendingScroll;
+			pendingScroll = 0f;
 		}
 
 		internal static void EndFrame()
@@ -52,12 +57,14 @@ namespace UnityEngine
 			if (down) upNext = true;
 			down = held = up = false;
 			keys.Clear();
+			scroll = 0f;
 			GUI.clickedLabel = null;
 		}
 
 		internal static void Reset()
 		{
 			clickPending = down = held = up = upNext = false;
+			pendingScroll = scroll = 0f;
 			pendingKeys.Clear();
 			keys.Clear();
 			lastMouse = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);

@@ -57,6 +57,9 @@ namespace UnityEngine
 
 		public static void PressKey(KeyCode key) { Input.pendingKeys.Add(key); }
 
+		/// The mouse wheel turns by that amount (Input.GetAxis("Mouse ScrollWheel")) during the next frame.
+		public static void Scroll(float amount) { Input.pendingScroll = amount; }
+
 		/// GUI.Button with this text returns true during the next frame's OnGUI.
 		public static void ClickGui(string label) { GUI.pendingLabel = label; }
 

@@ -47,7 +47,7 @@ public class TimeSaveTests
 			string.Join(",", m.availableMachines.Select(x => x.assetId)),
 			string.Join(",", m.stationConfig.airpotControllers.Select(a => a.remainingCoffee + "/" + a.freshness)),
 			string.Join(",", m.stationConfig.brewerControllers.Select(a => a.activeBean?.bean.name)),
-			string.Join(",", m.employeeMng.employees.Select(e => e.stats.name + e.transform.position + e.currentType)),
+			string.Join(",", m.employeeMng.employees.Select(e => e?.stats.name + e?.transform.position + e?.currentType)),
 			string.Join(",", m.menuDrinks.Select(d => d.assetId)), string.Join(",", m.drinkMenus[0].drinks.Select(d => d.assetId)),
 			string.Join(",", m.availableBatches.Select(b => b.cups + "/" + b.freshness)), string.Join(",", m.foodOrders.Select(b => b.servings)),
 			string.Join(",", m.basicMarketing.Select(c => c.active + "/" + c.remainingTime)), m.boost,
@@ -64,12 +64,18 @@ public class TimeSaveTests
 		Cmd("call MainUI MainUIController SetEdit");
 		Buy("Items", 0); Drop(2.5f, 5.5f);
 		Buy("Items", 2); Drop(1.5f, 5.5f);
+		Buy("Items", 4); Drop(7.5f, 6.5f);
+		Cmd("point Plant1(Clone)");
+		Cmd("click");
+		Cmd("call DragOptions DragItemOptionsController Store");
 		Cmd("call MainUI MainUIController SetNormal");
-		Buy("Machines", 0); Buy("Machines", 1); Buy("Machines", 2);
+		Buy("Machines", 0); Buy("Machines", 1); Buy("Machines", 2); Buy("Machines", 1);
+		Cmd("call MachineReplaceControllerUI(Clone) MachineReplaceControllerUI Replace");
 		Buy("Drinks", 0); Buy("Food", 0);
 		Cmd("call Store Store showEmployeeSearch");
 		Cmd("call Hire HireController Interview");
 		Cmd("call Hire HireController Hire");
+		for (int i = 0; i < 2; i++) { Cmd("call Store Store showEmployeeSearch"); Cmd("call Hire HireController Interview"); Cmd("call Hire HireController Hire"); }
 		Cmd("call Store Store Hide");
 		Cmd("call MainUI MainUIController Play");
 		Cmd("call MainUI MainUIController ShowManagerSupply");
@@ -116,7 +122,13 @@ public class TimeSaveTests
 		Cmd("call MainUI MainUIController Open");
 		Cmd("wait 20");
 		o.WriteLine("screen " + mng.activeScreen + " clients " + GameObject.FindGameObjectsWithTag("Client").Length + " money " + mng.money + " rep " + mng.repProgress);
+		Cmd("call MainUI MainUIController ShowManagerSupply");
+		Cmd("call ManagerMenu/MenuSupply/Supply SupplyMenuController OrderCoffee");
+		Cmd("call BeanControllerUI(Clone)#1 BeanControllerUI BuyCoffee 0");
+		Cmd("call SupplyMenu SupplyScreenController Close");
+		Cmd("call ManagerMenu ManagerMenuController Close");
 		Cmd("call MainUI MainUIController Pause");
+		o.WriteLine("stored " + mng.storedItems.Count + " " + mng.storedMachines.Count + " emps " + mng.employeeMng.employeesStats.Count + " pend " + mng.pendingSupplies.Count);
 		Cmd("call MainUI MainUIController Save");
 		string st1 = Shown(mng);
 		string xml1 = PlayerPrefs.GetString("Saves");
