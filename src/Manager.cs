@@ -1015,6 +1015,7 @@ public class Manager : MonoBehaviour
 				if(d.parentSlot.GetComponent<GridConfig>().type == Grid.GridType.Table)
 				{
 					tables.Add(g);
+					g.GetComponentInChildren<Table>().available = true;
 				}
 
 				addedItems.Add(d);

@@ -31,7 +31,6 @@ namespace UnityEngine
 		internal List<(string from, string trigger, string to)> transitions = new List<(string, string, string)>();
 		Dictionary<string, bool> bools = new Dictionary<string, bool>();
 		HashSet<string> triggers = new HashSet<string>();
-		Dictionary<int, float> layerWeights = new Dictionary<int, float>();
 		internal string defaultState;
 		string current = "";
 		float stateTime;
@@ -44,7 +43,7 @@ namespace UnityEngine
 		/// Stays set until a transition declared with StandIn.AnimatorTrigger uses it.
 		public void SetTrigger(string name) { triggers.Add(name); }
 
-		public void SetLayerWeight(int layerIndex, float weight) { layerWeights[layerIndex] = weight; }
+		public void SetLayerWeight(int layerIndex, float weight) { }
 
 		/// Enters the state (staying in it if it is the current one).
 		public void Play(string stateName)
@@ -96,7 +95,6 @@ namespace UnityEngine
 			transitions = o.transitions;
 			bools = new Dictionary<string, bool>(o.bools);
 			triggers = new HashSet<string>(o.triggers);
-			layerWeights = new Dictionary<int, float>(o.layerWeights);
 		}
 	}
 }

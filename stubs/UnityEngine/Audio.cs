@@ -1,6 +1,4 @@
-// Stands in for UnityEngine.AudioClip, AudioSource and UnityEngine.Audio's AudioMixer and AudioMixerGroup: settings kept, no sound.
-using System.Collections.Generic;
-
+// Stands in for UnityEngine.AudioClip, AudioSource and UnityEngine.Audio's AudioMixer and AudioMixerGroup: the source keeps its settings, no sound.
 namespace UnityEngine
 {
 	public class AudioClip : Object
@@ -42,18 +40,12 @@ namespace UnityEngine.Audio
 {
 	public class AudioMixer : Object
 	{
-		internal readonly Dictionary<string, float> values = new Dictionary<string, float>();
-
 		public AudioMixerGroup[] FindMatchingGroups(string subPath)
 		{
 			return new[] { new AudioMixerGroup { name = subPath, audioMixer = this } };
 		}
 
-		public bool SetFloat(string name, float value)
-		{
-			values[name] = value;
-			return true;
-		}
+		public bool SetFloat(string name, float value) { return true; }
 	}
 
 	public class AudioMixerGroup : Object

@@ -115,4 +115,8 @@ namespace UnityEngine
 			return false;
 		}
 	}
+
+	/// Marks engine bookkeeping fields that Instantiate must not copy.
+	[AttributeUsage(AttributeTargets.Field)]
+	sealed class NoCloneAttribute : Attribute { }
 }

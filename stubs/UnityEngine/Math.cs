@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-	public struct Vector2 : IEquatable<Vector2>
+	public struct Vector2
 	{
 		public float x;
 		public float y;
@@ -22,13 +22,11 @@ namespace UnityEngine
 		public static bool operator !=(Vector2 a, Vector2 b) { return !(a == b); }
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 
-		public bool Equals(Vector2 other) { return this == other; }
 		public override bool Equals(object other) { return other is Vector2 v && this == v; }
 		public override int GetHashCode() { return HashCode.Combine(x, y); }
-		public override string ToString() { return "(" + x + ", " + y + ")"; }
 	}
 
-	public struct Vector3 : IEquatable<Vector3>
+	public struct Vector3
 	{
 		public float x;
 		public float y;
@@ -51,27 +49,21 @@ namespace UnityEngine
 			return (float)Math.Sqrt(d.x * d.x + d.y * d.y + d.z * d.z);
 		}
 
-		public bool Equals(Vector3 other) { return x == other.x && y == other.y && z == other.z; }
-		public override bool Equals(object other) { return other is Vector3 v && Equals(v); }
+		public override bool Equals(object other) { return other is Vector3 v && x == v.x && y == v.y && z == v.z; }
 		public override int GetHashCode() { return HashCode.Combine(x, y, z); }
-		public override string ToString() { return "(" + x + ", " + y + ", " + z + ")"; }
 	}
 
 	/// Keeps the Euler angles it was made from; no rotation maths.
-	public struct Quaternion : IEquatable<Quaternion>
+	public struct Quaternion
 	{
 		internal Vector3 euler;
 
 		public static Quaternion identity { get { return new Quaternion(); } }
 
 		public static Quaternion Euler(Vector3 euler) { return new Quaternion { euler = euler }; }
-
-		public bool Equals(Quaternion other) { return euler.Equals(other.euler); }
-		public override bool Equals(object other) { return other is Quaternion q && Equals(q); }
-		public override int GetHashCode() { return euler.GetHashCode(); }
 	}
 
-	public struct Color : IEquatable<Color>
+	public struct Color
 	{
 		internal float r, g, b, a;
 
@@ -79,11 +71,6 @@ namespace UnityEngine
 		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 
 		internal static Color white { get { return new Color(1, 1, 1, 1); } }
-
-		public bool Equals(Color o) { return r == o.r && g == o.g && b == o.b && a == o.a; }
-		public override bool Equals(object other) { return other is Color c && Equals(c); }
-		public override int GetHashCode() { return HashCode.Combine(r, g, b, a); }
-		public override string ToString() { return "RGBA(" + r + ", " + g + ", " + b + ", " + a + ")"; }
 	}
 
 	public struct Rect

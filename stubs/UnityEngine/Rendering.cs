@@ -87,7 +87,7 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		public bool isStopped { get; set; }
+		public bool isStopped { get { return false; } }
 
 		public void Simulate(float t, bool withChildren, bool restart) { }
 	}

@@ -28,7 +28,7 @@ namespace UnityEngine
 			}
 			if (systemTypeInstance == typeof(GameObject))
 				return Engine.prefabs.TryGetValue(path, out GameObject prefab) && prefab != null ? prefab : null;
-			if (systemTypeInstance == typeof(Sprite) || systemTypeInstance == typeof(Texture2D) || systemTypeInstance == typeof(Texture))
+			if (systemTypeInstance == typeof(Sprite) || systemTypeInstance == typeof(Texture2D))
 			{
 				string key = systemTypeInstance.Name + ":" + path;
 				if (!art.TryGetValue(key, out Object placeholder))

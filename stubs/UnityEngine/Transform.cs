@@ -73,8 +73,8 @@ namespace UnityEngine
 
 	public class RectTransform : Transform
 	{
-		public enum Edge { Left = 0, Right = 1, Top = 2, Bottom = 3 }
-		public enum Axis { Horizontal = 0, Vertical = 1 }
+		public enum Edge { Left = 0, Top = 2, Bottom = 3 }
+		public enum Axis { Horizontal = 0 }
 
 		public Vector2 anchoredPosition { get; set; }
 		public Vector2 sizeDelta { get; set; }
@@ -85,7 +85,7 @@ namespace UnityEngine
 		{
 			Vector2 p = anchoredPosition, s = sizeDelta;
 			float offset = inset + size * 0.5f;
-			if (edge == Edge.Left || edge == Edge.Right) { p.x = edge == Edge.Left ? offset : -offset; s.x = size; }
+			if (edge == Edge.Left) { p.x = offset; s.x = size; }
 			else { p.y = edge == Edge.Bottom ? offset : -offset; s.y = size; }
 			anchoredPosition = p;
 			sizeDelta = s;
@@ -104,8 +104,4 @@ namespace UnityEngine
 		/// There is no screen layout: the pointer is never inside a UI rectangle.
 		public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam) { return false; }
 	}
-
-	/// Marks engine bookkeeping fields that Instantiate must not copy.
-	[System.AttributeUsage(System.AttributeTargets.Field)]
-	sealed class NoCloneAttribute : System.Attribute { }
 }

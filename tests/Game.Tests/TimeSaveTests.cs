@@ -1,214 +1,238 @@
-// Time, reports, speed and pause, save and load, exit, bankruptcy, camera and the tutorial (JOBS.md J8, J30, J31, J39-J43).
+// The tutorial, time and month-end expenses, reports, speed and pause, save and load, exit, bankruptcy and the camera
+// (JOBS.md J8, J30, J31, J39-J43).
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 using static TestKit;
 
 public class TimeSaveTests
 {
-	readonly ITestOutputHelper o;
-	public TimeSaveTests(ITestOutputHelper o) { this.o = o; }
+	const string Hire = "call Store Store showEmployeeSearch;set Hire/Step1/Budget Slider value 0;call Hire HireController Interview;call Hire HireController Hire";
 
-	static Manager Shop()
-	{
-		Manager mng = EnterGame();
-		Cmd("call Manager NotificationScreen ClickSecondary");
-		Cmd("call Store/Tabs/TabStations Tab SelectTab");
-		Cmd("call Store/Content/Stations/StoreSlot(Clone)#0 StoreSlot Click");
-		Cmd("call Store/Detail/Buy BuyItem Buy");
-		Cmd("wait 0.5");
-		Cmd("point Grid 4.5 0 2.5");
-		Cmd("click");
-		Cmd("gui OK");
-		Cmd("call MainUI MainUIController SetNormal");
-		return mng;
-	}
+	/// <summary>Runs the commands of a ';'-separated list.</summary>
+	static void Cmds(string list) { foreach (string c in list.Split(';')) Cmd(c); }
 
 	static void Buy(string tab, int k)
 	{
-		Cmd("call Store/Tabs/Tab" + tab + " Tab SelectTab");
-		Cmd("call Store/Content/" + tab + "/" + (tab == "Drinks" ? "StoreSlotCoffee" : "StoreSlot") + "(Clone)#" + k + " StoreSlot Click");
-		Cmd("call Store/Detail/Buy BuyItem Buy");
+		Cmds("call Store/Tabs/Tab" + tab + " Tab SelectTab;call Store/Content/" + tab + "/" + (tab == "Drinks" ? "StoreSlotCoffee" : "StoreSlot")
+			+ "(Clone)#" + k + " StoreSlot Click;call Store/Detail/Buy BuyItem Buy");
 	}
 
-	static void Drop(float x, float z)
-	{
-		Cmd("wait 0.5");
-		Cmd("point Grid " + x + " 0 " + z);
-		Cmd("click");
-		Cmd("gui OK");
-	}
+	/// <summary>The held item is dropped on cell (x, z) of the floor and confirmed.</summary>
+	static void Drop(float x, float z) { Cmds("wait 0.5;point Grid " + x + " 0 " + z + ";click;gui OK"); }
 
-	static string Shown(Manager m)
-	{
-		return string.Join("\n", m.money, m.currentLevel, m.repProgress,
-			string.Join(",", Object.FindObjectsOfType<DragObject>().Select(d => d.name + d.transform.position + d.itemId)),
-			string.Join(",", m.availableMachines.Select(x => x.assetId)),
-			string.Join(",", m.stationConfig.airpotControllers.Select(a => a.remainingCoffee + "/" + a.freshness)),
-			string.Join(",", m.stationConfig.brewerControllers.Select(a => a.activeBean?.bean.name)),
-			string.Join(",", m.employeeMng.employees.Select(e => e?.stats.name + e?.transform.position + e?.currentType)),
-			string.Join(",", m.menuDrinks.Select(d => d.assetId)), string.Join(",", m.drinkMenus[0].drinks.Select(d => d.assetId)),
-			string.Join(",", m.availableBatches.Select(b => b.cups + "/" + b.freshness)), string.Join(",", m.foodOrders.Select(b => b.servings)),
-			string.Join(",", m.basicMarketing.Select(c => c.active + "/" + c.remainingTime)), m.boost,
-			string.Join(",", m.activeMissions.Select(x => x.key + x.completed + string.Join("", x.objectives.Select(b => b.completed ? 1 : 0)))),
-			string.Join(",", GameObject.FindGameObjectsWithTag("Client").Select(c => c.GetComponent<Client>()).Select(c => c.name + c.currentState + c.transform.position + c.holdingItem + c.ai.target?.name)),
-			string.Join(",", m.stationCashierScript.clients.Select(c => c.name)), string.Join(",", m.foodSlots.Select(f => f.slot + f.food.assetId)),
-			string.Join(",", Object.FindObjectsOfType<FoodSlot>().Select(f => f.slot + ":" + f.transform.childCount + f.transform.FindChild("AddFoodButton").gameObject.activeSelf)), m.remainingFood);
-	}
-
-	[Fact]
-	public void Explore2()
-	{
-		Manager mng = Shop();
-		Cmd("call MainUI MainUIController SetEdit");
-		Buy("Items", 0); Drop(2.5f, 5.5f);
-		Buy("Items", 2); Drop(1.5f, 5.5f);
-		Buy("Items", 4); Drop(7.5f, 6.5f);
-		Cmd("point Plant1(Clone)");
-		Cmd("click");
-		Cmd("call DragOptions DragItemOptionsController Store");
-		Cmd("call MainUI MainUIController SetNormal");
-		Buy("Machines", 0); Buy("Machines", 1); Buy("Machines", 2); Buy("Machines", 1);
-		Cmd("call MachineReplaceControllerUI(Clone) MachineReplaceControllerUI Replace");
-		Buy("Drinks", 0); Buy("Food", 0);
-		Cmd("call Store Store showEmployeeSearch");
-		Cmd("call Hire HireController Interview");
-		Cmd("call Hire HireController Hire");
-		for (int i = 0; i < 2; i++) { Cmd("call Store Store showEmployeeSearch"); Cmd("call Hire HireController Interview"); Cmd("call Hire HireController Hire"); }
-		Cmd("call Store Store Hide");
-		Cmd("call MainUI MainUIController Play");
-		Cmd("call MainUI MainUIController ShowManagerSupply");
-		Cmd("call ManagerMenu/MenuSupply/Supply SupplyMenuController OrderCoffee");
-		Cmd("call BeanControllerUI(Clone)#1 BeanControllerUI BuyCoffee 1");
-		Cmd("call SupplyMenu SupplyScreenController Close");
-		Cmd("call ManagerMenu/MenuSupply/Supply SupplyMenuController OrderFood");
-		Cmd("call FoodControllerUI(Clone)#0 FoodControllerUI BuyFood 0");
-		Cmd("call SupplyMenu SupplyScreenController Close");
-		Cmd("call ManagerMenu ManagerMenuController Close");
-		Cmd("wait 31");
-		Cmd("call MainUI MainUIController ShowManagerSupply");
-		Cmd("call BatchControllerUI(Clone) BatchControllerUI Assign");
-		Cmd("call AssignMachineControllerUI(Clone) AssignMachineControllerUI Assign");
-		Cmd("call AssignMachinesMenu AssignMachineController Close");
-		Cmd("call ManagerMenu ManagerMenuController Close");
-		Cmd("wait 0.5");
-		Cmd("point Brewer1(Clone)");
-		Cmd("click");
-		Cmd("wait 0.1");
-		o.WriteLine("A screen " + mng.activeScreen + " batches " + mng.availableBatches.Count + " brewerbean " + (mng.stationConfig.brewerControllers[0].activeBean != null));
-		Cmd("call AirpotControllerUI(Clone)#0 AirpotControllerUI Unselected");
-		Cmd("call BrewerMenu BrewingController Brew");
-		Cmd("call BrewerMenu BrewingController Close");
-		Cmd("wait 31");
-		o.WriteLine("screen " + mng.activeScreen + " reg " + mng.remainingRegular + " food " + mng.foodOrders.Count + " menu " + mng.menuDrinks.Count);
-		Cmd("point Workstation1(Clone)/FoodDisplay");
-		Cmd("click");
-		Cmd("point FoodSlot1/AddFoodButton");
-		Cmd("click");
-		Cmd("wait 0.1");
-		Cmd("call FoodItemManagerControllerUI(Clone) FoodItemManagerControllerUI Assign");
-		Cmd("call MainUI MainUIController CloseFoodManager");
-		Cmd("wait 0.5");
-		Cmd("call Manager Manager ModifyRep 1000");
-		Cmd("call Manager NotificationScreen ClickPrimary");
-		Cmd("call Manager NotificationScreen ClickPrimary");
-		Cmd("call MainUI MainUIController ShowManager");
-		Cmd("call ManagerMenu/Sections ManagerSectionController ShowMarketing");
-		Cmd("call ManagerMenu/Marketing MarketingMenuController ShowBasic");
-		o.WriteLine("B screen " + mng.activeScreen + " " + mng.managerMenu.activeSelf + " | " + Screen("ManagerMenu") + " | " + mng.basicMarketing.Count);
-		Cmd("call MarketingControllerUI(Clone)#0 MarketingControllerUI Buy");
-		Cmd("call ManagerMenu ManagerMenuController Close");
-		Cmd("call MainUI MainUIController Open");
-		Cmd("wait 20");
-		o.WriteLine("screen " + mng.activeScreen + " clients " + GameObject.FindGameObjectsWithTag("Client").Length + " money " + mng.money + " rep " + mng.repProgress);
-		Cmd("call MainUI MainUIController ShowManagerSupply");
-		Cmd("call ManagerMenu/MenuSupply/Supply SupplyMenuController OrderCoffee");
-		Cmd("call BeanControllerUI(Clone)#1 BeanControllerUI BuyCoffee 0");
-		Cmd("call SupplyMenu SupplyScreenController Close");
-		Cmd("call ManagerMenu ManagerMenuController Close");
-		Cmd("call MainUI MainUIController Pause");
-		o.WriteLine("stored " + mng.storedItems.Count + " " + mng.storedMachines.Count + " emps " + mng.employeeMng.employeesStats.Count + " pend " + mng.pendingSupplies.Count);
-		Cmd("call MainUI MainUIController Save");
-		string st1 = Shown(mng);
-		string xml1 = PlayerPrefs.GetString("Saves");
-		Cmd("call MainUI MainUIController Exit");
-		o.WriteLine(Screen("Dialog"));
-		Cmd("call Manager NotificationScreen ClickPrimary");
-		RunUntil(() => StandIn.SceneName == "StartScreen");
-		Cmd("wait 1");
-		Cmd("call ProfileSystem ProfileManager ShowProfiles");
-		Cmd("call SaveSlot(Clone)/Content SaveSlotUI Click");
-		Cmd("wait 1");
-		Cmd("call StarterShop LocationPoint Select");
-		Cmd("call LocationSelector LocationSelector Play");
-		mng = WaitForGame();
-		Cmd("call MainUI MainUIController Save");
-		string xml2 = PlayerPrefs.GetString("Saves");
-		o.WriteLine(st1); o.WriteLine("-----"); o.WriteLine(Shown(mng));
-		System.IO.File.WriteAllText("/tmp/tt/x1.xml", xml1);
-		System.IO.File.WriteAllText("/tmp/tt/x2.xml", xml2);
-		o.WriteLine("screen " + mng.activeScreen + " clients " + GameObject.FindGameObjectsWithTag("Client").Length + " money " + mng.money + " rep " + mng.repProgress + " run " + mng.timeRunning);
-	}
-
-	[Fact]
-	public void Explore3()
+	/// <summary>The new shop, tutorial skipped; the starter station placed when station.</summary>
+	static Manager Shop(bool station = true)
 	{
 		Manager mng = EnterGame();
 		Cmd("call Manager NotificationScreen ClickSecondary");
-		Cmd("call MainUI MainUIController Play");
-		var sw = System.Diagnostics.Stopwatch.StartNew();
-		Cmd("call Store Store Hide");
-		float m0 = mng.savingMng.activeProfile.money;
-		Cmd("call Store/Tabs/TabDrinks Tab SelectTab");
-		Cmd("call Store/Content/Drinks/StoreSlotCoffee(Clone)#0 StoreSlot Click");
-		Cmd("call Store/Detail/Buy BuyItem Buy");
-		Cmd("wait 899");
-		o.WriteLine("t " + sw.ElapsedMilliseconds + " saved " + mng.savingMng.activeProfile.money + " " + mng.money + " " + mng.year + "/" + mng.month + " act " + mng.activeNotification + " scr " + mng.activeScreen + " run " + mng.timeRunning);
-		Cmd("call MainUI MainUIController Exit");
-		Cmd("wait 2");
-		o.WriteLine("saved " + mng.savingMng.activeProfile.money + " " + mng.activeNotification);
-		Cmd("call Manager NotificationScreen ClickSecondary");
-		o.WriteLine("saved " + mng.savingMng.activeProfile.money + " " + mng.activeNotification);
-		Cmd("key Alpha3");
-		o.WriteLine("ts " + Time.timeScale + Screen("MainUI/Top/Time"));
-		Cmd("key Space");
-		o.WriteLine("ts " + Time.timeScale + " run " + mng.timeRunning + Screen("MainUI/Top/Time"));
-		Cmd("key Space");
-		o.WriteLine("ts " + Time.timeScale + " run " + mng.timeRunning + Screen("MainUI/Top/Time"));
-		Cmd("call MainUI MainUIController ChangeTime");
-		o.WriteLine("ts " + Time.timeScale + " run " + mng.timeRunning + Screen("MainUI/Top/Time"));
-		Cmd("call Manager Manager RemoveMoney 40000 false Misc");
-		Cmd("wait 1");
-		o.WriteLine("money " + mng.money + " scr " + mng.activeScreen + " run " + mng.timeRunning);
-		Cmd("call Manager Manager RemoveMoney 20000 false Misc");
-		Cmd("wait 1");
-		o.WriteLine("money " + mng.money + " scr " + mng.activeScreen + " run " + mng.timeRunning + " ts " + Time.timeScale);
-		Cmd("gui \"Revert to last\nSave\"");
-		Cmd("wait 2");
-		mng = WaitForGame();
-		o.WriteLine("money " + mng.money + " scr " + mng.activeScreen + " run " + mng.timeRunning + " ts " + Time.timeScale + " " + StandIn.SceneName);
+		if (station) { Buy("Stations", 0); Drop(4.5f, 2.5f); Cmd("call MainUI MainUIController SetNormal"); }
+		return mng;
+	}
+
+	static void Frames(int n, float seconds) { for (int i = 0; i < n; i++) StandIn.Frame(seconds); }
+
+	[Fact]
+	public void J8_TutorialGuidesEachStepUntilTheShopOpens()
+	{
+		Manager mng = EnterGame();
+		const string ok = "call Manager NotificationScreen ClickPrimary";
+		string[] steps = { ok, ok, ok, "call Store/Tabs/TabStations Tab SelectTab", null, ok, ok, "call Store/Tabs/TabEmployees Tab SelectTab", Hire,
+			"call Store/Tabs/TabMachines Tab SelectTab", null, "call Store/Tabs/TabDrinks Tab SelectTab", null, ok, "call MainUI MainUIController ShowManager",
+			"call ManagerMenu/MenuSupply MenuAndSupplyController GoToScreen Supply", "call ManagerMenu/MenuSupply/Supply SupplyMenuController OrderCoffee",
+			"call BeanControllerUI(Clone)#0 BeanControllerUI BuyCoffee 0", ok + ";wait 0.5", "call BatchControllerUI(Clone) BatchControllerUI Assign", ok,
+			"call AssignMachineControllerUI(Clone) AssignMachineControllerUI Assign", ok + ";wait 0.1", "call AirpotControllerUI(Clone)#0 AirpotControllerUI Unselected",
+			"call BrewerMenu BrewingController Brew" };
+		Assert.StartsWith("Hello entrepreneur", Screen("Dialog/Content/Message"));
+		for (int i = 0; i < steps.Length; i++)
+		{
+			if (i == 4) { Buy("Stations", 0); Drop(4.5f, 2.5f); }
+			else if (i == 10) { Buy("Machines", 0); Buy("Machines", 1); Buy("Machines", 2); }
+			else if (i == 12) Buy("Drinks", 0);
+			else Cmds(steps[i]);
+			Assert.Equal(i + 1, mng.notificationMng.conversationIdx);
+		}
+		Assert.StartsWith("Awesome we have fresh coffee", Screen("Dialog/Content/Message"));
+		Cmd("call MainUI MainUIController Open");
+		Assert.False(mng.onTutorial || mng.showTutorial || mng.savingMng.activeCoffeeShop.showTutorial);
+		Assert.True(mng.open && mng.timeRunning);
+		Assert.False(Commands.Find("Dialog").activeSelf);
+		Assert.Equal("20", Screen("MainUI/Top/AirpotsCount"));
 	}
 
 	[Fact]
-	public void Explore()
+	public void J30_WeeksMonthsSeasonsAndYearsPass_MonthEndTakesExactlyItsExpenses()
 	{
 		Manager mng = Shop();
-		Cmd("call Store/Tabs/TabMachines Tab SelectTab");
-		Cmd("call Store/Content/Machines/StoreSlot(Clone)#0 StoreSlot Click");
-		Cmd("call Store/Detail/Buy BuyItem Buy");
-		Cmd("call Store Store showEmployeeSearch");
-		Cmd("set Hire/Step1/Budget Slider value 0");
-		Cmd("call Hire HireController Interview");
-		Cmd("call Hire HireController Hire");
-		Cmd("call Store Store Hide");
+		Buy("Machines", 0);
+		Cmds(Hire + ";call Store Store Hide;call MainUI MainUIController Play;key Alpha3");
+		float salaries = mng.employeeMng.employeesStats.Sum(s => s.salary) * 1000, money = mng.money, spent = mng.monthStatus.expenses;
+		Cmd("wait 15");
+		Assert.Equal("Y1 M1 W2", Screen("MainUI/Top/Date"));
+		RunUntil(() => mng.month == 2, 60);
+		Assert.Equal(money - salaries - 100 - 1000, mng.money);
+		Assert.Equal((salaries, 1100f, spent + salaries + 1100), (mng.lastMonthStatus.salaryCost, mng.lastMonthStatus.maintenanceCost, mng.lastMonthStatus.expenses));
+		Assert.Equal(0, mng.monthStatus.expenses);
+		Assert.Equal(Enumerators.Seasons.Spring, mng.currentSeason);
+		Assert.Equal("Change of Season\nChange of Season\nSpring is here!", Screen("Popups/SmallPopup"));
+		Cmds("set Manager Manager month 12;set Manager Manager week 4");
+		RunUntil(() => mng.year == 2, 20);
+		Assert.Equal(("Y2 M1 W1", Enumerators.Seasons.Winter), (Screen("MainUI/Top/Date"), mng.currentSeason));
+	}
+
+	[Fact]
+	public void J31_ReportsShowTheTotalsAndTheCurrentAndLastMonth()
+	{
+		Manager mng = Shop(false);
+		Buy("Drinks", 0);
+		Cmds("call Store Store Hide;call MainUI MainUIController Play;key Alpha3");
+		RunUntil(() => mng.month == 2, 70);
+		Cmds("call Manager Manager ModifyRep 1000;call Manager NotificationScreen ClickPrimary;call Manager NotificationScreen ClickPrimary;call MainUI MainUIController ShowManager"
+			+ ";call ManagerMenu/Sections ManagerSectionController ShowMarketing;call ManagerMenu/Marketing MarketingMenuController ShowBasic"
+			+ ";call MarketingControllerUI(Clone)#0 MarketingControllerUI Buy;call ManagerMenu/Sections ManagerSectionController ShowReports");
+		Assert.Equal("+$0\n-$2000\n-$2000\n+$0\n-$1500\n-$1500\n0\n0\n0\n$36500\n-$1500", Screen("ManagerMenu/Reports"));
+		Cmd("call ManagerMenu/Reports ReportsMenuController ShowDetail 0");
+		Assert.Equal("Current Month\n+$0\n-$0\n-$0\n-$0\n-$0\n-$0\n-$0\n-$0\n-$2000\n-$2000\n-$2000", Screen("ManagerMenu/Reports"));
+		Cmds("call ManagerMenu/Reports ReportsMenuController Back;call ManagerMenu/Reports ReportsMenuController ShowDetail 1");
+		Assert.Equal("Last Month\n+$0\n-$1000\n-$0\n-$500\n-$0\n-$0\n-$0\n-$0\n-$0\n-$1500\n-$1500", Screen("ManagerMenu/Reports"));
+	}
+
+	[Fact]
+	public void J39_HudButtonsAndKeysSetTheSpeedAndPauseFreezesCustomersAndStaff()
+	{
+		Manager mng = Shop();
+		Buy("Drinks", 0);
+		Cmds(Hire + ";call Store Store Hide;call MainUI MainUIController Open;call MainUI MainUIController Play");
+		RunUntil(() => GameObject.FindGameObjectWithTag("Client") != null, 20);
+		Cmd("wait 0.5");
+		Client c = GameObject.FindGameObjectWithTag("Client").GetComponent<Client>();
+		Cmds("key Alpha3;call MainUI MainUIController Pause");
+		Vector3 at = c.transform.position;
+		Cmd("wait 2");
+		Assert.Equal((false, 1f, at), (mng.timeRunning, Time.timeScale, c.transform.position));
+		Assert.False(c.ai.enabled);
+		Assert.True(c.GetComponentInChildren<PauseMecanim>().Pause && mng.employeeMng.employees[0].GetComponentInChildren<PauseMecanim>().Pause);
+		Assert.Equal(">", Screen("MainUI/Top/Time"));
 		Cmd("call MainUI MainUIController Play");
-		o.WriteLine("money " + mng.money + " run " + mng.timeRunning + " sal " + string.Join(",", mng.employeeMng.employeesStats.Select(s => s.salary)) + " maint " + string.Join(",", mng.availableMachines.Select(m => m.maintenanceCost)) + " ms " + mng.monthStatus.expenses + " last " + (mng.lastMonthStatus == null));
-		for (int k = 0; k < 8; k++) { Cmd("wait 30"); o.WriteLine(mng.year + "/" + mng.month + "/" + mng.week + " money " + mng.money + " " + Screen("MainUI/Top/Date") + " act " + mng.activeNotification + " " + mng.timeRunning); }
-		Cmd("call MainUI MainUIController ShowManager");
-		Cmd("call ManagerMenu/Sections ManagerSectionController ShowReports");
-		o.WriteLine(Screen("ManagerMenu/Reports"));
-		Cmd("call ManagerMenu/Reports ReportsMenuController ShowDetail 1");
-		o.WriteLine(Screen("ManagerMenu/Reports"));
+		Assert.Equal((true, 3f, ">>>"), (mng.timeRunning, Time.timeScale, Screen("MainUI/Top/Time")));
+		Assert.True(c.ai.enabled && !c.GetComponentInChildren<PauseMecanim>().Pause);
+		Cmd("key Space");
+		Assert.Equal((false, 1f), (mng.timeRunning, Time.timeScale));
+		Cmd("key Space");
+		Assert.Equal((true, 3f), (mng.timeRunning, Time.timeScale));
+		Cmd("key Alpha2");
+		Assert.Equal(">>", Screen("MainUI/Top/Time"));
+		Cmd("key Alpha1");
+		Assert.Equal(1f, Time.timeScale);
+		Cmd("call MainUI MainUIController ChangeTime");
+		Assert.Equal(2f, Time.timeScale);
+	}
+
+	[Fact]
+	public void J40_SaveByHandAndAutosaveAfter900sOnceTheUiIsFree()
+	{
+		Manager mng = Shop(false);
+		Buy("Drinks", 0);
+		Cmds("call Store Store Hide;call MainUI MainUIController Save");
+		Assert.Contains("<money>39500</money>", PlayerPrefs.GetString("Saves"));
+		Buy("Drinks", 1);
+		Cmds("call Store Store Hide;call MainUI MainUIController Pause");
+		Frames(880, 1f);
+		Assert.Equal(39500, mng.savingMng.activeProfile.money);
+		Cmd("call MainUI MainUIController Exit");
+		Frames(30, 1f);
+		Assert.Equal(39500, mng.savingMng.activeProfile.money);
+		Cmd("call Manager NotificationScreen ClickSecondary");
+		Assert.Contains("<money>38000</money>", PlayerPrefs.GetString("Saves"));
+	}
+
+	/// <summary>What the shop holds: cash, level, rep, placed items and free tables, machines and their coffee, staff, menus, stock,
+	/// campaigns, missions, customers and the till line, food on display (changing numbers rounded).</summary>
+	static string Held(Manager m)
+	{
+		System.Func<System.Collections.IEnumerable, string> all = l => string.Join(",", l.Cast<object>());
+		System.Func<Component, string> at = c => c.name + c.transform.position.x + ":" + c.transform.position.z;
+		return string.Join("\n", m.money, m.currentLevel, m.repProgress, all(Object.FindObjectsOfType<DragObject>().Select(at)), all(m.tables.Select(t => t.GetComponentInChildren<Table>().available)),
+			all(m.availableMachines.Select(x => x.assetId)), all(m.stationConfig.airpotControllers.Select(a => a.remainingCoffee + "/" + System.Math.Round(a.freshness))),
+			all(m.stationConfig.brewerControllers.Select(a => a.activeBean.bean.name)), all(m.employeeMng.employees.Select(e => e.stats.name + at(e) + e.currentType)),
+			all(m.menuDrinks.Select(d => d.assetId)), all(m.availableBatches.Select(b => b.cups + "/" + System.Math.Round(b.freshness))), all(m.foodOrders.Select(b => b.servings)),
+			all(m.basicMarketing.Select(c => c.active + "/" + System.Math.Round(c.remainingTime))), all(m.activeMissions.SelectMany(x => x.objectives).Select(b => b.completed)),
+			all(GameObject.FindGameObjectsWithTag("Client").Select(g => g.GetComponent<Client>()).Select(c => c.name + c.currentState + c.holdingItem)),
+			all(m.stationCashierScript.clients.Select(c => c.name)), all(m.foodSlots.Select(f => f.slot + f.food.assetId)), Commands.Find("FoodSlot1").transform.childCount);
+	}
+
+	[Fact]
+	public void J41_ExitToTheMenuWithoutSaving_TheSameSlotLoadsTheSavedShop()
+	{
+		Manager mng = Shop();
+		Cmd("call MainUI MainUIController SetEdit");
+		Buy("Items", 0); Drop(2.5f, 5.5f); Buy("Items", 2); Drop(1.5f, 5.5f);
+		Cmd("call MainUI MainUIController SetNormal");
+		Buy("Machines", 0); Buy("Machines", 1); Buy("Machines", 2); Buy("Drinks", 0); Buy("Food", 0);
+		Cmds(Hire + ";call Store Store Hide;call MainUI MainUIController Play;call MainUI MainUIController ShowManagerSupply;call ManagerMenu/MenuSupply/Supply SupplyMenuController OrderCoffee"
+			+ ";call BeanControllerUI(Clone)#1 BeanControllerUI BuyCoffee 1;call SupplyMenu SupplyScreenController Close;call ManagerMenu/MenuSupply/Supply SupplyMenuController OrderFood"
+			+ ";call FoodControllerUI(Clone)#0 FoodControllerUI BuyFood 0;call SupplyMenu SupplyScreenController Close;call ManagerMenu ManagerMenuController Close;wait 31");
+		Cmds("call MainUI MainUIController ShowManagerSupply;call BatchControllerUI(Clone) BatchControllerUI Assign;call AssignMachineControllerUI(Clone) AssignMachineControllerUI Assign"
+			+ ";call AssignMachinesMenu AssignMachineController Close;call ManagerMenu ManagerMenuController Close;wait 0.5;point Brewer1(Clone);click;wait 0.1"
+			+ ";call AirpotControllerUI(Clone)#0 AirpotControllerUI Unselected;call BrewerMenu BrewingController Brew;call BrewerMenu BrewingController Close;wait 31");
+		Cmds("point Workstation1(Clone)/FoodDisplay;click;point FoodSlot1/AddFoodButton;click;wait 0.1;call FoodItemManagerControllerUI(Clone) FoodItemManagerControllerUI Assign"
+			+ ";call MainUI MainUIController CloseFoodManager;wait 0.5;call Manager Manager ModifyRep 1000;call Manager NotificationScreen ClickPrimary;call Manager NotificationScreen ClickPrimary"
+			+ ";call MainUI MainUIController ShowManager;call ManagerMenu/Sections ManagerSectionController ShowMarketing;call ManagerMenu/Marketing MarketingMenuController ShowBasic"
+			+ ";call MarketingControllerUI(Clone)#0 MarketingControllerUI Buy;call ManagerMenu ManagerMenuController Close;call MainUI MainUIController Open;wait 20");
+		Cmds("call MainUI MainUIController Pause;call MainUI MainUIController Save");
+		string held = Held(mng);
+		Buy("Items", 4);
+		Cmds("call Store Store Hide;call MainUI MainUIController Exit");
+		Assert.Equal("Exit to main menu? Progress not saved will be lost.", Screen("Dialog/Content/Message"));
+		Cmd("call Manager NotificationScreen ClickPrimary");
+		RunUntil(() => StandIn.SceneName == "StartScreen");
+		Cmds("wait 1;call ProfileSystem ProfileManager ShowProfiles;call SaveSlot(Clone)/Content SaveSlotUI Click;wait 1;call StarterShop LocationPoint Select;call LocationSelector LocationSelector Play");
+		mng = WaitForGame();
+		Assert.Equal(held, Held(mng));
+		Assert.False(mng.onTutorial || Commands.Find("Dialog").activeSelf);
+	}
+
+	[Fact]
+	public void J42_BelowTheLimitIsGameOver_RevertLoadsTheSaveAndExitGoesToTheMenu()
+	{
+		Manager mng = Shop(false);
+		Cmds("call MainUI MainUIController Save;call Manager Manager RemoveMoney 50000 false Misc;wait 1");
+		Assert.Equal(Enumerators.overScreen.None, mng.activeScreen);
+		Cmd("call Manager Manager RemoveMoney 0.5 false Misc");
+		Assert.Equal((Enumerators.overScreen.Gameover, false), (mng.activeScreen, mng.timeRunning));
+		Cmds("gui Revert to last\\nSave;wait 1");
+		mng = WaitForGame();
+		Assert.Equal(40000, mng.money);
+		Cmds("call Manager Manager RemoveMoney 50001 false Misc;gui Exit to Menu");
+		RunUntil(() => StandIn.SceneName == "StartScreen");
+	}
+
+	[Fact]
+	public void J43_CameraZoomsAndPansOnlyWhenNotFixed()
+	{
+		Shop(false);
+		Cmd("call Store Store Hide");
+		Transform cam = GameObject.Find("Game Camera").transform;
+		Vector3 p = cam.position;
+		Cmds("key D;scroll 1;wait 1");
+		Assert.Equal(p, cam.position);
+		Cmds("set MainUI/Bottom/CameraMode Toggle isOn false;call MainUI MainUIController SetFixedCamera;scroll 1;wait 1");
+		Assert.Equal(p.z + 10, cam.position.z, 1);
+		Cmd("key D");
+		Assert.Equal(p.x + 5 / 30f, cam.position.x, 3);
+		Cmds("point Grid 100 0 0;wait 5");
+		Assert.Equal(p.x + 10, cam.position.x, 0);
+	}
+
+	[Fact]
+	public void SavesAreReadAndWrittenBackUnchanged()
+	{
+		Shop();
+		Buy("Machines", 1);
+		Cmds(Hire + ";call MainUI MainUIController Save");
+		string saves = PlayerPrefs.GetString("Saves");
+		Start(keepSaves: true);
+		Get<SavingSystem>("ProfileSystem").SaveProfile();
+		Assert.Equal(saves, PlayerPrefs.GetString("Saves"));
 	}
 }
