@@ -3,6 +3,7 @@
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
+using static SceneKit;
 
 public static partial class GameScene
 {

@@ -4,6 +4,7 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
+using static SceneKit;
 
 public static partial class Prefabs
 {
@@ -14,48 +15,16 @@ public static partial class Prefabs
 		{
 			GameObject root = new GameObject { name = key };
 			StandIn.AddComponent<RectTransform>(root);
-			AddComps(root, comps);
+			SceneKit.Add(root, comps);
 			fill(root);
 			return root;
 		});
 	}
 
-	static void AddComps(GameObject go, string comps)
-	{
-		foreach (string c in comps.Split(','))
-			if (c.Trim() != "") StandIn.AddComponent(go, SceneKit.Type(c.Trim()));
-	}
-
-	/// <summary>
-	/// "A/B:Text,Image" under root, every node a RectTransform; components go on the last node.
-	/// A leading '!' leaves the last node inactive.
-	/// </summary>
-	static GameObject U(GameObject root, string spec)
-	{
-		bool inactive = spec.StartsWith("!");
-		if (inactive) spec = spec.Substring(1);
-		string[] parts = spec.Split(':');
-		Transform parent = root.transform;
-		foreach (string name in parts[0].Split('/'))
-		{
-			Transform found = parent.FindChild(name);
-			if (found == null)
-			{
-				GameObject go = new GameObject { name = name };
-				StandIn.AddComponent<RectTransform>(go);
-				go.transform.SetParent(parent, false);
-				found = go.transform;
-			}
-			parent = found;
-		}
-		if (parts.Length > 1) AddComps(parent.gameObject, parts[1]);
-		if (inactive) parent.gameObject.SetActive(false);
-		return parent.gameObject;
-	}
+	/// <summary>SceneKit.U under a row's root.</summary>
+	static GameObject U(GameObject root, string spec) { return SceneKit.U(root.transform, spec); }
 
 	static T UC<T>(GameObject root, string spec) where T : Component { return U(root, spec).GetComponent<T>(); }
-
-	static void Us(GameObject root, params string[] specs) { foreach (string s in specs) U(root, s); }
 
 	/// <summary>Ten star objects under parent ("Quality", "Speed"): one star per 10 stat points.</summary>
 	static GameObject[] Stars(GameObject root, string parent)
