@@ -166,6 +166,10 @@ public class Client : MonoBehaviour {
 
 			if (currentState != state.exit) {
 				mng.stationCashierScript.RemoveClient (this);
+				if (currentTable) {
+					currentTable.available = true;
+					currentTable.ReleaseChair (chairTransform);
+				}
 				Exit ();
 			}
 		}

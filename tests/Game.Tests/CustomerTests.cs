@@ -7,63 +7,23 @@ using static TestKit;
 
 public class CustomerTests
 {
-	static void Buy(string tab, int k)
+	/// <summary>Serving's shop with a table for two and both chairs.</summary>
+	static Manager Furnished(float freshness = 100)
 	{
-		Cmd("call Store/Tabs/Tab" + tab + " Tab SelectTab");
-		Cmd("call Store/Content/" + tab + "/" + (tab == "Drinks" ? "StoreSlotCoffee" : "StoreSlot") + "(Clone)#" + k + " StoreSlot Click");
-		Cmd("call Store/Detail/Buy BuyItem Buy");
-	}
-
-	static void Drop(float x, float z)
-	{
-		Cmd("wait 0.5");
-		Cmd("point Grid " + x + " 0 " + z);
-		Cmd("click");
-		Cmd("gui OK");
-	}
-
-	/// <summary>A station with grinder, brewer and airpot, a table for two with both chairs, Regular Coffee on the menu,
-	/// one hired employee. The airpot is filled as a brew leaves it (brewing needs delivered beans).</summary>
-	static Manager Shop(float freshness = 100)
-	{
-		Manager mng = EnterGame();
-		Cmd("call Manager NotificationScreen ClickSecondary");
-		Buy("Stations", 0); Drop(4.5f, 2.5f);
-		Buy("Items", 0); Drop(2.5f, 5.5f);
-		Buy("Items", 2); Drop(1.5f, 5.5f);
-		Buy("Items", 2); Drop(3.5f, 5.5f);
+		Manager mng = Serving(freshness);
+		Place(0, 2.5f, 5.5f);
+		Place(2, 1.5f, 5.5f);
+		Place(2, 3.5f, 5.5f);
 		Cmd("call MainUI MainUIController SetNormal");
-		Buy("Machines", 0); Buy("Machines", 1); Buy("Machines", 2);
-		Buy("Drinks", 0);
-		Cmd("call Store Store showEmployeeSearch");
-		Cmd("call Hire HireController Interview");
-		Cmd("call Hire HireController Hire");
-		MachineController pot = mng.stationConfig.airpotControllers[0];
-		pot.remainingCoffee = 20;
-		pot.freshness = freshness;
-		pot.coffeeQuality = 80;
 		return mng;
 	}
 
 	/// <summary>Opens with the spawner held back; customers come only through Come.</summary>
 	static Manager Quiet(float freshness = 100)
 	{
-		Manager mng = Shop(freshness);
-		mng.savingMng.activeProfile.acknowledgePrice = true;
-		Cmd("set Spawner Spawner customersInShopLimit -1");
-		Cmd("call MainUI MainUIController Open");
+		Manager mng = Furnished(freshness);
+		OpenQuiet();
 		return mng;
-	}
-
-	/// <summary>A customer from the spawner's prefab at the spawner, as Spawner makes one.</summary>
-	static Client Come(string name, string favorite = "RegularCoffee")
-	{
-		Spawner s = Get<Spawner>("Spawner");
-		Client c = Object.Instantiate(s.clientMale[0], s.transform.position, s.transform.rotation).GetComponent<Client>();
-		c.name = name;
-		c.favoriteDrink = new CommonObjects.AssetTuple(favorite, favorite);
-		Get<Manager>("Manager").clients++;
-		return c;
 	}
 
 	static string Line(Manager mng) { return string.Join(",", mng.stationCashierScript.clients.Select(c => c.name + "#" + c.queue)); }
@@ -73,15 +33,9 @@ public class CustomerTests
 	[Fact]
 	public void J29_CustomersQueueOrderPaySitLeaveAndReview()
 	{
-		Manager mng = Shop();
+		Manager mng = Furnished();
 		Buy("Food", 0);
-		Cmd("point FoodDisplay");
-		Cmd("click");
-		Cmd("wait 0.2");
-		Cmd("point FoodSlot0/AddFoodButton");
-		Cmd("click");
-		Cmd("wait 0.1");
-		Cmd("call FoodItemManagerControllerUI(Clone) FoodItemManagerControllerUI Assign");
+		StockSlot(0);
 		Cmd("call FoodDisplay FoodDisplayManager GoBack");
 		// a delivered crate in use (deliveries are the supplies' job)
 		mng.foodOrders.Add(new Manager.FoodCrate("Chocolate Cookies", "ChocolateCookies", "", 0, null, 70, 10, 1, 100, 10, true));
@@ -99,7 +53,7 @@ public class CustomerTests
 
 		RunUntil(() => mng.totalDrinks == 1, 10);
 		Assert.Contains("800 $bucks for a drink", Screen("Dialog"));
-		Cmd("call Manager NotificationScreen ClickPrimary");
+		Ok();
 		Assert.Equal(money + 800, mng.money);
 		Assert.Equal(19, mng.stationConfig.airpotControllers[0].remainingCoffee);
 		Assert.Equal("Drink", line[0].holdingItem);
@@ -112,7 +66,7 @@ public class CustomerTests
 
 		RunUntil(() => !mng.timeRunning, 300);
 		Assert.Contains("Speed", Screen("Dialog"));
-		Cmd("call Manager NotificationScreen ClickPrimary");
+		Ok();
 		Assert.True(line[0] == null);
 		RunUntil(() => mng.totalFood == 1, 400);
 		Assert.Equal(9, mng.remainingFood);
@@ -174,6 +128,18 @@ public class CustomerTests
 		RunUntil(() => Customers().Length == 0, 20);
 		Assert.Equal(money, mng.money);
 		Assert.Equal(0, mng.totalDrinks);
+	}
+
+	[Fact]
+	public void ClosingFreesTheTableOfASeatedCustomer()
+	{
+		Quiet();
+		Client a = Come("A");
+		RunUntil(() => a.currentState == Client.state.table, 30);
+		Table t = a.currentTable;
+		Cmd("call MainUI MainUIController Close");
+		Assert.True(t.available);
+		Assert.DoesNotContain(true, t.usedChairs);
 	}
 
 	[Fact]

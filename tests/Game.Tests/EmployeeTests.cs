@@ -6,30 +6,6 @@ using static TestKit;
 
 public class EmployeeTests
 {
-	/// <summary>The new shop, tutorial skipped, with the starter station (two spawn points: cashier, brewer) placed.</summary>
-	static EmployeeManager Shop()
-	{
-		Manager mng = EnterGame();
-		Cmd("call Manager NotificationScreen ClickSecondary");
-		Cmd("call Store/Tabs/TabStations Tab SelectTab");
-		Cmd("call Store/Content/Stations/StoreSlot(Clone)#0 StoreSlot Click");
-		Cmd("call Store/Detail/Buy BuyItem Buy");
-		Cmd("wait 0.5");
-		Cmd("point Grid 4.5 0 2.5");
-		Cmd("click");
-		Cmd("gui OK");
-		Cmd("call MainUI MainUIController SetNormal");
-		return mng.employeeMng;
-	}
-
-	static void Hire(int budget)
-	{
-		Cmd("call Store Store showEmployeeSearch");
-		Cmd("set Hire/Step1/Budget Slider value " + budget);
-		Cmd("call Hire HireController Interview");
-		Cmd("call Hire HireController Hire");
-	}
-
 	static void Card(int k, string action)
 	{
 		Cmd("call Store Store Show");
@@ -52,7 +28,7 @@ public class EmployeeTests
 	[Fact]
 	public void J26_InterviewForABudgetThenHireOne()
 	{
-		EmployeeManager em = Shop();
+		EmployeeManager em = Shop(station: true).employeeMng;
 		Cmd("call Store Store showEmployeeSearch");
 		Cmd("set Hire/Step1/Budget Slider value 1");
 		Cmd("call Hire HireController Interview");
@@ -71,13 +47,12 @@ public class EmployeeTests
 	[Fact]
 	public void J27_AssignUnassignFireFromCardsAndContextMenu_SalariesAtMonthEnd()
 	{
-		EmployeeManager em = Shop();
-		Hire(0);
-		Hire(0);
+		EmployeeManager em = Shop(station: true).employeeMng;
+		Hire(2);
 		EmployeeManager.Employee a = em.employeesStats[0], b = em.employeesStats[1];
 		GameObject avatarA = em.employees[0].gameObject;
 		Card(0, "Unassign");
-		Cmd("call Manager NotificationScreen ClickPrimary");
+		Ok();
 		Assert.True(a.unassigned);
 		Assert.True(avatarA == null);
 		Assert.Equal("Unassigned", Screen("Store/Content/Employees/EmployeeControlsUI(Clone)#0/State"));
@@ -86,7 +61,7 @@ public class EmployeeTests
 		ContextMenu(em.employees[1]);
 		Assert.True(Commands.Find("EmployeeContextMenu").activeSelf);
 		Cmd("call EmployeeContextMenu EmployeeContextMenuUI Fire");
-		Cmd("call Manager NotificationScreen ClickPrimary");
+		Ok();
 		Assert.Equal(new[] { a }, em.employeesStats);
 		Assert.DoesNotContain(b, em.employees.Select(e => e.stats));
 		Cmd("point none");
@@ -98,8 +73,8 @@ public class EmployeeTests
 	[Fact]
 	public void J28_TrainFromTheContextMenu_StatsRiseAfterTheCourse_LevelUpPopup()
 	{
-		EmployeeManager em = Shop();
-		Hire(0);
+		EmployeeManager em = Shop(station: true).employeeMng;
+		Hire();
 		EmployeeManager.Employee e = em.employeesStats[0];
 		e.barista = 195 - e.service - e.speed;
 		ContextMenu(em.employees[0]);
@@ -129,10 +104,8 @@ public class EmployeeTests
 	[Fact]
 	public void FullStationLeavesANewHireUnassigned()
 	{
-		EmployeeManager em = Shop();
-		Hire(0);
-		Hire(0);
-		Hire(0);
+		EmployeeManager em = Shop(station: true).employeeMng;
+		Hire(3);
 		Assert.True(em.employeesStats[2].unassigned);
 		Assert.Null(em.employees[2]);
 		Assert.Equal(2, Mng.activeStation.FindChild("Employees").childCount);
@@ -141,12 +114,10 @@ public class EmployeeTests
 	[Fact]
 	public void FiringKeepsTheTwoListsAligned()
 	{
-		EmployeeManager em = Shop();
-		Hire(0);
-		Hire(0);
-		Hire(0);
+		EmployeeManager em = Shop(station: true).employeeMng;
+		Hire(3);
 		Card(0, "Fire");
-		Cmd("call Manager NotificationScreen ClickPrimary");
+		Ok();
 		Assert.Equal(2, em.employees.Count);
 		Assert.Same(em.employeesStats[0], em.employees[0].stats);
 		Assert.Null(em.employees[1]);
@@ -155,13 +126,12 @@ public class EmployeeTests
 	[Fact]
 	public void TheCashierEmployeeIsTheCashiersCashierEmp()
 	{
-		EmployeeManager em = Shop();
-		Hire(0);
-		Hire(0);
+		EmployeeManager em = Shop(station: true).employeeMng;
+		Hire(2);
 		Cashier cashier = Mng.stationCashierScript;
 		Assert.Same(em.employees[0], cashier.cashierEmp);
 		Card(0, "Unassign");
-		Cmd("call Manager NotificationScreen ClickPrimary");
+		Ok();
 		Assert.Null(cashier.cashierEmp);
 		Card(0, "Assign");
 		Assert.Same(em.employees[0], cashier.cashierEmp);
@@ -171,8 +141,8 @@ public class EmployeeTests
 	[Fact]
 	public void ACourseFinishesOnlyAfterItsTime()
 	{
-		EmployeeManager em = Shop();
-		Hire(0);
+		EmployeeManager em = Shop(station: true).employeeMng;
+		Hire();
 		EmployeeManager.Employee e = em.employeesStats[0];
 		int barista = e.barista;
 		Card(0, "Train");

@@ -6,79 +6,30 @@ using static TestKit;
 
 public class MachineTests
 {
-	static Manager Shop(bool station = true)
-	{
-		Manager mng = EnterGame();
-		Cmd("call Manager NotificationScreen ClickSecondary");
-		if (station)
-			Station();
-		return mng;
-	}
-
-	static void Station()
-	{
-		Cmd("call Store/Tabs/TabStations Tab SelectTab");
-		Cmd("call Store/Content/Stations/StoreSlot(Clone)#0 StoreSlot Click");
-		Cmd("call Store/Detail/Buy BuyItem Buy");
-		Cmd("wait 0.5");
-		Cmd("point Grid 4.5 0 2.5");
-		Cmd("click");
-		Cmd("gui OK");
-		Cmd("call MainUI MainUIController SetNormal");
-	}
-
-	/// <summary>Machines tab: 0 grinder, 1 brewer, 2 airpot, 3 espresso.</summary>
-	static void Buy(int k)
-	{
-		Cmd("call Store/Tabs/TabMachines Tab SelectTab");
-		Cmd("call Store/Content/Machines/StoreSlot(Clone)#" + k + " StoreSlot Click");
-		Cmd("call Store/Detail/Buy BuyItem Buy");
-	}
-
-	/// <summary>Orders a bean batch, waits for the delivery and opens its assignment screen.</summary>
-	static void Beans()
-	{
-		Cmd("call MainUI MainUIController Play");
-		Cmd("call MainUI MainUIController ShowManagerSupply");
-		Cmd("call ManagerMenu/MenuSupply/Supply SupplyMenuController OrderCoffee");
-		Cmd("call BeanControllerUI(Clone)#1 BeanControllerUI BuyCoffee 1");
-		Cmd("call SupplyMenu SupplyScreenController Close");
-		Cmd("wait 31");
-		Cmd("call ManagerMenu/MenuSupply/Supply SupplyMenuController CreateItems 0");
-		Cmd("call BatchControllerUI(Clone) BatchControllerUI Assign");
-	}
-
 	/// <summary>A station with grinder, brewer and two airpots; the brewing screen open with both airpots chosen.</summary>
 	static Manager Ready(bool staff = true, bool coffee = true, bool beans = true)
 	{
-		Manager mng = Shop();
-		Buy(0); Buy(1); Buy(2); Buy(2);
+		Manager mng = Shop(station: true);
+		BuyMachines(0, 1, 2, 2);
 		if (coffee)
-		{
-			Cmd("call Store/Tabs/TabDrinks Tab SelectTab");
-			Cmd("call Store/Content/Drinks/StoreSlotCoffee(Clone)#0 StoreSlot Click");
-			Cmd("call Store/Detail/Buy BuyItem Buy");
-		}
+			Buy("Drinks", 0);
 		if (staff)
-		{
-			Cmd("call Store Store showEmployeeSearch");
-			Cmd("call Hire HireController Interview");
-			Cmd("call Hire HireController Hire");
-		}
+			Hire();
 		Cmd("call Store Store Hide");
 		if (beans)
-		{
-			Beans();
-			Cmd("call AssignMachineControllerUI(Clone) AssignMachineControllerUI Assign");
-			Cmd("call AssignMachinesMenu AssignMachineController Close");
-			Cmd("call ManagerMenu ManagerMenuController Close");
-			Cmd("wait 0.5");
-		}
-		Cmd("point Brewer1(Clone)");
-		Cmd("click");
-		Cmd("wait 0.1");
+			BrewerBeans();
+		OpenBrewer();
 		Cmd("call AirpotControllerUI(Clone)#0 AirpotControllerUI Unselected");
 		Cmd("call AirpotControllerUI(Clone)#1 AirpotControllerUI Unselected");
+		return mng;
+	}
+
+	/// <summary>Ready, brewed, and the brewing time run: both airpots full.</summary>
+	static Manager Brewed()
+	{
+		Manager mng = Ready();
+		Cmd("call BrewerMenu BrewingController Brew");
+		Cmd("wait 31");
 		return mng;
 	}
 
@@ -87,8 +38,8 @@ public class MachineTests
 	[Fact]
 	public void J12_BoughtMachinesGoIntoFreeSlots()
 	{
-		Manager mng = Shop();
-		Buy(1); Buy(2);
+		Manager mng = Shop(station: true);
+		BuyMachines(1, 2);
 		Assert.Equal(40000 - 10000 - 4000 - 1000, mng.money);
 		Assert.Equal("BrewerSlot0", Commands.Find("Brewer1(Clone)").transform.parent.name);
 		Assert.Equal("Basic Brewer", mng.stationConfig.brewerControllers.Single().activeMachine.name);
@@ -98,8 +49,8 @@ public class MachineTests
 	[Fact]
 	public void J13_FullTypeIsReplacedAndTheOldMachineStored()
 	{
-		Manager mng = Shop();
-		Buy(1); Buy(1);
+		Manager mng = Shop(station: true);
+		BuyMachines(1, 1);
 		Assert.Equal(Enumerators.overScreen.MachineReplace, mng.activeScreen);
 		Assert.Contains("Basic Brewer\nIdle", Screen("MachineReplace"));
 		Cmd("call MachineReplaceControllerUI(Clone) MachineReplaceControllerUI Replace");
@@ -111,8 +62,8 @@ public class MachineTests
 	[Fact]
 	public void J14_WorkstationListsMachinesAndStoresOne()
 	{
-		Manager mng = Shop();
-		Buy(1); Buy(2);
+		Manager mng = Shop(station: true);
+		BuyMachines(1, 2);
 		Cmd("call Store Store Hide");
 		Cmd("call MainUI/Bottom/WorkstationButton WorkstationButton OpenWorkstation");
 		Assert.Equal("Basic Brewer\nIdle\nBasic Airpot\nIdle", Screen("Workstation"));
@@ -125,9 +76,9 @@ public class MachineTests
 	[Fact]
 	public void J16_StoredMachineIsInstalledOrSold()
 	{
-		Manager mng = Shop(false);
-		Buy(2); Buy(2);
-		Station();
+		Manager mng = Shop();
+		BuyMachines(2, 2);
+		PlaceStation();
 		Cmd("call Store Store Hide");
 		Cmd("call MainUI MainUIController ShowManager");
 		Cmd("call ManagerMenu/Sections ManagerSectionController ShowMachines");
@@ -143,8 +94,8 @@ public class MachineTests
 	[Fact]
 	public void J23_BatchIsAssignedToBrewerAndEspressoMachine()
 	{
-		Manager mng = Shop();
-		Buy(1); Buy(3);
+		Manager mng = Shop(station: true);
+		BuyMachines(1, 3);
 		Cmd("call Store Store Hide");
 		Beans();
 		Assert.Equal("Basic Brewer\nBasic Espresso", Screen("AssignMachinesMenu"));
@@ -172,7 +123,7 @@ public class MachineTests
 		Assert.StartsWith("20/20\n20/20\n", Screen("BrewerMenu"));
 		Assert.Equal(40, mng.remainingRegular);
 		Cmd("call AirpotControllerUI(Clone)#0 AirpotControllerUI Used");
-		Cmd("call Manager NotificationScreen ClickPrimary");
+		Ok();
 		Assert.Equal(20, mng.remainingRegular);
 		Assert.False(Airpot(mng, 0).active);
 	}
@@ -203,9 +154,7 @@ public class MachineTests
 	[Fact]
 	public void ConsumedCoffeeLowersTheAirpotAndCarriesItsFreshnessAndQuality()
 	{
-		Manager mng = Ready();
-		Cmd("call BrewerMenu BrewingController Brew");
-		Cmd("wait 31");
+		Manager mng = Brewed();
 		Airpot(mng, 1).DropCoffee();
 		float fresh = Airpot(mng, 0).freshness;
 		mng.ChargeDrink(mng.menuDrinks.Single(), mng.transform, out bool served, out float freshness, out int quality);
@@ -218,9 +167,7 @@ public class MachineTests
 	[Fact]
 	public void FreshnessFallsWithTime()
 	{
-		Manager mng = Ready();
-		Cmd("call BrewerMenu BrewingController Brew");
-		Cmd("wait 31");
+		Manager mng = Brewed();
 		float fresh = Airpot(mng, 0).freshness;
 		Cmd("wait 10");
 		Assert.Equal(fresh - 10 * mng.freshnessRate, Airpot(mng, 0).freshness, 1);

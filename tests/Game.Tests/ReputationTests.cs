@@ -7,55 +7,13 @@ using static TestKit;
 
 public class ReputationTests
 {
-	/// <summary>In the new shop with the tutorial skipped and time running.</summary>
-	static Manager Shop()
+	/// <summary>Serving's shop open with the spawner held back, and one customer on the way to the counter.</summary>
+	static Manager OneCustomer()
 	{
-		Manager mng = EnterGame();
-		Cmd("call Manager NotificationScreen ClickSecondary");
-		Cmd("call MainUI MainUIController Play");
+		Manager mng = Serving();
+		OpenQuiet();
+		Come("A");
 		return mng;
-	}
-
-	static void Buy(string tab, int k)
-	{
-		Cmd("call Store/Tabs/Tab" + tab + " Tab SelectTab");
-		Cmd("call Store/Content/" + tab + "/" + (tab == "Drinks" ? "StoreSlotCoffee" : "StoreSlot") + "(Clone)#" + k + " StoreSlot Click");
-		Cmd("call Store/Detail/Buy BuyItem Buy");
-	}
-
-	/// <summary>A station with grinder, brewer and a full airpot, Regular Coffee, one employee; open, the spawner held back.</summary>
-	static Manager Serving()
-	{
-		Manager mng = Shop();
-		Buy("Stations", 0);
-		Cmd("wait 0.5");
-		Cmd("point Grid 4.5 0 2.5");
-		Cmd("click");
-		Cmd("gui OK");
-		Cmd("call MainUI MainUIController SetNormal");
-		Buy("Machines", 0); Buy("Machines", 1); Buy("Machines", 2);
-		Buy("Drinks", 0);
-		Cmd("call Store Store showEmployeeSearch");
-		Cmd("call Hire HireController Interview");
-		Cmd("call Hire HireController Hire");
-		MachineController pot = mng.stationConfig.airpotControllers[0];
-		pot.remainingCoffee = 20; pot.freshness = 100; pot.coffeeQuality = 80;
-		mng.savingMng.activeProfile.acknowledgePrice = true;
-		Cmd("set Spawner Spawner customersInShopLimit -1");
-		Cmd("call MainUI MainUIController Open");
-		Spawner s = Get<Spawner>("Spawner");
-		Client c = Object.Instantiate(s.clientMale[0], s.transform.position, s.transform.rotation).GetComponent<Client>();
-		c.favoriteDrink = new CommonObjects.AssetTuple("RegularCoffee", "Regular Coffee");
-		mng.clients++;
-		return mng;
-	}
-
-	/// <summary>The Manager menu at a section, its first-time hint dismissed.</summary>
-	static void Manage(string section)
-	{
-		Cmd("call MainUI MainUIController ShowManager");
-		Cmd("call Manager NotificationScreen ClickPrimary");
-		Cmd("call ManagerMenu/Sections ManagerSectionController Show" + section);
 	}
 
 	static bool Effect(string name) { return Commands.Find("Game Camera/" + name).activeSelf; }
@@ -63,12 +21,12 @@ public class ReputationTests
 	[Fact]
 	public void J32_RandomEventsArriveAndAreAcceptedOrDeclined()
 	{
-		Manager mng = Shop();
+		Manager mng = Shop(play: true);
 		Cmd("set Manager RandomEvents nextRandom 1");
 		Cmd("wait 1.1");
 		Assert.False(mng.timeRunning);
 		Assert.EndsWith("comes at a price\nPay 5k\nNot now", Screen("Dialog"));
-		Cmd("call Manager NotificationScreen ClickPrimary");
+		Ok();
 		Assert.Equal(35000, mng.money);
 		Assert.Single(mng.availableDrinks);
 		Assert.True(mng.timeRunning);
@@ -83,14 +41,14 @@ public class ReputationTests
 	[Fact]
 	public void J33_InvitedShopWinsTheAwardsCeremony()
 	{
-		Manager mng = Shop();
+		Manager mng = Shop(play: true);
 		Cmd("set Manager Manager repProgress 5500");
 		Cmd("set Manager Manager month 6");
 		Cmd("set Manager Manager week 4");
 		Cmd("call MainUI MainUIController ChangeTime 2");
 		Cmd("wait 16");
 		Assert.StartsWith("You have been invited to the Du Latte Coffee Shop Awards", Screen("Dialog"));
-		Cmd("call Manager NotificationScreen ClickPrimary");
+		Ok();
 		Cmd("set Manager Manager week 4");
 		Cmd("wait 16");
 		Assert.Equal(8, mng.month);
@@ -115,13 +73,13 @@ public class ReputationTests
 	[Fact]
 	public void J34_TrendingDrinkSeasonAndTopSellers()
 	{
-		Manager mng = Serving();
+		Manager mng = OneCustomer();
 		RunUntil(() => mng.totalDrinks == 1);
 		Cmd("set Manager Trending nextTrending 0.1");
 		Cmd("wait 0.2");
 		string trend = mng.trendingMng.trendingDrink.name;
 		Assert.Contains("<b>" + trend + "</b>", Screen("Dialog"));
-		Cmd("call Manager NotificationScreen ClickPrimary");
+		Ok();
 		Manage("Trending");
 		Assert.Equal("Winter\nCold outside: hot drinks sell.\n" + trend + "\n1.Regular Coffee", Screen("ManagerMenu/Trending"));
 		Cmd("set Manager Trending trendingDuration 0.1");
@@ -133,7 +91,7 @@ public class ReputationTests
 	[Fact]
 	public void TrendingAndInSeasonDrinksCarryMoreReputationThanOutOfSeason()
 	{
-		Manager mng = Shop();
+		Manager mng = Shop(play: true);
 		foreach (string id in new[] { "RegularCoffee", "HotChocolate", "IcedLatte", "Espresso" })
 			mng.BuyDrink(mng.storeRef.drinks.Find(d => d.assetId == id));
 		mng.trendingMng.trendingDrink = new CommonObjects.AssetTuple("Espresso", "Espresso");
@@ -148,7 +106,7 @@ public class ReputationTests
 	[Fact]
 	public void J35_MarketingCampaignOfEachTierRaisesTheBoost()
 	{
-		Manager mng = Shop();
+		Manager mng = Shop(play: true);
 		Manage("Marketing");
 		Assert.Equal("You haven't unlocked Basic Marketing. Level 2 required.", Screen("ManagerMenu/Marketing"));
 		Cmd("set Manager Manager currentLevel 5");
@@ -167,7 +125,7 @@ public class ReputationTests
 	[Fact]
 	public void CampaignRunsOutAfterItsTime()
 	{
-		Manager mng = Shop();
+		Manager mng = Shop(play: true);
 		Cmd("set Manager Manager currentLevel 1");
 		Manage("Marketing");
 		Cmd("call MarketingControllerUI(Clone)#0 MarketingControllerUI Buy");
@@ -186,7 +144,7 @@ public class ReputationTests
 	[Fact]
 	public void J36_ObjectivesCompleteAndTheMissionUnlocksTheCityShop()
 	{
-		Manager mng = Serving();
+		Manager mng = OneCustomer();
 		Assert.True(mng.soundMng.sounds[6].isPlaying);
 		RunUntil(() => Screen("MainUI/Top/Mission").EndsWith("Order coffee beans"), 20);
 		foreach (string o in objectives) Cmd("call Manager Manager CheckIsMissionCompleted " + o);
@@ -202,7 +160,7 @@ public class ReputationTests
 	[Fact]
 	public void CompletedMissionPaysOnce()
 	{
-		Manager mng = Shop();
+		Manager mng = Shop(play: true);
 		string[] first = { "BuyItem 1 Workstation1", "HireEmployee 1", "BuyMachineType 0 Grinder", "BuyMachineType 0 Brewer", "BuyMachineType 0 Airpot", "ResearchDrink 0 RegularCoffee" };
 		foreach (string o in first.Concat(objectives).Concat(objectives)) Cmd("call Manager Manager CheckIsMissionCompleted " + o);
 		Assert.Single(mng.savingMng.activeProfile.unlockedShops, s => s == Enumerators.CoffeeShops.CityShop);
@@ -213,7 +171,7 @@ public class ReputationTests
 	[Fact]
 	public void J37_ServedReviewerRaisesReputationLevelAndBoostWithSoundAndEffect()
 	{
-		Manager mng = Serving();
+		Manager mng = OneCustomer();
 		Cmd("set Manager Manager levelProgress 199.9");
 		Cmd("set Manager Manager repProgress 99.9");
 		GameObject.FindGameObjectsWithTag("Client")[0].GetComponent<Client>().review = true;
@@ -223,14 +181,14 @@ public class ReputationTests
 		Assert.True(mng.soundMng.sounds[1].isPlaying && mng.soundMng.sounds[2].isPlaying);
 		Assert.StartsWith("Your reputation has increased!", Screen("Dialog"));
 		Assert.True(Effect("LevelUp"));
-		Cmd("call Manager NotificationScreen ClickPrimary");
+		Ok();
 		Assert.False(Effect("LevelUp"));
 		Assert.Equal("Level 2", Screen("MainUI/Top/Level"));
 		Cmd("call Store/Tabs/TabDrinks Tab SelectTab");
 		Assert.StartsWith("Regular Co..\nOwned\nEspresso\n$1500\nAmericano\n$2000\nIced Latte\n$2500\nGreen Tea\n$1000\nPumpkin La..\n$3000\nLevel 3", Screen("Store/Content/Drinks"));
 		Cmd("call MainUI MainUIController Play");
 		RunUntil(() => Screen("Dialog").Contains("Speed"), 30);
-		Cmd("call Manager NotificationScreen ClickPrimary");
+		Ok();
 		Assert.InRange(mng.boost, 64, 80);
 		Assert.Equal(mng.boost.ToString(), Screen("MainUI/Top/Boost"));
 	}

@@ -9,13 +9,6 @@ public class StartTests
 {
 	static SavingSystem Saves() { return Get<SavingSystem>("ProfileSystem"); }
 
-	static void NewSlot(int k)
-	{
-		Cmd("call ProfileSystem ProfileManager ShowProfiles");
-		Cmd("call EmptySaveSlot(Clone)#" + k + " EmptySaveSlotUI Click");
-		Cmd("wait 1");
-	}
-
 	[Fact]
 	public void J1_EmptySlotCreatesTheProfileAndOpensTheMap()
 	{
@@ -90,9 +83,7 @@ public class StartTests
 		Assert.Equal("Slot 1\nBean There\nSlot 2\nSlot 3", Screen("Saves"));
 		Cmd("call SaveSlot(Clone)/Content SaveSlotUI Click");
 		Cmd("wait 1");
-		Cmd("call StarterShop LocationPoint Select");
-		Cmd("call LocationSelector LocationSelector Play");
-		Manager mng = WaitForGame();
+		Manager mng = PlayStarter();
 		Assert.Equal("Bean There", mng.savingMng.activeCoffeeShop.coffeeShopName);
 		Assert.False(mng.showWelcome);
 		Assert.Equal("Bean There", GameObject.FindGameObjectWithTag("CoffeeName").GetComponent<TextMesh>().text);

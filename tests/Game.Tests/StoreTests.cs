@@ -6,35 +6,21 @@ using static TestKit;
 
 public class StoreTests
 {
-	/// <summary>In the new shop with the tutorial skipped.</summary>
-	static Manager Shop()
-	{
-		Manager mng = EnterGame();
-		Cmd("call Manager NotificationScreen ClickSecondary");
-		return mng;
-	}
-
-	static void Buy(string tab, int k)
-	{
-		Cmd("call Store/Tabs/Tab" + tab + " Tab SelectTab");
-		Cmd("call Store/Content/" + tab + "/" + (tab == "Drinks" ? "StoreSlotCoffee" : "StoreSlot") + "(Clone)#" + k + " StoreSlot Click");
-		Cmd("call Store/Detail/Buy BuyItem Buy");
-	}
-
-	/// <summary>The held item goes over cell (x, z) of the floor, is dropped there and confirmed.</summary>
-	static void Drop(float x, float z)
-	{
-		Cmd("wait 0.5");
-		Cmd("point Grid " + x + " 0 " + z);
-		Cmd("click");
-		Cmd("gui OK");
-	}
-
-	/// <summary>Points at a placed item and clicks it (in edit mode: picks it up).</summary>
-	static void Pick(string obj)
+	/// <summary>Points at a placed item and clicks it (in edit mode: picks it up); then the drag option (Store, Sell) if given.</summary>
+	static void Pick(string obj, string option = null)
 	{
 		Cmd("point " + obj);
 		Cmd("click");
+		if (option != null)
+			Cmd("call DragOptions DragItemOptionsController " + option);
+	}
+
+	/// <summary>Out of edit mode, the Manager menu's stored items.</summary>
+	static void StoredItems()
+	{
+		Cmd("call MainUI MainUIController SetNormal");
+		Cmd("call MainUI MainUIController ShowManager");
+		Cmd("call ManagerMenu/Sections ManagerSectionController ShowItems");
 	}
 
 	static GameObject Placed(string id) { return Commands.Find(id + "(Clone)"); }
@@ -50,7 +36,7 @@ public class StoreTests
 		Cmd("call Store Store NextItems");
 		Assert.True(Active("Store/PrevArrow"));
 		Cmd("call Manager Manager ModifyRep 1000");
-		Cmd("call Manager NotificationScreen ClickPrimary");
+		Ok();
 		Cmd("call Store/Tabs/TabStations Tab SelectTab");
 		Assert.Equal("Starter St..\n$10000\nPro Statio..\n$25000", Screen("Store/Content/Stations"));
 		Assert.True(Active("Store/Content/Stations/StoreSlot(Clone)#1/New"));
@@ -84,10 +70,8 @@ public class StoreTests
 	public void J10_PlacedTableGetsTheChairPutBesideIt()
 	{
 		Manager mng = Shop();
-		Buy("Items", 0);
-		Drop(2.5f, 5.5f);
-		Buy("Items", 2);
-		Drop(1.5f, 5.5f);
+		Place(0, 2.5f, 5.5f);
+		Place(2, 1.5f, 5.5f);
 		Table table = Placed("Table1").GetComponentInChildren<Table>();
 		Assert.Equal(Placed("Chair1").transform, table.chairs.Single());
 		Assert.Same(table.transform.parent.gameObject, mng.GetTable(1));
@@ -98,10 +82,8 @@ public class StoreTests
 	public void UsedCellRefusesADrop()
 	{
 		Manager mng = Shop();
-		Buy("Items", 4);
-		Drop(1.5f, 1.5f);
-		Buy("Items", 4);
-		Drop(1.5f, 1.5f);
+		Place(4, 1.5f, 1.5f);
+		Place(4, 1.5f, 1.5f);
 		Assert.Single(mng.activeItems);
 		Assert.True(mng.GridHasActiveItem());
 	}
@@ -110,10 +92,8 @@ public class StoreTests
 	public void J11_EditModeMovesRotatesStoresAndSellsItems()
 	{
 		Manager mng = Shop();
-		Buy("Items", 4);
-		Drop(1.5f, 1.5f);
-		Buy("Items", 0);
-		Drop(5.5f, 5.5f);
+		Place(4, 1.5f, 1.5f);
+		Place(0, 5.5f, 5.5f);
 		Cmd("call MainUI MainUIController SetNormal");
 		Assert.Equal(Enumerators.overScreen.None, mng.activeScreen);
 		Cmd("call MainUI MainUIController SetEdit");
@@ -122,12 +102,10 @@ public class StoreTests
 		Drop(7.5f, 1.5f);
 		Assert.Equal(new Vector3(7.5f, 0, 1.5f), Placed("Plant1").transform.position);
 		Assert.Equal(90, Placed("Plant1").transform.eulerAngles.y);
-		Pick("Plant1(Clone)");
-		Cmd("call DragOptions DragItemOptionsController Store");
+		Pick("Plant1(Clone)", "Store");
 		Assert.Equal(1, mng.storedItems.Single(g => g.item.assetId == "Plant1").count);
 		float money = mng.money;
-		Pick("Table1(Clone)");
-		Cmd("call DragOptions DragItemOptionsController Sell");
+		Pick("Table1(Clone)", "Sell");
 		Assert.Equal(money + 350, mng.money);
 		Assert.Empty(mng.activeItems);
 		Assert.Empty(mng.tables);
@@ -137,24 +115,16 @@ public class StoreTests
 	public void J15_StoredItemIsPlacedBackOrSold()
 	{
 		Manager mng = Shop();
-		Buy("Items", 0);
-		Drop(2.5f, 2.5f);
-		Buy("Items", 4);
-		Drop(6.5f, 2.5f);
-		Pick("Table1(Clone)");
-		Cmd("call DragOptions DragItemOptionsController Store");
-		Pick("Plant1(Clone)");
-		Cmd("call DragOptions DragItemOptionsController Store");
-		Cmd("call MainUI MainUIController SetNormal");
-		Cmd("call MainUI MainUIController ShowManager");
-		Cmd("call ManagerMenu/Sections ManagerSectionController ShowItems");
+		Place(0, 2.5f, 2.5f);
+		Place(4, 6.5f, 2.5f);
+		Pick("Table1(Clone)", "Store");
+		Pick("Plant1(Clone)", "Store");
+		StoredItems();
 		Assert.Equal("Small Table\nA table for two.\n1\nPotted Plant\nA green plant for a corner.\n1", Screen("ManagerMenu/Items"));
 		Cmd("call ItemControllerUI(Clone)#0 ItemControllerUI Place false");
 		Drop(4.5f, 5.5f);
 		Assert.Same(Placed("Table1"), mng.GetTable(0));
-		Cmd("call MainUI MainUIController SetNormal");
-		Cmd("call MainUI MainUIController ShowManager");
-		Cmd("call ManagerMenu/Sections ManagerSectionController ShowItems");
+		StoredItems();
 		float money = mng.money;
 		Cmd("call ItemControllerUI(Clone) ItemControllerUI Sell");
 		Assert.Equal(money + 210, mng.money);
@@ -195,17 +165,17 @@ public class StoreTests
 		Buy("Drinks", 0);
 		Buy("Drinks", 1);
 		Cmd("call MainUI MainUIController ShowManager");
-		Cmd("call Manager NotificationScreen ClickPrimary");
+		Ok();
 		Assert.EndsWith("Using Normal Menu", Screen("ManagerMenu/MenuSupply/Drinks"));
 		Cmd("call DrinkControllerNewMenuUI(Clone)#0 DrinkControllerNewMenuUI RemoveFromMenu");
 		Assert.Equal("RegularCoffee", mng.menuDrinks.Single().assetId);
 		Cmd("call ManagerMenu/MenuSupply/Drinks DrinksMenuController AddDrinks");
-		Cmd("call Manager NotificationScreen ClickPrimary");
+		Ok();
 		Cmd("call AddDrinksMenu/Panel/DrinkControllerUI(Clone) DrinkControllerUI Add");
 		Assert.Equal(2, mng.menuDrinks.Count);
 		Cmd("call AddDrinksMenu AddDrinksController Close");
 		Cmd("call ManagerMenu/MenuSupply/Drinks DrinksMenuController ClickManageMenu");
-		Cmd("call Manager NotificationScreen ClickPrimary");
+		Ok();
 		string season = mng.currentSeason.ToString();
 		Cmd("call MenuManage/" + season + "/Button EditCreateMenuButton EditMenu");
 		Cmd("call ManagerMenu/MenuSupply/Drinks DrinksMenuController AddDrinks");

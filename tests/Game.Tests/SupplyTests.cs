@@ -8,41 +8,13 @@ public class SupplyTests
 {
 	const string Supply = "ManagerMenu/MenuSupply/Supply";
 
-	/// <summary>In the new shop, tutorial skipped, time running.</summary>
-	static Manager Shop()
-	{
-		Manager mng = EnterGame();
-		Cmd("call Manager NotificationScreen ClickSecondary");
-		Cmd("call MainUI MainUIController Play");
-		return mng;
-	}
-
-	/// <summary>From the Manager menu's Supply section: opens the order screen (OrderCoffee/OrderFood), clicks a row's buy option, closes it.</summary>
-	static void Order(string screen, string buy)
-	{
-		Cmd("call MainUI MainUIController ShowManagerSupply");
-		Cmd("call " + Supply + " SupplyMenuController " + screen);
-		Cmd("call " + buy);
-		Cmd("call SupplyMenu SupplyScreenController Close");
-		Cmd("wait 0.1");
-	}
-
 	/// <summary>The shop with the starter station placed, cookies researched and a delivered Bakery crate in use; menus closed.</summary>
 	static Manager Display()
 	{
-		Manager mng = Shop();
-		Cmd("call Store/Tabs/TabStations Tab SelectTab");
-		Cmd("call Store/Content/Stations/StoreSlot(Clone)#0 StoreSlot Click");
-		Cmd("call Store/Detail/Buy BuyItem Buy");
-		Cmd("point Grid 4.5 0 2.5");
-		Cmd("click");
-		Cmd("gui OK");
-		Cmd("call MainUI MainUIController SetNormal");
-		Cmd("call Store/Tabs/TabFood Tab SelectTab");
-		Cmd("call Store/Content/Food/StoreSlot(Clone)#0 StoreSlot Click");
-		Cmd("call Store/Detail/Buy BuyItem Buy");
+		Manager mng = Shop(station: true);
+		Buy("Food", 0);
 		Cmd("call MainUI MainUIController Play");
-		Order("OrderFood", "FoodControllerUI(Clone)#0 FoodControllerUI BuyFood 0");
+		Order("Food", 0);
 		Cmd("wait 30");
 		Cmd("call " + Supply + " SupplyMenuController CreateItems 1");
 		Cmd("call CrateControllerUI(Clone) CrateControllerUI Use");
@@ -51,11 +23,21 @@ public class SupplyTests
 		return mng;
 	}
 
+	/// <summary>Time running; a Sunrise Blonde batch and a Bakery crate ordered and delivered.</summary>
+	static Manager Delivered()
+	{
+		Manager mng = Shop(play: true);
+		Order("Coffee", 0);
+		Order("Food", 0);
+		Cmd("wait 30");
+		return mng;
+	}
+
 	[Fact]
 	public void J20_OrderedBeansArriveAsABatchAfterTheDelivery()
 	{
-		Manager mng = Shop();
-		Order("OrderCoffee", "BeanControllerUI(Clone)#1 BeanControllerUI BuyCoffee 1");
+		Manager mng = Shop(play: true);
+		Order("Coffee", 1);
 		Assert.Equal(36000, mng.money);
 		Assert.Equal("Ordering House Blend 29s", Screen(Supply));
 		Cmd("wait 30");
@@ -67,8 +49,8 @@ public class SupplyTests
 	[Fact]
 	public void J21_OrderedFoodArrivesAsACrateAfterTheDelivery()
 	{
-		Manager mng = Shop();
-		Order("OrderFood", "FoodControllerUI(Clone)#1 FoodControllerUI BuyFood 1");
+		Manager mng = Shop(play: true);
+		Order("Food", 1);
 		Assert.Equal(32000, mng.money);
 		Cmd("call " + Supply + " SupplyMenuController CreateItems 1");
 		Assert.Equal("Ordering Deli Crate 29s", Screen(Supply));
@@ -82,10 +64,7 @@ public class SupplyTests
 	[Fact]
 	public void J22_StockShowsBatchesAndCratesThatAreRemovedOrUsed()
 	{
-		Manager mng = Shop();
-		Order("OrderCoffee", "BeanControllerUI(Clone)#0 BeanControllerUI BuyCoffee 0");
-		Order("OrderFood", "FoodControllerUI(Clone)#0 FoodControllerUI BuyFood 0");
-		Cmd("wait 30");
+		Manager mng = Delivered();
 		Cmd("call " + Supply + " SupplyMenuController CreateItems 0");
 		Assert.Equal("Sunrise Blonde\nFresh\n(20)", Screen(Supply));
 		Cmd("call BatchControllerUI(Clone) BatchControllerUI Remove");
@@ -133,8 +112,8 @@ public class SupplyTests
 	[Fact]
 	public void DeliveryArrivesOnlyWhenItsTimeHasRun()
 	{
-		Manager mng = Shop();
-		Order("OrderCoffee", "BeanControllerUI(Clone)#0 BeanControllerUI BuyCoffee 0");
+		Manager mng = Shop(play: true);
+		Order("Coffee", 0);
 		Cmd("wait 29.5");
 		Cmd("call MainUI MainUIController Pause");
 		Cmd("wait 5");
@@ -147,10 +126,7 @@ public class SupplyTests
 	[Fact]
 	public void FreshnessFallsWithTheRatesAndAnOldBatchReadsOld()
 	{
-		Manager mng = Shop();
-		Order("OrderCoffee", "BeanControllerUI(Clone)#0 BeanControllerUI BuyCoffee 0");
-		Order("OrderFood", "FoodControllerUI(Clone)#0 FoodControllerUI BuyFood 0");
-		Cmd("wait 30");
+		Manager mng = Delivered();
 		Manager.CoffeeBatch batch = mng.availableBatches.Single();
 		Manager.FoodCrate crate = mng.foodOrders.Single();
 		float b0 = batch.freshness, c0 = crate.freshness;
@@ -158,7 +134,7 @@ public class SupplyTests
 		for (int s = 0; s < 640; s++)
 		{
 			StandIn.Frame(1f);
-			if (mng.activeNotification == Enumerators.Notification.Block) Cmd("call Manager NotificationScreen ClickPrimary");
+			if (mng.activeNotification == Enumerators.Notification.Block) Ok();
 			if (s == 99) Assert.Equal((11f, 9f), ((float)System.Math.Round(b0 - batch.freshness, 2), (float)System.Math.Round(c0 - crate.freshness, 2)));
 		}
 		Cmd("call " + Supply + " SupplyMenuController CreateItems 0");

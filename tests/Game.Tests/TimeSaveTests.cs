@@ -7,27 +7,18 @@ using static TestKit;
 
 public class TimeSaveTests
 {
-	const string Hire = "call Store Store showEmployeeSearch;set Hire/Step1/Budget Slider value 0;call Hire HireController Interview;call Hire HireController Hire";
+	/// <summary>The store closed, time running at the fastest speed.</summary>
+	const string Fast = "call Store Store Hide;call MainUI MainUIController Play;key Alpha3";
 
 	/// <summary>Runs the commands of a ';'-separated list.</summary>
 	static void Cmds(string list) { foreach (string c in list.Split(';')) Cmd(c); }
 
-	static void Buy(string tab, int k)
+	/// <summary>Level 2 from a reputation gain (its two dialogs dismissed), then the first basic campaign bought in the Manager menu.</summary>
+	static void Campaign()
 	{
-		Cmds("call Store/Tabs/Tab" + tab + " Tab SelectTab;call Store/Content/" + tab + "/" + (tab == "Drinks" ? "StoreSlotCoffee" : "StoreSlot")
-			+ "(Clone)#" + k + " StoreSlot Click;call Store/Detail/Buy BuyItem Buy");
-	}
-
-	/// <summary>The held item is dropped on cell (x, z) of the floor and confirmed.</summary>
-	static void Drop(float x, float z) { Cmds("wait 0.5;point Grid " + x + " 0 " + z + ";click;gui OK"); }
-
-	/// <summary>The new shop, tutorial skipped; the starter station placed when station.</summary>
-	static Manager Shop(bool station = true)
-	{
-		Manager mng = EnterGame();
-		Cmd("call Manager NotificationScreen ClickSecondary");
-		if (station) { Buy("Stations", 0); Drop(4.5f, 2.5f); Cmd("call MainUI MainUIController SetNormal"); }
-		return mng;
+		Cmds("call Manager Manager ModifyRep 1000;call Manager NotificationScreen ClickPrimary;call Manager NotificationScreen ClickPrimary;call MainUI MainUIController ShowManager"
+			+ ";call ManagerMenu/Sections ManagerSectionController ShowMarketing;call ManagerMenu/Marketing MarketingMenuController ShowBasic"
+			+ ";call MarketingControllerUI(Clone)#0 MarketingControllerUI Buy");
 	}
 
 	static void Frames(int n, float seconds) { for (int i = 0; i < n; i++) StandIn.Frame(seconds); }
@@ -37,7 +28,7 @@ public class TimeSaveTests
 	{
 		Manager mng = EnterGame();
 		const string ok = "call Manager NotificationScreen ClickPrimary";
-		string[] steps = { ok, ok, ok, "call Store/Tabs/TabStations Tab SelectTab", null, ok, ok, "call Store/Tabs/TabEmployees Tab SelectTab", Hire,
+		string[] steps = { ok, ok, ok, "call Store/Tabs/TabStations Tab SelectTab", null, ok, ok, "call Store/Tabs/TabEmployees Tab SelectTab", null,
 			"call Store/Tabs/TabMachines Tab SelectTab", null, "call Store/Tabs/TabDrinks Tab SelectTab", null, ok, "call MainUI MainUIController ShowManager",
 			"call ManagerMenu/MenuSupply MenuAndSupplyController GoToScreen Supply", "call ManagerMenu/MenuSupply/Supply SupplyMenuController OrderCoffee",
 			"call BeanControllerUI(Clone)#0 BeanControllerUI BuyCoffee 0", ok + ";wait 0.5", "call BatchControllerUI(Clone) BatchControllerUI Assign", ok,
@@ -47,7 +38,8 @@ public class TimeSaveTests
 		for (int i = 0; i < steps.Length; i++)
 		{
 			if (i == 4) { Buy("Stations", 0); Drop(4.5f, 2.5f); }
-			else if (i == 10) { Buy("Machines", 0); Buy("Machines", 1); Buy("Machines", 2); }
+			else if (i == 8) Hire();
+			else if (i == 10) BuyMachines(0, 1, 2);
 			else if (i == 12) Buy("Drinks", 0);
 			else Cmds(steps[i]);
 			Assert.Equal(i + 1, mng.notificationMng.conversationIdx);
@@ -63,9 +55,10 @@ public class TimeSaveTests
 	[Fact]
 	public void J30_WeeksMonthsSeasonsAndYearsPass_MonthEndTakesExactlyItsExpenses()
 	{
-		Manager mng = Shop();
+		Manager mng = Shop(station: true);
 		Buy("Machines", 0);
-		Cmds(Hire + ";call Store Store Hide;call MainUI MainUIController Play;key Alpha3");
+		Hire();
+		Cmds(Fast);
 		float salaries = mng.employeeMng.employeesStats.Sum(s => s.salary) * 1000, money = mng.money, spent = mng.monthStatus.expenses;
 		Cmd("wait 15");
 		Assert.Equal("Y1 M1 W2", Screen("MainUI/Top/Date"));
@@ -83,13 +76,12 @@ public class TimeSaveTests
 	[Fact]
 	public void J31_ReportsShowTheTotalsAndTheCurrentAndLastMonth()
 	{
-		Manager mng = Shop(false);
+		Manager mng = Shop();
 		Buy("Drinks", 0);
-		Cmds("call Store Store Hide;call MainUI MainUIController Play;key Alpha3");
+		Cmds(Fast);
 		RunUntil(() => mng.month == 2, 70);
-		Cmds("call Manager Manager ModifyRep 1000;call Manager NotificationScreen ClickPrimary;call Manager NotificationScreen ClickPrimary;call MainUI MainUIController ShowManager"
-			+ ";call ManagerMenu/Sections ManagerSectionController ShowMarketing;call ManagerMenu/Marketing MarketingMenuController ShowBasic"
-			+ ";call MarketingControllerUI(Clone)#0 MarketingControllerUI Buy;call ManagerMenu/Sections ManagerSectionController ShowReports");
+		Campaign();
+		Cmd("call ManagerMenu/Sections ManagerSectionController ShowReports");
 		Assert.Equal("+$0\n-$2000\n-$2000\n+$0\n-$1500\n-$1500\n0\n0\n0\n$36500\n-$1500", Screen("ManagerMenu/Reports"));
 		Cmd("call ManagerMenu/Reports ReportsMenuController ShowDetail 0");
 		Assert.Equal("Current Month\n+$0\n-$0\n-$0\n-$0\n-$0\n-$0\n-$0\n-$0\n-$2000\n-$2000\n-$2000", Screen("ManagerMenu/Reports"));
@@ -100,9 +92,10 @@ public class TimeSaveTests
 	[Fact]
 	public void J39_HudButtonsAndKeysSetTheSpeedAndPauseFreezesCustomersAndStaff()
 	{
-		Manager mng = Shop();
+		Manager mng = Shop(station: true);
 		Buy("Drinks", 0);
-		Cmds(Hire + ";call Store Store Hide;call MainUI MainUIController Open;call MainUI MainUIController Play");
+		Hire();
+		Cmds("call Store Store Hide;call MainUI MainUIController Open;call MainUI MainUIController Play");
 		RunUntil(() => GameObject.FindGameObjectWithTag("Client") != null, 20);
 		Cmd("wait 0.5");
 		Client c = GameObject.FindGameObjectWithTag("Client").GetComponent<Client>();
@@ -131,7 +124,7 @@ public class TimeSaveTests
 	[Fact]
 	public void J40_SaveByHandAndAutosaveAfter900sOnceTheUiIsFree()
 	{
-		Manager mng = Shop(false);
+		Manager mng = Shop();
 		Buy("Drinks", 0);
 		Cmds("call Store Store Hide;call MainUI MainUIController Save");
 		Assert.Contains("<money>39500</money>", PlayerPrefs.GetString("Saves"));
@@ -164,30 +157,31 @@ public class TimeSaveTests
 	[Fact]
 	public void J41_ExitToTheMenuWithoutSaving_TheSameSlotLoadsTheSavedShop()
 	{
-		Manager mng = Shop();
+		Manager mng = Shop(station: true);
 		Cmd("call MainUI MainUIController SetEdit");
-		Buy("Items", 0); Drop(2.5f, 5.5f); Buy("Items", 2); Drop(1.5f, 5.5f);
+		Place(0, 2.5f, 5.5f); Place(2, 1.5f, 5.5f);
 		Cmd("call MainUI MainUIController SetNormal");
-		Buy("Machines", 0); Buy("Machines", 1); Buy("Machines", 2); Buy("Drinks", 0); Buy("Food", 0);
-		Cmds(Hire + ";call Store Store Hide;call MainUI MainUIController Play;call MainUI MainUIController ShowManagerSupply;call ManagerMenu/MenuSupply/Supply SupplyMenuController OrderCoffee"
-			+ ";call BeanControllerUI(Clone)#1 BeanControllerUI BuyCoffee 1;call SupplyMenu SupplyScreenController Close;call ManagerMenu/MenuSupply/Supply SupplyMenuController OrderFood"
-			+ ";call FoodControllerUI(Clone)#0 FoodControllerUI BuyFood 0;call SupplyMenu SupplyScreenController Close;call ManagerMenu ManagerMenuController Close;wait 31");
-		Cmds("call MainUI MainUIController ShowManagerSupply;call BatchControllerUI(Clone) BatchControllerUI Assign;call AssignMachineControllerUI(Clone) AssignMachineControllerUI Assign"
-			+ ";call AssignMachinesMenu AssignMachineController Close;call ManagerMenu ManagerMenuController Close;wait 0.5;point Brewer1(Clone);click;wait 0.1"
-			+ ";call AirpotControllerUI(Clone)#0 AirpotControllerUI Unselected;call BrewerMenu BrewingController Brew;call BrewerMenu BrewingController Close;wait 31");
-		Cmds("point Workstation1(Clone)/FoodDisplay;click;point FoodSlot1/AddFoodButton;click;wait 0.1;call FoodItemManagerControllerUI(Clone) FoodItemManagerControllerUI Assign"
-			+ ";call MainUI MainUIController CloseFoodManager;wait 0.5;call Manager Manager ModifyRep 1000;call Manager NotificationScreen ClickPrimary;call Manager NotificationScreen ClickPrimary"
-			+ ";call MainUI MainUIController ShowManager;call ManagerMenu/Sections ManagerSectionController ShowMarketing;call ManagerMenu/Marketing MarketingMenuController ShowBasic"
-			+ ";call MarketingControllerUI(Clone)#0 MarketingControllerUI Buy;call ManagerMenu ManagerMenuController Close;call MainUI MainUIController Open;wait 20");
+		BuyMachines(0, 1, 2); Buy("Drinks", 0); Buy("Food", 0);
+		Hire();
+		Cmd("call Store Store Hide");
+		BrewerBeans();
+		Order("Food", 0);
+		Cmd("call ManagerMenu ManagerMenuController Close");
+		OpenBrewer();
+		Cmds("call AirpotControllerUI(Clone)#0 AirpotControllerUI Unselected;call BrewerMenu BrewingController Brew;call BrewerMenu BrewingController Close;wait 31");
+		StockSlot(1);
+		Cmds("call MainUI MainUIController CloseFoodManager;wait 0.5");
+		Campaign();
+		Cmds("call ManagerMenu ManagerMenuController Close;call MainUI MainUIController Open;wait 20");
 		Cmds("call MainUI MainUIController Pause;call MainUI MainUIController Save");
 		string held = Held(mng);
 		Buy("Items", 4);
 		Cmds("call Store Store Hide;call MainUI MainUIController Exit");
 		Assert.Equal("Exit to main menu? Progress not saved will be lost.", Screen("Dialog/Content/Message"));
-		Cmd("call Manager NotificationScreen ClickPrimary");
+		Ok();
 		RunUntil(() => StandIn.SceneName == "StartScreen");
-		Cmds("wait 1;call ProfileSystem ProfileManager ShowProfiles;call SaveSlot(Clone)/Content SaveSlotUI Click;wait 1;call StarterShop LocationPoint Select;call LocationSelector LocationSelector Play");
-		mng = WaitForGame();
+		Cmds("wait 1;call ProfileSystem ProfileManager ShowProfiles;call SaveSlot(Clone)/Content SaveSlotUI Click;wait 1");
+		mng = PlayStarter();
 		Assert.Equal(held, Held(mng));
 		Assert.False(mng.onTutorial || Commands.Find("Dialog").activeSelf);
 	}
@@ -195,7 +189,7 @@ public class TimeSaveTests
 	[Fact]
 	public void J42_BelowTheLimitIsGameOver_RevertLoadsTheSaveAndExitGoesToTheMenu()
 	{
-		Manager mng = Shop(false);
+		Manager mng = Shop();
 		Cmds("call MainUI MainUIController Save;call Manager Manager RemoveMoney 50000 false Misc;wait 1");
 		Assert.Equal(Enumerators.overScreen.None, mng.activeScreen);
 		Cmd("call Manager Manager RemoveMoney 0.5 false Misc");
@@ -210,7 +204,7 @@ public class TimeSaveTests
 	[Fact]
 	public void J43_CameraZoomsAndPansOnlyWhenNotFixed()
 	{
-		Shop(false);
+		Shop();
 		Cmd("call Store Store Hide");
 		Transform cam = GameObject.Find("Game Camera").transform;
 		Vector3 p = cam.position;
@@ -227,9 +221,10 @@ public class TimeSaveTests
 	[Fact]
 	public void SavesAreReadAndWrittenBackUnchanged()
 	{
-		Shop();
+		Shop(station: true);
 		Buy("Machines", 1);
-		Cmds(Hire + ";call MainUI MainUIController Save");
+		Hire();
+		Cmds("call MainUI MainUIController Save");
 		string saves = PlayerPrefs.GetString("Saves");
 		Start(keepSaves: true);
 		Get<SavingSystem>("ProfileSystem").SaveProfile();
