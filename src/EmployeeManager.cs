@@ -90,21 +90,15 @@ public class EmployeeManager : MonoBehaviour {
 
 	/// <summary>Average service of the working staff, on the scale of Manager.GetExpected (1..110).</summary>
 	public float GetService() {
-		int n = GetActiveEmployees();
-		if (n == 0) {
-			return 0;
-		}
-		float sum = 0;
-		foreach (Employee e in employeesStats) {
-			if (!e.unassigned) {
-				sum += e.service;
-			}
-		}
-		return sum / n;
+		return Average(e => e.service);
 	}
 
 	/// <summary>Average barista skill of the working staff, divided by 0.06 because Client scales it back by 0.06.</summary>
 	public float GetQuality() {
+		return Average(e => e.barista) / 0.06f;
+	}
+
+	float Average(System.Func<Employee, int> stat) {
 		int n = GetActiveEmployees();
 		if (n == 0) {
 			return 0;
@@ -112,10 +106,10 @@ public class EmployeeManager : MonoBehaviour {
 		float sum = 0;
 		foreach (Employee e in employeesStats) {
 			if (!e.unassigned) {
-				sum += e.barista;
+				sum += stat(e);
 			}
 		}
-		return sum / n / 0.06f;
+		return sum / n;
 	}
 
 	/// <summary>After each sale every working employee has a 1 in 20 chance to gain a point in each stat.</summary>
