@@ -7,93 +7,42 @@ using UnityEngine.UI;
 public class BuyItem : MonoBehaviour {
 	private Manager mng;
 
-	private Manager.Drink drink;
-	private Manager.Food food;
-	private string type;
-
-	private string itemName;
-	private string description;
-	private float price;
-	private string machineType;
-	private Sprite preview;
-	private int quality;
-	private int speed;
-	private float maintenanceCost;
-	private string assetId;
-	private int capacity;
-	private int level;
-	private string itemType;
-	private string slots;
-
-	void GetManager(){
-		mng = GameObject.Find ("Manager").GetComponent<Manager> ();
-	}
+	// The purchase of the selected entry, made on the Buy click.
+	private System.Action buy;
 
 	public void SetItem(Manager.Drink d)
 	{
-		type = "Drink";
-		drink = d;
+		buy = () => { if (mng.BuyDrink (d)) SetOwned (); };
 	}
 
 	public void SetItem(Manager.Food f)
 	{
-		type = "Food";
-		food = f;
+		buy = () => { if (mng.BuyFood (f)) SetOwned (); };
 	}
 
+	/// <summary>
+	/// Machines and items are built anew on every purchase, so two bought copies never share one record.
+	/// </summary>
 	public void SetItem(string name, string description, float price, string machineType, Sprite preview, int quality, int speed, float maintenanceCost, string assetId, int capacity)
 	{
-		type = "Machine";
-		this.itemName = name;
-		this.description = description;
-		this.price = price;
-		this.machineType = machineType;
-		this.preview = preview;
-		this.quality = quality;
-		this.speed = speed;
-		this.maintenanceCost = maintenanceCost;
-		this.assetId = assetId;
-		this.capacity = capacity;
+		buy = () => mng.BuyMachine (new Manager.Machine (name, description, price, machineType, preview, quality, speed, maintenanceCost, assetId, capacity));
 	}
 
 	public void SetItem(string assetId, string name, string description, float price, Sprite preview, int level, string itemType, string slots)
 	{
-		type = "Item";
-		this.assetId = assetId;
-		this.itemName = name;
-		this.description = description;
-		this.price = price;
-		this.preview = preview;
-		this.level = level;
-		this.itemType = itemType;
-		this.slots = slots;
+		buy = () => mng.BuyItem (new Manager.Item (assetId, name, description, price, preview, level, itemType, slots), false);
 	}
 
 	/// <summary>
-	/// The Buy click. Machines and items are built anew on every purchase, so two bought copies
-	/// never share one record. Only drinks and food change how the store shows them once bought.
+	/// The Buy click. Only drinks and food change how the store shows them once bought.
 	/// </summary>
 	public void Buy()
 	{
 		if (!mng)
-			GetManager ();
+			mng = GameObject.Find ("Manager").GetComponent<Manager> ();
 
-		switch (type) {
-		case "Drink":
-			if (mng.BuyDrink (drink))
-				SetOwned ();
-			break;
-		case "Food":
-			if (mng.BuyFood (food))
-				SetOwned ();
-			break;
-		case "Machine":
-			mng.BuyMachine (new Manager.Machine (itemName, description, price, machineType, preview, quality, speed, maintenanceCost, assetId, capacity));
-			break;
-		case "Item":
-			mng.BuyItem (new Manager.Item (assetId, itemName, description, price, preview, level, itemType, slots), false);
-			break;
-		}
+		if (buy != null)
+			buy ();
 	}
 
 	/// <summary>

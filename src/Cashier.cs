@@ -107,13 +107,7 @@ public class Cashier : MonoBehaviour {
 		repModifier = d != null ? d.modifier : 0f;
 
 		if (hasProduct)
-		{
-			GameObject cup = AssetManager.CreateCup("cup1", mng.brandingIndex);
-			cup.transform.parent = CommonHelpers.GetFirstChildByNameRecursive(c.transform, "bind_r_index01");
-			cup.transform.localPosition = new Vector3(0.13f, 0.1f, 0f);
-			cup.transform.localRotation = Quaternion.Euler(new Vector3(277f, 260f, 118f));
-			c.holdingItem = "Drink";
-		}
+			Hold(c, "Drink", AssetManager.CreateCup("cup1", mng.brandingIndex), new Vector3(0.13f, 0.1f, 0f), new Vector3(277f, 260f, 118f));
 
 		RemoveClient(c);
 	}
@@ -134,15 +128,20 @@ public class Cashier : MonoBehaviour {
 		mng.ChargeFood(f, c.transform, out hasProduct, out freshness, out quality);
 
 		if (hasProduct)
-		{
-			GameObject food = AssetManager.CreateBag("FoodBag", mng.brandingIndex);
-			food.transform.parent = CommonHelpers.GetFirstChildByNameRecursive(c.transform, "bind_r_index01");
-			food.transform.localPosition = new Vector3(0.05f, 0.02f, 0f);
-			food.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 90));
-			c.holdingItem = "Food";
-		}
+			Hold(c, "Food", AssetManager.CreateBag("FoodBag", mng.brandingIndex), new Vector3(0.05f, 0.02f, 0f), new Vector3(0, 0, 90));
 
 		RemoveClient(c);
+	}
+
+	/// <summary>
+	/// Puts the served cup or bag in the customer's right hand, placed as Manager.LoadProgress places it.
+	/// </summary>
+	void Hold(Client c, string holdingItem, GameObject item, Vector3 localPosition, Vector3 localEuler)
+	{
+		item.transform.parent = CommonHelpers.GetFirstChildByNameRecursive(c.transform, "bind_r_index01");
+		item.transform.localPosition = localPosition;
+		item.transform.localRotation = Quaternion.Euler(localEuler);
+		c.holdingItem = holdingItem;
 	}
 
 	public bool FavoriteDrinkAvailable(CommonObjects.AssetTuple drink)
