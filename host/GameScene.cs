@@ -117,9 +117,9 @@ public static partial class GameScene
 		Set<AwardsManager>(awards, "spotlights=Spotlight0|Spotlight1|Spotlight2", "meshText=Group/MeshText",
 			"effects=Group/Confetti|Group/Fireworks", "group=Group");
 		Animator awardsAnim = awards.GetComponent<Animator>();
-		State(awardsAnim, "Idle", 0f, null);
-		State(awardsAnim, "FadeInAwards", 2f, "Idle", new AwardsFadeIn());
-		Default(awardsAnim, "Idle");
+		StandIn.AnimatorState(awardsAnim, "Idle", 0f, null);
+		StandIn.AnimatorState(awardsAnim, "FadeInAwards", 2f, "Idle", new AwardsFadeIn());
+		StandIn.AnimatorDefault(awardsAnim, "Idle");
 	}
 
 	/// <summary>The shops of Enumerators.CoffeeShops, indexed by id (CoffeeShop.id indexes this list).</summary>

@@ -33,10 +33,10 @@ public static partial class GameScene
 	{
 		GameObject go = U(null, name + ":Canvas,CanvasGroup,Animator" + (extraComponents.Length > 0 ? "," + string.Join(",", extraComponents) : ""));
 		Animator a = go.GetComponent<Animator>();
-		State(a, "Open", 0f, null);
-		State(a, "Close", 0.25f, "Closed", new CloseManagerMenu());
-		State(a, "Closed", 0f, null);
-		Default(a, "Open");
+		StandIn.AnimatorState(a, "Open", 0f, null);
+		StandIn.AnimatorState(a, "Close", 0.25f, "Closed", new CloseManagerMenu());
+		StandIn.AnimatorState(a, "Closed", 0f, null);
+		StandIn.AnimatorDefault(a, "Open");
 		return go;
 	}
 
@@ -65,18 +65,15 @@ public static partial class GameScene
 			"missionCheck=#", "missionBorderCheck=#", "airpotsCount=Top/AirpotsCount", "coffeeCount=Top/CoffeeCount",
 			"foodCount=Top/FoodCount", "levelProgress=Top/Level", "levelProgressBar=Top/LevelProgressBar");
 		ui.transform.FindChild("Bottom/CameraMode").GetComponent<Toggle>().isOn = true;
-		Set<WorkstationButton>(At(ui, "Bottom/WorkstationButton"), "workstation=/Workstation");
+		Set<WorkstationButton>(Path(ui, "Bottom/WorkstationButton"), "workstation=/Workstation");
 
 		// The objective plays "CompleteObjective" on its trigger; leaving it hides the objective and tells MainUI.
-		Animator objective = At(ui, "Top/Mission/Objective").GetComponent<Animator>();
-		State(objective, "ObjectiveIdle", 0f, null);
-		State(objective, "CompleteObjective", 1.5f, "ObjectiveIdle", new ObjectiveComplete());
-		Default(objective, "ObjectiveIdle");
-		Trigger(objective, "ObjectiveIdle", "CompleteObjective", "CompleteObjective");
+		Animator objective = Path(ui, "Top/Mission/Objective").GetComponent<Animator>();
+		StandIn.AnimatorState(objective, "ObjectiveIdle", 0f, null);
+		StandIn.AnimatorState(objective, "CompleteObjective", 1.5f, "ObjectiveIdle", new ObjectiveComplete());
+		StandIn.AnimatorDefault(objective, "ObjectiveIdle");
+		StandIn.AnimatorTrigger(objective, "ObjectiveIdle", "CompleteObjective", "CompleteObjective");
 	}
-
-	/// <summary>The child at that path, made when missing.</summary>
-	static GameObject At(GameObject go, string path) { return Path(go, path); }
 
 	// ---------------------------------------------------------------------------------------------------
 
@@ -94,7 +91,7 @@ public static partial class GameScene
 		}
 		string[] tabNames = { "Drinks", "Food", "Stations", "Machines", "Employees", "Items" };
 		foreach (string t in tabNames) U(store.transform, "Content/" + t).SetActive(false);
-		SceneKit.C<EmployeeControlsManager>(At(store, "Content/Employees"));
+		SceneKit.C<EmployeeControlsManager>(Path(store, "Content/Employees"));
 
 		GameObject detail = U(store.transform, "Detail");
 		Us(detail, "Name:Text", "Description:Text", "Price:Text", "Requirements:Text", "Quality Text:Text", "Speed Text:Text",
@@ -108,14 +105,14 @@ public static partial class GameScene
 			"tabs=" + string.Join("|", tabNames.Select(t => "Content/" + t)), "slot=#", "slotCoffee=#",
 			"slotPrefab=@StoreSlot", "slotPrefabCoffee=@StoreSlotCoffee", "EmployeeSlotPrefab=@EmployeeSlot",
 			"AddEmployeePrefab=@AddEmployee", "toggleGroup=Tabs", "prevArrow=PrevArrow", "nextArrow=NextArrow", "detail=Detail");
-		At(store, "PrevArrow").SetActive(false);
-		At(store, "NextArrow").SetActive(false);
+		Path(store, "PrevArrow").SetActive(false);
+		Path(store, "NextArrow").SetActive(false);
 
 		Animator a = store.GetComponent<Animator>();
-		State(a, "Closed", 0f, null);
-		State(a, "Show", 0f, null);
-		State(a, "Hide", 0f, null);
-		Default(a, "Closed");
+		StandIn.AnimatorState(a, "Closed", 0f, null);
+		StandIn.AnimatorState(a, "Show", 0f, null);
+		StandIn.AnimatorState(a, "Hide", 0f, null);
+		StandIn.AnimatorDefault(a, "Closed");
 	}
 
 	// ---------------------------------------------------------------------------------------------------
@@ -141,9 +138,9 @@ public static partial class GameScene
 			Us(go, "TitleBase:Text", "TitleOverlay:Text", "Text:Text", "Preview:Image");
 			// A popup shows for a while; leaving that state closes it (ClosePopup).
 			Animator a = go.GetComponent<Animator>();
-			State(a, "Popup", 3f, "Hidden", new ClosePopup());
-			State(a, "Hidden", 0f, null);
-			Default(a, "Popup");
+			StandIn.AnimatorState(a, "Popup", 3f, "Hidden", new ClosePopup());
+			StandIn.AnimatorState(a, "Hidden", 0f, null);
+			StandIn.AnimatorDefault(a, "Popup");
 			go.SetActive(false);
 		}
 		Set<PopupsManager>(popups, "popupGO=SmallPopup", "titleBase=SmallPopup/TitleBase", "titleOverlay=SmallPopup/TitleOverlay",
@@ -162,10 +159,10 @@ public static partial class GameScene
 			"settingsScreen=Screen", "autosave=Screen/Autosave");
 		settings.GetComponent<MainSettings>().mixer = new UnityEngine.Audio.AudioMixer();
 		Animator a = screen.GetComponent<Animator>();
-		State(a, "Open", 0f, null);
-		State(a, "Close", 0.25f, "Closed", new CloseManagerMenu());
-		State(a, "Closed", 0f, null);
-		Default(a, "Open");
+		StandIn.AnimatorState(a, "Open", 0f, null);
+		StandIn.AnimatorState(a, "Close", 0.25f, "Closed", new CloseManagerMenu());
+		StandIn.AnimatorState(a, "Closed", 0f, null);
+		StandIn.AnimatorDefault(a, "Open");
 		screen.SetActive(false);
 	}
 
@@ -175,9 +172,9 @@ public static partial class GameScene
 		GameObject loading = U(null, "Loading:Canvas,Animator");
 		Set<LoadingManager>(loading, "animator=.");
 		Animator a = loading.GetComponent<Animator>();
-		State(a, "FadeIn", 0.5f, "Idle");
-		State(a, "Idle", 0f, null);
-		Default(a, "FadeIn");
+		StandIn.AnimatorState(a, "FadeIn", 0.5f, "Idle");
+		StandIn.AnimatorState(a, "Idle", 0f, null);
+		StandIn.AnimatorDefault(a, "FadeIn");
 		loading.SetActive(false);
 	}
 
@@ -188,16 +185,16 @@ public static partial class GameScene
 		GameObject mm = Overlay("ManagerMenu");
 		string[] sections = { "Menu", "Trending", "Items", "Machines", "Reports", "Marketing" };
 		foreach (string s in sections) U(mm.transform, "Sections/" + s + ":Toggle");
-		Set<ManagerSectionController>(At(mm, "Sections"), "menuController=/ManagerMenu");
+		Set<ManagerSectionController>(Path(mm, "Sections"), "menuController=/ManagerMenu");
 		Set<ManagerMenuController>(mm, "menuSupplyController=MenuSupply", "trendingController=Trending", "itemsController=Items",
 			"machinesController=Machines", "reportsController=Reports", "marketingController=Marketing", "mng=/Manager",
 			"closeButton", "canvas=.", "sectionsButtons=" + string.Join("|", sections.Select(s => "Sections/" + s)));
 
-		GameObject ms = At(mm, "MenuSupply");
+		GameObject ms = Path(mm, "MenuSupply");
 		Set<MenuAndSupplyController>(ms, "drinksController=Drinks", "supplyController=Supply");
 
 		// The drinks menu: the live menu list, the seasonal menus and the buttons between them.
-		GameObject drinks = At(ms, "Drinks");
+		GameObject drinks = Path(ms, "Drinks");
 		Set<DrinksMenuController>(drinks, "itemsPanel=DrinkMenu/Items", "drinkCategoryPrefab=@DrinkCategory",
 			"drinkSlotPrefab=@DrinkControllerNewMenuUI", "scrollbar=DrinkMenu/Scrollbar:Scrollbar", "drinkMenu=DrinkMenu",
 			"menuManage=MenuManage", "normalMenu=MenuManage/Normal", "springMenu=MenuManage/Spring", "summerMenu=MenuManage/Summer",
@@ -206,11 +203,11 @@ public static partial class GameScene
 			"currentMenuText=CurrentMenu:Text", "addDrinksButton=AddDrinks:Button", "editText=EditText:Text",
 			"editBackButton=EditBack:Button", "emptyText=DrinkMenu/Empty:Text");
 		foreach (string m in new[] { "Normal", "Spring", "Summer", "Autumn", "Winter" })
-			Us(At(drinks, "MenuManage/" + m), "DrinkCount:Text", "SeasonalDrinks:Text", "OutOfSeasonDrinks:Text",
+			Us(Path(drinks, "MenuManage/" + m), "DrinkCount:Text", "SeasonalDrinks:Text", "OutOfSeasonDrinks:Text",
 				"Button:Button,EditCreateMenuButton", "Button/Text:Text");
 
 		// Supply: bean batches and food crates with their order buttons.
-		GameObject supply = At(ms, "Supply");
+		GameObject supply = Path(ms, "Supply");
 		Us(supply, "BeanGroup/Mask/Empty:Text", "BeanGroup/OrderButton:Button", "FoodGroup/Mask/Empty:Text", "FoodGroup/OrderButton:Button");
 		Set<SupplyMenuController>(supply, "beansPanel=BeanGroup/Mask/Panel", "batchSlotPrefab=@BatchControllerUI",
 			"beanScrollbar=BeanGroup/Scrollbar:Scrollbar", "foodPanel=FoodGroup/Mask/Panel", "foodSlotPrefab=@CrateControllerUI",
@@ -218,20 +215,20 @@ public static partial class GameScene
 			"orderBeanEmpty=BeanGroup/Mask/Empty", "orderBean=BeanGroup/OrderButton/Text", "orderFoodEmpty=FoodGroup/Mask/Empty",
 			"orderFood=FoodGroup/OrderButton/Text");
 
-		GameObject trending = At(mm, "Trending");
+		GameObject trending = Path(mm, "Trending");
 		Set<TrendingMenuController>(trending, "seasonColor=Season:Image", "seasonImage=Season/Logo", "seasonName=Season/Name",
 			"seasonDescription=Season/Description", "trendingDrink=Trend/Name", "trendingPreview=Trend/Preview",
 			"drinksSlots=" + Many("TopDrinks", "Drink", 5), "foodSlots=" + Many("TopFood", "Food", 5));
 		for (int i = 0; i < 5; i++)
 			foreach (string slot in new[] { "TopDrinks/Drink" + i, "TopFood/Food" + i })
 			{
-				SceneKit.C<Image>(At(trending, slot));
-				U(At(trending, slot).transform, "Text:Text");
+				SceneKit.C<Image>(Path(trending, slot));
+				U(Path(trending, slot).transform, "Text:Text");
 			}
 
 		foreach (string s in new[] { "Items", "Machines" })
 		{
-			GameObject go = At(mm, s);
+			GameObject go = Path(mm, s);
 			U(go.transform, "Group/Empty Text:Text");
 			if (s == "Items")
 				Set<ItemsMenuController>(go, "itemsPanel=Group/Panel", "itemSlotPrefab=@ItemControllerUI", "itemsGroup=Group", "scrollbar=Group/Scrollbar:Scrollbar");
@@ -239,20 +236,20 @@ public static partial class GameScene
 				Set<MachinesMenuController>(go, "itemsPanel=Group/Panel", "itemSlotPrefab=@MachineControllerUI", "itemsGroup=Group", "scrollbar=Group/Scrollbar:Scrollbar");
 		}
 
-		GameObject reports = At(mm, "Reports");
-		foreach (string p in new[] { "Summary/CurrentMonth", "Summary/LastMonth" }) Us(At(reports, p), "Income:Text", "Expenses:Text", "Profit:Text");
+		GameObject reports = Path(mm, "Reports");
+		foreach (string p in new[] { "Summary/CurrentMonth", "Summary/LastMonth" }) Us(Path(reports, p), "Income:Text", "Expenses:Text", "Profit:Text");
 		Set<ReportsMenuController>(reports, "clients=Summary/Clients", "drinks=Summary/Drinks", "food=Summary/Food", "money=Summary/Money",
 			"profit=Summary/Profit", "currentMonthPanel=Summary/CurrentMonth", "lastMonthPanel=Summary/LastMonth", "summary=Summary",
 			"detail=Detail", "detailMonth=Detail/Month", "detailIncome=Detail/Income", "detailMaintenance=Detail/Maintenance",
 			"detailSalary=Detail/Salary", "detailPurchases=Detail/Purchases", "detailSupplies=Detail/Supplies", "detailMisc=Detail/Misc",
 			"detailInterview=Detail/Interview", "detailTraining=Detail/Training", "detailMarketing=Detail/Marketing",
 			"detailExpenses=Detail/Expenses", "detailProfit=Detail/Profit");
-		At(reports, "Detail").SetActive(false);
+		Path(reports, "Detail").SetActive(false);
 
-		Set<MarketingMenuController>(At(mm, "Marketing"), "itemsPanel=Group/Panel", "itemSlotPrefab=@MarketingControllerUI",
+		Set<MarketingMenuController>(Path(mm, "Marketing"), "itemsPanel=Group/Panel", "itemSlotPrefab=@MarketingControllerUI",
 			"itemsGroup=Group", "emptyText=Empty Text:Text");
 
-		foreach (string s in new[] { "MenuSupply", "Trending", "Items", "Machines", "Reports", "Marketing" }) At(mm, s).SetActive(false);
+		foreach (string s in new[] { "MenuSupply", "Trending", "Items", "Machines", "Reports", "Marketing" }) Path(mm, s).SetActive(false);
 		mm.SetActive(false);
 	}
 
@@ -260,8 +257,8 @@ public static partial class GameScene
 	{
 		GameObject sm = Overlay("SupplyMenu");
 		Set<SupplyScreenController>(sm, "beanController=Beans", "foodController=Food", "closeButton", "title=Title", "canvas=.");
-		Set<BeanSupplyController>(At(sm, "Beans"), "itemsPanel=Panel", "beanSlotPrefab=@BeanControllerUI", "scrollbar=Scrollbar:Scrollbar");
-		Set<FoodSupplyController>(At(sm, "Food"), "itemsPanel=Panel", "beanSlotPrefab=@FoodControllerUI", "scrollbar=Scrollbar:Scrollbar");
+		Set<BeanSupplyController>(Path(sm, "Beans"), "itemsPanel=Panel", "beanSlotPrefab=@BeanControllerUI", "scrollbar=Scrollbar:Scrollbar");
+		Set<FoodSupplyController>(Path(sm, "Food"), "itemsPanel=Panel", "beanSlotPrefab=@FoodControllerUI", "scrollbar=Scrollbar:Scrollbar");
 		sm.SetActive(false);
 	}
 
@@ -274,7 +271,7 @@ public static partial class GameScene
 
 		GameObject ws = Overlay("Workstation");
 		Set<WorkstationController>(ws, "machinesController=Machines", "Empty=Empty", "mng=/Manager", "canvas=.");
-		Set<WsMachinesController>(At(ws, "Machines"), "grinderPanel=Grinders", "brewerPanel=Brewers", "airpotPanel=Airpots",
+		Set<WsMachinesController>(Path(ws, "Machines"), "grinderPanel=Grinders", "brewerPanel=Brewers", "airpotPanel=Airpots",
 			"espressoPanel=Espressos", "blenderPanel=Blenders", "itemPrefab=@WsMachineControllerUI", "emptySlotPrefab=@WsEmptySlot",
 			"scrollbar=Scrollbar:Scrollbar");
 		ws.SetActive(false);
@@ -332,7 +329,7 @@ public static partial class GameScene
 		GameObject welcome = U(null, "Welcome:Canvas");
 		Set<WelcomeUIController>(welcome, "nameInput=Step1/NameInput", "continueButton=Step1/Continue", "step1", "step2",
 			"logoPrefab=@LogoUI", "itemsPanel=Step2/Logos");
-		At(welcome, "Step2").SetActive(false);
+		Path(welcome, "Step2").SetActive(false);
 		welcome.SetActive(false);
 
 		GameObject replace = U(null, "MachineReplace:Canvas,CanvasGroup");
