@@ -12,8 +12,8 @@ public class Cashier : MonoBehaviour {
 	public EmployeeController.state cashierState;
 	public EmployeeController cashierEmp;
 
-	// Seconds a customer spends ordering at the counter.
-	const float orderTime = 5f;
+	// Seconds a customer spends ordering at a station with no speed; each 100 points of staff and machine speed add one more order in that time.
+	const float orderTime = 10f;
 
 	Manager mng;
 
@@ -52,7 +52,7 @@ public class Cashier : MonoBehaviour {
 		customerOrdering.SetParent(orderSpot);
 		customerOrdering.localRotation = Quaternion.identity;
 		c.SwitchState(Client.state.order);
-		c.SetTime(orderTime);
+		c.SetTime(orderTime * 100f / (100f + mng.employeeMng.GetSpeed() + mng.stationConfig.GetMachineSpeed()));
 		cashierState = EmployeeController.state.cashier;
 		if (cashierEmp)
 			cashierEmp.SwitchState(cashierState);

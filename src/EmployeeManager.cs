@@ -93,9 +93,15 @@ public class EmployeeManager : MonoBehaviour {
 		return Average(e => e.service);
 	}
 
-	/// <summary>Average barista skill of the working staff, divided by 0.06 because Client scales it back by 0.06.</summary>
+	/// <summary>Average speed of the working staff.</summary>
+	public float GetSpeed() {
+		return Average(e => e.speed);
+	}
+
+	/// <summary>The mean of the working staff's average barista skill and the station's machine quality,
+	/// divided by 0.06 because Client scales it back by 0.06.</summary>
 	public float GetQuality() {
-		return Average(e => e.barista) / 0.06f;
+		return (Average(e => e.barista) + mng.stationConfig.GetMachineQuality()) / 2 / 0.06f;
 	}
 
 	float Average(System.Func<Employee, int> stat) {

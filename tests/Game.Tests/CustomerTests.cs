@@ -57,7 +57,7 @@ public class CustomerTests
 		Assert.Equal(money + 800, mng.money);
 		Assert.Equal(19, mng.stationConfig.airpotControllers[0].remainingCoffee);
 		Assert.Equal("Drink", line[0].holdingItem);
-		Assert.Equal(line[1].name + "#0," + line[2].name + "#1", Line(mng));
+		Assert.StartsWith(line[1].name + "#0," + line[2].name + "#1", Line(mng));
 
 		RunUntil(() => Customers().Any(c => c.currentState == Client.state.table), 20);
 		Client sitting = Customers().First(c => c.currentState == Client.state.table);
@@ -191,5 +191,56 @@ public class CustomerTests
 		RunUntil(() => g.members.All(c => c.currentState == Client.state.table), 10);
 		Assert.NotSame(g.members[0].chairTransform, g.members[1].chairTransform);
 		Assert.Equal(new[] { true, true }, table.usedChairs);
+	}
+
+	/// <summary>A customer comes and is served; the seconds the order took at the counter.</summary>
+	static float Served(Manager mng, string name)
+	{
+		int drinks = mng.totalDrinks;
+		Client c = Come(name);
+		RunUntil(() => c.currentState == Client.state.order, 15);
+		float orderTime = c.waitTime;
+		RunUntil(() => mng.totalDrinks > drinks, 15);
+		return orderTime;
+	}
+
+	[Fact]
+	public void FasterStaffAndMachinesTakeOrdersSooner()
+	{
+		Manager mng = Quiet();
+		float slow = Served(mng, "A");
+		// the employee trained to a faster service
+		mng.employeeMng.employeesStats[0].speed += 60;
+		float faster = Served(mng, "B");
+		ProBrewer(mng);
+		Assert.True(slow > faster && faster > Served(mng, "C"), slow + " " + faster);
+	}
+
+	/// <summary>The quality rating of the first customer, in a new game at reputation level 5 (customers
+	/// expect 60..80), the station's brewer a Basic or a Pro Brewer.</summary>
+	static float RatedQuality(bool proBrewer)
+	{
+		Manager mng = Quiet();
+		mng.currentRepLevel = 5;
+		if (proBrewer)
+			ProBrewer(mng);
+		Client a = Come("A");
+		RunUntil(() => mng.totalDrinks == 1, 15);
+		return a.qualityHappiness;
+	}
+
+	/// <summary>At level 3, the Pro Brewer bought in place of the Basic one.</summary>
+	static void ProBrewer(Manager mng)
+	{
+		mng.currentLevel = 2;
+		BuyMachines(7);
+		Cmd("call MachineReplaceControllerUI(Clone) MachineReplaceControllerUI Replace");
+	}
+
+	[Fact]
+	public void BetterMachinesRaiseTheQualityCustomersRate()
+	{
+		float basic = RatedQuality(false);
+		Assert.True(RatedQuality(true) > basic + 10, basic.ToString());
 	}
 }
