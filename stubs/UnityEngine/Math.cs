@@ -53,14 +53,59 @@ namespace UnityEngine
 		public override int GetHashCode() { return HashCode.Combine(x, y, z); }
 	}
 
-	/// Keeps the Euler angles it was made from; no rotation maths.
+	/// A unit quaternion; Euler angles turn about z, then x, then y, as in Unity.
 	public struct Quaternion
 	{
-		internal Vector3 euler;
+		public float x, y, z, w;
 
-		public static Quaternion identity { get { return new Quaternion(); } }
+		public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 
-		public static Quaternion Euler(Vector3 euler) { return new Quaternion { euler = euler }; }
+		public static Quaternion identity { get { return new Quaternion(0, 0, 0, 1); } }
+
+		public static Quaternion Euler(Vector3 euler) { return Axis(0, 1, 0, euler.y) * Axis(1, 0, 0, euler.x) * Axis(0, 0, 1, euler.z); }
+
+		static Quaternion Axis(float ax, float ay, float az, float degrees)
+		{
+			double half = degrees * Math.PI / 360, sin = Math.Sin(half);
+			return new Quaternion((float)(ax * sin), (float)(ay * sin), (float)(az * sin), (float)Math.Cos(half));
+		}
+
+		/// Each angle in [0, 360), rounded to 1/10000 of a degree.
+		public Vector3 eulerAngles
+		{
+			get
+			{
+				double sinX = Math.Max(-1, Math.Min(1, 2.0 * (w * x - y * z)));
+				return new Vector3(Degrees(Math.Asin(sinX)),
+					Degrees(Math.Atan2(2.0 * (w * y + x * z), 1 - 2.0 * (x * x + y * y))),
+					Degrees(Math.Atan2(2.0 * (w * z + x * y), 1 - 2.0 * (x * x + z * z))));
+			}
+		}
+
+		static float Degrees(double radians)
+		{
+			double d = Math.Round(radians * 180 / Math.PI, 4);
+			return (float)(d < 0 ? d + 360 : d >= 360 ? d - 360 : d);
+		}
+
+		internal Quaternion inverse { get { return new Quaternion(-x, -y, -z, w); } }
+
+		public static Quaternion operator *(Quaternion a, Quaternion b)
+		{
+			return new Quaternion(a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
+				a.w * b.y - a.x * b.z + a.y * b.w + a.z * b.x,
+				a.w * b.z + a.x * b.y - a.y * b.x + a.z * b.w,
+				a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
+		}
+
+		/// v + 2w (u x v) + 2 u x (u x v), u the vector part.
+		public static Vector3 operator *(Quaternion q, Vector3 v)
+		{
+			Vector3 u = new Vector3(q.x, q.y, q.z), t = Cross(u, v) * 2;
+			return v + t * q.w + Cross(u, t);
+		}
+
+		static Vector3 Cross(Vector3 a, Vector3 b) { return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
 	}
 
 	public struct Color

@@ -6,7 +6,7 @@ namespace UnityEngine
 {
 	public enum Space { Self = 1 }
 
-	/// Position: world = parent world + local (no rotation or scale maths); rotation is kept as a value.
+	/// World position and rotation follow the parent's: position = parent position + parent rotation * local (no scale).
 	public class Transform : Component, IEnumerable
 	{
 		[NoClone] internal Transform parentTf;
@@ -24,18 +24,25 @@ namespace UnityEngine
 
 		public Vector3 position
 		{
-			get { return parentTf == null ? local : parentTf.position + local; }
-			set { local = parentTf == null ? value : Vector3.Sub(value, parentTf.position); }
+			get { return parentTf == null ? local : parentTf.position + parentTf.rotation * local; }
+			set { local = parentTf == null ? value : parentTf.rotation.inverse * Vector3.Sub(value, parentTf.position); }
 		}
 
-		public Quaternion rotation { get { return rot; } set { rot = value; } }
+		public Quaternion rotation
+		{
+			get { return parentTf == null ? rot : parentTf.rotation * rot; }
+			set { rot = parentTf == null ? value : parentTf.rotation.inverse * value; }
+		}
+
 		public Quaternion localRotation { get { return rot; } set { rot = value; } }
-		public Vector3 eulerAngles { get { return rot.euler; } set { rot.euler = value; } }
-		public Vector3 localEulerAngles { get { return rot.euler; } set { rot.euler = value; } }
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+		public Vector3 localEulerAngles { get { return rot.eulerAngles; } set { rot = Quaternion.Euler(value); } }
 
-		public void Rotate(Vector3 eulers) { rot.euler = rot.euler + eulers; }
+		/// About the object's own axes.
+		public void Rotate(Vector3 eulers) { rot = rot * Quaternion.Euler(eulers); }
 
-		public void Translate(Vector3 translation, Space relativeTo) { position = position + translation; }
+		/// Space.Self: along the object's own axes.
+		public void Translate(Vector3 translation, Space relativeTo) { position = position + rotation * translation; }
 
 		public void Translate(float x, float y, float z, Space relativeTo) { Translate(new Vector3(x, y, z), relativeTo); }
 
@@ -44,10 +51,11 @@ namespace UnityEngine
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
 			Vector3 world = position;
+			Quaternion worldRotation = rotation;
 			if (parentTf != null) parentTf.children.RemoveAll(c => ReferenceEquals(c, this));
 			parentTf = p;
 			if (p != null) p.children.Add(this);
-			if (worldPositionStays) position = world;
+			if (worldPositionStays) { position = world; rotation = worldRotation; }
 		}
 
 		/// A direct child by name, or an "a/b" path of children; inactive children count.

@@ -111,6 +111,46 @@ public class StoreTests
 		Assert.Empty(mng.tables);
 	}
 
+	/// <summary>A Small Table turned by 90 degrees on (2.5, 5.5): its chair cells are now in front and behind;
+	/// a chair is put on the one behind.</summary>
+	static Table TurnedTable()
+	{
+		Buy("Items", 0);
+		Cmd("wait 0.5");
+		Cmd("gui Rotate");
+		Drop(2.5f, 5.5f);
+		Place(2, 2.5f, 6.5f);
+		return Placed("Table1").GetComponentInChildren<Table>();
+	}
+
+	[Fact]
+	public void TurnedItemCoversTheTurnedCells()
+	{
+		Shop();
+		Table table = TurnedTable();
+		Assert.Equal(Placed("Chair1").transform, table.chairs.Single());
+		Assert.Equal(180, Placed("Chair1").transform.eulerAngles.y);
+		// the cell beside the table is no chair cell any more
+		Place(2, 1.5f, 5.5f);
+		Assert.Single(table.chairs);
+	}
+
+	[Fact]
+	public void TurnedItemComesBackTurnedAfterSaveAndLoad()
+	{
+		Shop();
+		TurnedTable();
+		Cmd("call MainUI MainUIController Save");
+		Start(keepSaves: true);
+		Cmd("call ProfileSystem ProfileManager ShowProfiles");
+		Cmd("call SaveSlot(Clone)/Content SaveSlotUI Click");
+		Cmd("wait 1");
+		PlayStarter();
+		Assert.Equal(90, Placed("Table1").transform.eulerAngles.y);
+		Assert.Equal(180, Placed("Chair1").transform.eulerAngles.y);
+		Assert.Equal(new Vector3(2.5f, 0, 6.5f), Placed("Chair1").transform.position);
+	}
+
 	[Fact]
 	public void J15_StoredItemIsPlacedBackOrSold()
 	{

@@ -211,7 +211,9 @@ public class TimeSaveTests
 		Cmds("key D;scroll 1;wait 1");
 		Assert.Equal(p, cam.position);
 		Cmds("set MainUI/Bottom/CameraMode Toggle isOn false;call MainUI MainUIController SetFixedCamera;scroll 1;wait 1");
-		Assert.Equal(p.z + 10, cam.position.z, 1);
+		// along the camera's view, pitched 45 degrees down
+		Assert.Equal(p.z + 10 * Mathf.Sin(Mathf.PI / 4), cam.position.z, 1);
+		Assert.Equal(p.y - 10 * Mathf.Sin(Mathf.PI / 4), cam.position.y, 1);
 		Cmd("key D");
 		Assert.Equal(p.x + 5 / 30f, cam.position.x, 3);
 		Cmds("point Grid 100 0 0;wait 5");
