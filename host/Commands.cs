@@ -18,7 +18,11 @@ public static class Commands
 		switch (a[0])
 		{
 			case "wait": StandIn.Run(Float(Arg(a, 1))); return null;
-			case "show": return Screen(Find(Arg(a, 1)));
+			case "show":
+				GameObject shown = Find(Arg(a, 1));
+				Vector3 p = shown.transform.position;
+				string texts = Screen(shown);
+				return texts.Length > 0 ? texts : string.Format(CultureInfo.InvariantCulture, "position {0} {1} {2}", p.x, p.y, p.z);
 			case "call": Call(Find(Arg(a, 1)), Arg(a, 2), Arg(a, 3), a.Skip(4).ToArray()); break;
 			case "set": Set(Find(Arg(a, 1)), Arg(a, 2), Arg(a, 3), Arg(a, 4)); break;
 			case "key": StandIn.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), Arg(a, 1), true)); break;

@@ -234,7 +234,8 @@ public static partial class Prefabs
 			GameObject fs = SceneKit.N(foodSlots.transform, "FoodSlot" + i + ":FoodSlot");
 			fs.transform.localPosition = new Vector3(left + (width - 1) * Cell, 1f, -0.3f * Cell + i * 0.3f * Cell);
 			fs.GetComponent<FoodSlot>().slot = i;
-			GameObject button = SceneKit.N(fs.transform, "AddFoodButton:AddFoodButton");
+			GameObject button = SceneKit.N(fs.transform, "AddFoodButton:MeshRenderer,AddFoodButton");
+			button.GetComponent<AddFoodButton>().hoverMat = new Material();
 			button.layer = 14;
 			Col(button, 0.15f * Cell);
 		}

@@ -131,7 +131,6 @@ public static partial class Prefabs
 
 		// DrinkControllerUI.machineRequirement: an icon with its machine name (and a tooltip).
 		GameObject requirement = Row("ProductUITooltip", "Image,ProductUITooltip", r => U(r, "Text:Text"));
-		Row("MachineRequirementsTooltip", "Image,MachineRequirementsTooltip", r => U(r, "Text:Text"));
 
 		// AddDrinksController.drinkSlotPrefab.
 		Row("DrinkControllerUI", "DrinkControllerUI,Image", r =>
@@ -175,9 +174,6 @@ public static partial class Prefabs
 			d.requirementsTooltip = UC<MachineRequirementsTooltip>(r, "Requirements:Image,MachineRequirementsTooltip");
 			U(r, "Remove:Image,Button");
 		});
-		// A seasonal menu entry of the drinks menu (normalMenu .. winterMenu), with its EditCreateMenuButton.
-		Row("EditCreateMenuButton", "Image", r =>
-			Us(r, "DrinkCount:Text", "SeasonalDrinks:Text", "OutOfSeasonDrinks:Text", "Button:EditCreateMenuButton,Image,Button", "Button/Text:Text"));
 
 		// ItemsMenuController / MachinesMenuController.itemSlotPrefab.
 		Row("ItemControllerUI", "ItemControllerUI,Image", r => { Listed(r); Us(r, "Counter/Text:Text", "Place:Image,Button", "Sell:Image,Button"); });
@@ -241,10 +237,5 @@ public static partial class Prefabs
 
 		// NotificationScreen.itemPreviewPrefab.
 		Row("ItemPreview", "Image", r => { });
-
-		// ProfileManager.saveSlot / emptySaveSlot (start screen).
-		Row("SaveSlotUI", "Image", r =>
-			Us(r, "Content:SaveSlotUI,Image,Button", "Content/Slot:Text", "Content/Name:Text", "Content/Preview:Image", "Content/Delete:Image,Button"));
-		Row("EmptySaveSlotUI", "EmptySaveSlotUI,Image,Button", r => U(r, "Text:Text"));
 	}
 }

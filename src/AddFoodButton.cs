@@ -4,18 +4,24 @@ using UnityEngine;
 /// The button of a food display slot: hover visuals, and a click picks the slot for a food.
 /// </summary>
 public class AddFoodButton : MonoBehaviour {
+	public Material hoverMat;
+	Material[] originalMat;
 	Manager mng;
 
 	void Start () {
 		mng = GameObject.Find("Manager").GetComponent<Manager>();
+		originalMat = GetComponent<Renderer>().sharedMaterials;
 	}
 
+	/// <summary>Highlights the slot with the hover material, as HoverShader does.</summary>
 	public void SetHover()
 	{
+		GetComponent<Renderer>().material = hoverMat;
 	}
 
 	public void SetNormal()
 	{
+		GetComponent<Renderer>().materials = originalMat;
 	}
 
 	/// <summary>

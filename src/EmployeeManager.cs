@@ -240,7 +240,7 @@ public class EmployeeManager : MonoBehaviour {
 		stats.speed += speed;
 		if (Level(stats) > stats.level) {
 			stats.level = Level(stats);
-			popups.AddPopup("Level Up", stats.name + " reached level " + stats.level + "!", Enumerators.Effects.LevelUp);
+			popups.AddPopup("Level Up", stats.name + " reached level " + stats.level + "!");
 		}
 	}
 }

@@ -71,7 +71,7 @@ public class EmployeeTests
 	}
 
 	[Fact]
-	public void J28_TrainFromTheContextMenu_StatsRiseAfterTheCourse_LevelUpPopup()
+	public void J28_TrainFromTheContextMenu_StatsRiseAfterTheCourse_LevelUpPopupWithoutEffect()
 	{
 		EmployeeManager em = Shop(station: true).employeeMng;
 		Hire();
@@ -86,6 +86,8 @@ public class EmployeeTests
 		Assert.Equal(203, e.barista + e.service + e.speed);
 		Assert.Equal(2, e.level);
 		Assert.Contains("Level Up", Screen("Popups"));
+		// no dialog ends a popup's effect, so the level-up starts none
+		Assert.False(Commands.Find("Game Camera/LevelUp").activeSelf);
 	}
 
 	[Fact]

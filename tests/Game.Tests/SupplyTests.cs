@@ -110,6 +110,23 @@ public class SupplyTests
 	}
 
 	[Fact]
+	public void TheFoodSlotUnderThePointerIsHighlightedAndTheOldOneRestored()
+	{
+		Display();
+		Cmd("point Workstation1(Clone)/FoodDisplay");
+		Cmd("click");
+		Renderer[] slots = { Get<Renderer>("FoodSlot0/AddFoodButton"), Get<Renderer>("FoodSlot1/AddFoodButton") };
+		Material normal = slots[0].material;
+		Cmd("point FoodSlot0/AddFoodButton");
+		Cmd("wait 0.1");
+		Assert.Same(Get<AddFoodButton>("FoodSlot0/AddFoodButton").hoverMat, slots[0].material);
+		Cmd("point FoodSlot1/AddFoodButton");
+		Cmd("wait 0.1");
+		Assert.Same(normal, slots[0].material);
+		Assert.Same(Get<AddFoodButton>("FoodSlot1/AddFoodButton").hoverMat, slots[1].material);
+	}
+
+	[Fact]
 	public void DeliveryArrivesOnlyWhenItsTimeHasRun()
 	{
 		Manager mng = Shop(play: true);
