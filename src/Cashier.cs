@@ -12,7 +12,8 @@ public class Cashier : MonoBehaviour {
 	public EmployeeController.state cashierState;
 	public EmployeeController cashierEmp;
 
-	// Seconds a customer spends ordering at a station with no speed; each 100 points of staff and machine speed add one more order in that time.
+	// Seconds a customer spends ordering at a station with no speed; each 100 points of staff
+	// and machine speed add one more order in that time.
 	const float orderTime = 10f;
 
 	Manager mng;
