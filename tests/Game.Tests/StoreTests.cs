@@ -142,10 +142,7 @@ public class StoreTests
 		TurnedTable();
 		Cmd("call MainUI MainUIController Save");
 		Start(keepSaves: true);
-		Cmd("call ProfileSystem ProfileManager ShowProfiles");
-		Cmd("call SaveSlot(Clone)/Content SaveSlotUI Click");
-		Cmd("wait 1");
-		PlayStarter();
+		LoadSlot();
 		Assert.Equal(90, Placed("Table1").transform.eulerAngles.y);
 		Assert.Equal(180, Placed("Chair1").transform.eulerAngles.y);
 		Assert.Equal(new Vector3(2.5f, 0, 6.5f), Placed("Chair1").transform.position);

@@ -50,6 +50,15 @@ public static class TestKit
 		Cmd("wait 1");
 	}
 
+	/// <summary>On the start screen, the saved slot: its shop on the map, played.</summary>
+	public static Manager LoadSlot()
+	{
+		Cmd("call ProfileSystem ProfileManager ShowProfiles");
+		Cmd("call SaveSlot(Clone)/Content SaveSlotUI Click");
+		Cmd("wait 1");
+		return PlayStarter();
+	}
+
 	/// <summary>On the map: the starter location, Play; runs until the game has started.</summary>
 	public static Manager PlayStarter()
 	{

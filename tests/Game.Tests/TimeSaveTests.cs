@@ -180,8 +180,8 @@ public class TimeSaveTests
 		Assert.Equal("Exit to main menu? Progress not saved will be lost.", Screen("Dialog/Content/Message"));
 		Ok();
 		RunUntil(() => StandIn.SceneName == "StartScreen");
-		Cmds("wait 1;call ProfileSystem ProfileManager ShowProfiles;call SaveSlot(Clone)/Content SaveSlotUI Click;wait 1");
-		mng = PlayStarter();
+		Cmd("wait 1");
+		mng = LoadSlot();
 		Assert.Equal(held, Held(mng));
 		Assert.False(mng.onTutorial || Commands.Find("Dialog").activeSelf);
 	}
