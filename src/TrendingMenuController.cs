@@ -110,6 +110,7 @@ public class TrendingMenuController : MonoBehaviour {
 			}
 			else{
 				//There's no trending drink
+				currentTrending = mng.trendingMng.trendingDrink;
 				trendingPreview.sprite = AssetManager.CreatePreview("CupIcon");
 				trendingDrink.text = "No trending drinks.";
 			}

@@ -89,6 +89,28 @@ public class ReputationTests
 	}
 
 	[Fact]
+	public void ADrinkThatTrendsAgainShowsInTheTrendingView()
+	{
+		Manager mng = Shop(play: true);
+		Manage("Trending");
+		string last = null, trend;
+		while (true)
+		{
+			Cmd("set Manager Trending nextTrending 0.1");
+			Cmd("wait 0.2");
+			Ok();
+			trend = mng.trendingMng.trendingDrink.name;
+			if (trend == last)
+				break;
+			last = trend;
+			Cmd("set Manager Trending trendingDuration 0.1");
+			Cmd("wait 0.2");
+			Ok();
+		}
+		Assert.EndsWith("\n" + trend, Screen("ManagerMenu/Trending"));
+	}
+
+	[Fact]
 	public void TrendingAndInSeasonDrinksCarryMoreReputationThanOutOfSeason()
 	{
 		Manager mng = Shop(play: true);
