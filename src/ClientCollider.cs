@@ -49,6 +49,7 @@ public class ClientCollider : MonoBehaviour {
 					if (!clientScript.hitLine) {
 						// Covers a customer already touching its target when it started lining,
 						// since enter fires only once.
+						clientScript.lineTargetScript = c.transform.GetComponent<Client> ();
 						clientScript.mng.stationCashierScript.AddClient (clientScript);
 					}
 					clientScript.hitLine = true;

@@ -223,6 +223,8 @@ public class DragObject : MonoBehaviour
 
         if (type == Grid.GridType.Table)
         {
+            foreach (Transform chair in tableReference.chairs)
+                chair.GetComponent<DragObject>().SellItem();
             RemoveChairs();
             mng.RemoveTable(gameObject);
         }

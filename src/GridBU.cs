@@ -100,10 +100,6 @@ public class GridBU : MonoBehaviour
                     }
                 }       
             }
-            else
-            {
-                gridPoints[i].available = true;
-            }
         }
 
         

@@ -324,7 +324,21 @@ public class StationConfig : MonoBehaviour
 
                     machineController.Reset();
 
-                    brewerControllers.Remove(machineController);
+                    // Espresso machines share brewerControllers with brewers, so their batch
+                    // references go the same way as a brewer's below.
+                    for(int i = 0; i < brewerControllers.Count; i++)
+                    {
+                        if(brewerControllers[i] == machineController)
+                        {
+                            for(int j = 0; j < mng.batchesReferences.Count; j++)
+                            {
+                                mng.batchesReferences[j].Remove(i);
+                                mng.batchesReferences[j] = mng.batchesReferences[j].ConvertAll(k => k > i ? k - 1 : k);
+                            }
+                            brewerControllers.RemoveAt(i);
+                            break;
+                        }
+                    }
 
                     if (store)
                     {
@@ -356,7 +370,8 @@ public class StationConfig : MonoBehaviour
                     machineController.Reset();
 
                     // The position i in brewerControllers is the key stored in batchesReferences,
-                    // so those entries have to be removed before RemoveAt shifts the list.
+                    // so those entries have to be removed, and the later keys moved down, as
+                    // RemoveAt shifts the list.
                     for(int i = 0; i < brewerControllers.Count; i++)
                     {
                         if(brewerControllers[i] == machineController)
@@ -366,6 +381,7 @@ public class StationConfig : MonoBehaviour
                                 // Indexes in brewerControllers include espresso controllers as
                                 // well, because both types are added to this list.
                                 mng.batchesReferences[j].Remove(i);
+                                mng.batchesReferences[j] = mng.batchesReferences[j].ConvertAll(k => k > i ? k - 1 : k);
                             }
                             brewerControllers.RemoveAt(i);
                             break;
@@ -590,7 +606,7 @@ public class StationConfig : MonoBehaviour
                     break;
                 case "Espresso":
                     newDelay = AddMachineSound("Grinder", 0, 0);
-                    AddMachineSound("Brewer", newDelay, 0);
+                    AddMachineSound("Espresso", newDelay, 0);
                     break;
                 case "EspressoWithMilk":
                     newDelay = AddMachineSound("Grinder", 0, 0);

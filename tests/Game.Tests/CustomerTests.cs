@@ -112,6 +112,21 @@ public class CustomerTests
 	}
 
 	[Fact]
+	public void CustomerJoiningWhileTouchingTheOneAheadFollowsTheLine()
+	{
+		Manager mng = Quiet();
+		Client a = Come("A");
+		Cmd("wait 1");
+		Client b = Come("B");
+		Cmd("wait 0.1");
+		Client c = Come("C");
+		RunUntil(() => c.queue == 2, 5);
+		b.speedHappiness = -50;
+		Cmd("wait 0.1");
+		Assert.Same(a.transform, c.ai.target);
+	}
+
+	[Fact]
 	public void ClosingTheShopSendsTheLineOutUncharged()
 	{
 		Manager mng = Quiet();

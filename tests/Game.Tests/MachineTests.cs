@@ -74,6 +74,25 @@ public class MachineTests
 	}
 
 	[Fact]
+	public void StoredBrewerOrEspressoMachineTakesItsBatchReferencesAlong()
+	{
+		Manager mng = Shop(station: true);
+		BuyMachines(1, 3);
+		Cmd("call Store Store Hide");
+		Beans();
+		Cmd("call AssignMachineControllerUI(Clone)#0 AssignMachineControllerUI Assign");
+		Cmd("call AssignMachineControllerUI(Clone)#1 AssignMachineControllerUI Assign");
+		Cmd("call AssignMachinesMenu AssignMachineController Close");
+		Cmd("call ManagerMenu ManagerMenuController Close");
+		Cmd("call MainUI/Bottom/WorkstationButton WorkstationButton OpenWorkstation");
+		Cmd("call Workstation/Machines/Brewers/WsMachineControllerUI(Clone) WsMachineControllerUI Store");
+		// the espresso machine moved to the brewer's place keeps its batch
+		Assert.Equal(new[] { 0 }, mng.batchesReferences.Single());
+		Cmd("call Workstation/Machines/Espressos/WsMachineControllerUI(Clone) WsMachineControllerUI Store");
+		Assert.Empty(mng.batchesReferences.Single());
+	}
+
+	[Fact]
 	public void J16_StoredMachineIsInstalledOrSold()
 	{
 		Manager mng = Shop();

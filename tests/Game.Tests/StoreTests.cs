@@ -111,6 +111,18 @@ public class StoreTests
 		Assert.Empty(mng.tables);
 	}
 
+	[Fact]
+	public void SoldTableSellsItsChairs()
+	{
+		Manager mng = Shop();
+		Place(0, 2.5f, 5.5f);
+		Place(2, 1.5f, 5.5f);
+		float money = mng.money;
+		Pick("Table1(Clone)", "Sell");
+		Assert.Equal(money + 350 + 140, mng.money);
+		Assert.Empty(mng.activeChairs);
+	}
+
 	/// <summary>A Small Table turned by 90 degrees on (2.5, 5.5): its chair cells are now in front and behind;
 	/// a chair is put on the one behind.</summary>
 	static Table TurnedTable()
