@@ -144,7 +144,9 @@ public class AwardsManager : MonoBehaviour {
 		case 4:
 			if(Input.GetMouseButtonDown(0)){
 
-				mng.notificationMng.ShowMessage(12, mng.savingMng.activeCoffeeShop.coffeeShopName + " ranked " + GetRank() + "th, good luck for next year. Keep improving your reputation.", true);
+				int place = GetRank() + 1;
+				string suffix = place % 100 / 10 == 1 ? "th" : place % 10 == 1 ? "st" : place % 10 == 2 ? "nd" : place % 10 == 3 ? "rd" : "th";
+				mng.notificationMng.ShowMessage(12, mng.savingMng.activeCoffeeShop.coffeeShopName + " ranked " + place + suffix + ", good luck for next year. Keep improving your reputation.", true);
 				SwitchState(5);
 			}
 			break;

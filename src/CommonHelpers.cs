@@ -11,7 +11,7 @@ public class CommonHelpers
         Transform found = null;
         foreach (Transform child in gameObj)
         {
-            if (child.name == childName)
+            if (found == null && child.name == childName)
             {
                 found = child;
             }

@@ -87,9 +87,9 @@ public class ProfileManager : MonoBehaviour
 		for (int i = 0; i < 3; i++) {
 			SavingSystem.Profile profile = savingMng.savedProfiles.Find(x => x.name == "Save" + i);
 			if (profile != null) {
-				// The slot gets the profile's list index, not i, so its label and Configure can
-				// differ from the slot position when the list order does not match the names.
-				CreateSlot(savingMng.savedProfiles.FindIndex(x => x == profile), w, profile);
+				// The slot is labelled by its position i, while Configure gets the profile's list
+				// index, which differs when the list order does not match the names.
+				CreateSlot(i, w, profile);
 			}
 			else
 			{
@@ -163,7 +163,7 @@ public class ProfileManager : MonoBehaviour
 		// The preview comes from the profile's last coffee shop, so coffeeshops must not be empty
 		// and its id must index locationLibrary.locations.
 		saveGO.FindChild("Preview").GetComponent<Image>().sprite = locationLibrary.locations[profile.coffeeshops[profile.coffeeshops.Count - 1].id].preview;
-		saveGO.GetComponent<SaveSlotUI>().Configure(i);
+		saveGO.GetComponent<SaveSlotUI>().Configure(savingMng.savedProfiles.FindIndex(x => x == profile));
 		saveSlotGO.transform.SetParent(savesPanel.transform, false);
 		saveSlotGO.GetComponent<RectTransform>().SetInsetAndSizeFromParentEdge(RectTransform.Edge.Top, offset, 250);
 	}

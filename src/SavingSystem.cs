@@ -27,8 +27,6 @@ public class SavingSystem : MonoBehaviour
         {
             PlayerPrefs.DeleteAll();
         }
-        // LoadProfiles returns null on a parse failure, so savedProfiles.Count below would then
-        // throw.
         savedProfiles = LoadProfiles();
         LoadSettings();
         activeProfile = null;
@@ -62,8 +60,8 @@ public class SavingSystem : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns an empty list when nothing was ever saved, and null when the stored XML fails to
-    /// deserialize. Callers must tell these two cases apart.
+    /// Returns an empty list when nothing was ever saved, and also when the stored XML fails to
+    /// deserialize, after reporting it.
     /// </summary>
     public List<Profile> LoadProfiles()
     {
@@ -91,9 +89,9 @@ public class SavingSystem : MonoBehaviour
         catch (Exception)
         {
             // The raw save text goes with the report so the broken data can be inspected. Nothing
-            // is overwritten here.
+            // is overwritten here; the next SaveProfile replaces it.
             ExceptionHandling.ReportCrash("FAILED TO LOAD SAVE", LoadedSaves);
-            return null;
+            return new List<Profile>();
         }
     }
     /// <summary>
@@ -124,9 +122,9 @@ public class SavingSystem : MonoBehaviour
         SaveProfile();
     }
     /// <summary>
-    /// This only changes the in-memory list; nothing is written until SaveProfile runs. Later
-    /// profiles shift down by one, so a stored "ActiveProfile" index can end up pointing at a
-    /// different profile.
+    /// The list change is written only when SaveProfile runs. Later profiles shift down by one,
+    /// so the stored "ActiveProfile" index moves with the active profile, and is set to -1 when
+    /// that profile is removed.
     /// </summary>
     public void RemoveProfile(int idx)
     {
@@ -137,6 +135,7 @@ public class SavingSystem : MonoBehaviour
                 activeProfile = null;
             }
                 savedProfiles.RemoveAt(idx);
+            PlayerPrefs.SetInt("ActiveProfile", savedProfiles.IndexOf(activeProfile));
         }
     }
     /// <summary>

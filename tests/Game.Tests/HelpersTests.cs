@@ -1,3 +1,4 @@
+using UnityEngine;
 using Xunit;
 
 public class HelpersTests
@@ -15,6 +16,15 @@ public class HelpersTests
 	{
 		Assert.Equal("$500", CommonHelpers.FormatSalary(0.5f));
 		Assert.Equal("$2K", CommonHelpers.FormatSalary(2));
+	}
+
+	[Fact]
+	public void FirstChildByNameIsTheFirstDepthFirstMatch()
+	{
+		Transform root = SceneKit.N(null, "Root").transform;
+		Transform nested = SceneKit.N(root, "Arm/bind_r_index01").transform;
+		SceneKit.N(root, "bind_r_index01");
+		Assert.Same(nested, CommonHelpers.GetFirstChildByNameRecursive(root, "bind_r_index01"));
 	}
 
 	[Fact]

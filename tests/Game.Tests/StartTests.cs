@@ -24,6 +24,17 @@ public class StartTests
 	}
 
 	[Fact]
+	public void J1_UnreadableSavesLeaveTheSlotsEmpty()
+	{
+		Init();
+		PlayerPrefs.SetString("Saves", "<ArrayOfProfile><Profile>");
+		PlayerPrefs.SetInt("ActiveProfile", 0);
+		Start(keepSaves: true);
+		NewSlot(0);
+		Assert.Equal("Save0", Saves().activeProfile.name);
+	}
+
+	[Fact]
 	public void J2_PlayOnTheStarterLocationEntersItsShop()
 	{
 		Manager mng = EnterGame(null);
