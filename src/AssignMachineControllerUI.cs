@@ -26,12 +26,16 @@ public class AssignMachineControllerUI : MonoBehaviour {
       case 0:
         idle.gameObject.SetActive (true);
         brewing.gameObject.SetActive (false);
+        broken.gameObject.SetActive (false);
         break;
       case 1:
         idle.gameObject.SetActive (false);
         brewing.gameObject.SetActive (true);
+        broken.gameObject.SetActive (false);
         break;
       case 2:
+        idle.gameObject.SetActive (false);
+        brewing.gameObject.SetActive (false);
         broken.gameObject.SetActive (true);
         break;
       }

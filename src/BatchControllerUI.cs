@@ -22,6 +22,8 @@ public class BatchControllerUI : MonoBehaviour {
     if (batch != null) {
       if (batch.brewer > 0 || batch.espresso > 0) {
         use.SetActive (true);
+      } else {
+        use.SetActive (false);
       }
 
       if (batch.freshness >= 60f) {
@@ -44,6 +46,8 @@ public class BatchControllerUI : MonoBehaviour {
 
       if (batch.quantity > 5) {
         plus.text = "+" + (batch.quantity - 5).ToString ();
+      } else {
+        plus.text = string.Empty;
       }
 
       quantity.text = "(" + batch.cups + ")";

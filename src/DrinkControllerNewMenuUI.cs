@@ -46,8 +46,10 @@ public class DrinkControllerNewMenuUI : MonoBehaviour {
         }
 
         serving.SetActive (true);
+        notServing.SetActive (false);
       } else {
         status.text = "Not enough machines";
+        serving.SetActive (false);
         notServing.SetActive (true);
       }
 

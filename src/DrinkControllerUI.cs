@@ -83,11 +83,13 @@ public class DrinkControllerUI : MonoBehaviour {
         }
         preview.sprite = AssetManager.CreateDrinkPreview(drink.assetId);
 
-        // The seasonal badge is only switched on here and never switched off, so a reused row
-        // keeps it from an earlier seasonal drink.
+        // The seasonal badge is switched off for a drink with no season, so a reused row does not
+        // keep it from an earlier seasonal drink.
         if (drink.seasonality != Enumerators.Seasons.None) {
             seasonal.sprite = mng.seasons[CommonHelpers.GetSeasonIndex(drink.seasonality)].logo;
             seasonal.gameObject.SetActive(true);
+        } else {
+            seasonal.gameObject.SetActive(false);
         }
 
         temperatureText.text = drink.drinkTemperature;

@@ -267,6 +267,7 @@ public class DrinksMenuController : MonoBehaviour {
 		addDrinksButton.SetActive (false);
 		emptyText.SetActive (false);
 		editText.gameObject.SetActive(false);
+		editBackButton.gameObject.SetActive(false);
 	}
 
 	public void GoBackFromManageMenu(){

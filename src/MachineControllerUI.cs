@@ -28,6 +28,7 @@ public class MachineControllerUI : MonoBehaviour {
 
             if (mng.storedMachines[index].count <= 0) {
                 mng.storedMachines.RemoveAt(index);
+                menuController.GoToScreen(Enumerators.managerScreen.StoredMachines);
             }
         } else {
             // The count changes only when the station accepted the machine.

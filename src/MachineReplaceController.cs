@@ -48,9 +48,9 @@ public class MachineReplaceController : MonoBehaviour
             close = false;
             canvas.alpha = 0;
             gameObject.SetActive(false);
-            // Resets activeScreen to None, so the check above does not keep re-closing while the
-            // object is inactive.
-            mng.activeScreen = Enumerators.overScreen.None;
+            // Only clear the active screen if it still belongs to this overlay.
+            if (mng.activeScreen == Enumerators.overScreen.MachineReplace)
+                mng.activeScreen = Enumerators.overScreen.None;
             machine = null;
         }
     }

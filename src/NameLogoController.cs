@@ -79,7 +79,7 @@ public class NameLogoController : MonoBehaviour {
 		}
 		
 		//Resize panel depending on items (110 is slot width and height)
-		float tmpHeight = (mng.logosTextures.Count / 5)*110;
+		float tmpHeight = ((mng.logosTextures.Count + 4) / 5)*110;
 		itemsPanel.GetComponent<RectTransform>().sizeDelta = new Vector2(
 			itemsPanel.GetComponent<RectTransform>().sizeDelta.x, Mathf.Max(tmpHeight, originalItemsPanelHeight));
 		

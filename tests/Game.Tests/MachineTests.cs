@@ -60,6 +60,17 @@ public class MachineTests
 	}
 
 	[Fact]
+	public void ScreenOpenedOverTheReplaceScreenStaysOpen()
+	{
+		Manager mng = Shop(station: true);
+		BuyMachines(1, 1);
+		Cmd("call Manager Manager ShowEditName");
+		Cmd("wait 0.1");
+		Assert.Equal(Enumerators.overScreen.Name, mng.activeScreen);
+		Assert.True(Commands.Find("NameLogo").activeSelf);
+	}
+
+	[Fact]
 	public void J14_WorkstationListsMachinesAndStoresOne()
 	{
 		Manager mng = Shop(station: true);

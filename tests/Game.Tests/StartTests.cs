@@ -120,6 +120,7 @@ public class StartTests
 	{
 		Manager mng = EnterGame("Bean There");
 		Cmd("call Manager Manager ShowEditName");
+		Assert.Equal(110, Get<RectTransform>("Logos/Panel").sizeDelta.y);
 		Cmd("set NameLogo/NameInput InputField text \"Grind House\"");
 		Cmd("call Logos/Panel/LogoControllerUI(Clone)#1 LogoControllerUI SetLogoIndex");
 		Cmd("call NameLogo NameLogoController SetBrand");
