@@ -86,8 +86,12 @@ public class FoodDisplayManager : MonoBehaviour {
 				} else
 					foodItem = null;
 
-			} else if (hoverFoodButton != null) {
-				hoverFoodButton.SetNormal();
+			} else {
+				foodItem = null;
+				if (hoverFoodButton != null) {
+					hoverFoodButton.SetNormal();
+					hoverFoodButton = null;
+				}
 			}
 		}
 	}

@@ -135,7 +135,8 @@ public class MarketingMenuController : MonoBehaviour {
 			float moveAmount = Mathf.Min (Mathf.Abs (activeItems [activeIdx].anchoredPosition.x - 73), 1000 * Mathf.Sin(sin) * Time.deltaTime) * moveDirection;
 
 			activeItems [activeIdx].anchoredPosition = new Vector2 (activeItems [activeIdx].anchoredPosition.x + moveAmount , activeItems[activeIdx].anchoredPosition.y);
-			activeItems [lastItem].anchoredPosition = new Vector2 (activeItems [lastItem].anchoredPosition.x + moveAmount , activeItems[lastItem].anchoredPosition.y);
+			if (lastItem != activeIdx)
+				activeItems [lastItem].anchoredPosition = new Vector2 (activeItems [lastItem].anchoredPosition.x + moveAmount , activeItems[lastItem].anchoredPosition.y);
 
 			// Movement stops once the incoming card reaches 73, which also lets the next Next or
 			// Prev press through.

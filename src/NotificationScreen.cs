@@ -75,10 +75,9 @@ public class NotificationScreen : MonoBehaviour
         if (activeMessage) {
             // The panel slides toward nextPosition.y by moving 20% of the remaining distance each
             // frame. For example, from 0 toward 234 it goes to 46.8, then to about 84.2. The
-            // anchored y is negated before the lerp because the inset from the bottom edge is
-            // measured in the opposite direction. With animate off it jumps straight to the
-            // target.
-            dialogContent.GetComponent<RectTransform>().SetInsetAndSizeFromParentEdge(RectTransform.Edge.Bottom, animate ? Mathf.Lerp((dialogContent.GetComponent<RectTransform>().anchoredPosition.y * -1), nextPosition.y, 0.2f) : nextPosition.y, size.y);
+            // current inset is the anchored y less the part of the height below the pivot. With
+            // animate off it jumps straight to the target.
+            dialogContent.GetComponent<RectTransform>().SetInsetAndSizeFromParentEdge(RectTransform.Edge.Bottom, animate ? Mathf.Lerp(dialogContent.GetComponent<RectTransform>().anchoredPosition.y - size.y * dialogContent.GetComponent<RectTransform>().pivot.y, nextPosition.y, 0.2f) : nextPosition.y, size.y);
         }
 
         //Notifications

@@ -32,7 +32,7 @@ public class StartScreenDialogManager : MonoBehaviour {
 		if (activeMessage) {
 			// While animating, each frame moves 20% of the remaining distance from the current
 			// height toward nextPosition.y, which eases out.
-			dialogContent.GetComponent<RectTransform>().SetInsetAndSizeFromParentEdge (RectTransform.Edge.Bottom, animate ? Mathf.Lerp (dialogContent.GetComponent<RectTransform>().anchoredPosition.y * -1, nextPosition.y, 0.2f) : nextPosition.y, size.y);
+			dialogContent.GetComponent<RectTransform>().SetInsetAndSizeFromParentEdge (RectTransform.Edge.Bottom, animate ? Mathf.Lerp (dialogContent.GetComponent<RectTransform>().anchoredPosition.y - size.y * dialogContent.GetComponent<RectTransform>().pivot.y, nextPosition.y, 0.2f) : nextPosition.y, size.y);
 		}
 	}
 

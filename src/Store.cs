@@ -459,12 +459,13 @@ public class Store : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Rebuilds the tab that is already open, for example after a purchase or a level change,
-	/// without resetting its scroll target. Tabs are matched by GameObject name, and only the names
+	/// Rebuilds the tab that is already open, for example after a purchase or a level change, and
+	/// scrolls it back to the first column. Tabs are matched by GameObject name, and only the names
 	/// listed in the switch get rebuilt. Every other tab is still activated or deactivated.
 	/// </summary>
 	public void RefreshTabs() {
         this.prevArrow.gameObject.SetActive(false);
+        this.nextTabLocation = new Vector3(0, 0, 0);
 
 		if (this.currentTab != null) {
 			for (int x = 0; x < this.tabs.Length; x++) {
@@ -475,6 +476,15 @@ public class Store : MonoBehaviour {
 					case "Drinks":
                         this.traverseOffset = 126;
                         this.AddDrinkItems(this.tabs[x]);
+						break;
+					case "Food":
+						this.traverseOffset = 126;
+						this.AddFoodItems(this.tabs[x]);
+						break;
+					case "Stations":
+						items = this.stations;
+						this.traverseOffset = 126;
+						this.AddItems(this.tabs[x], items, this.tabs[x].name);
 						break;
 					case "Machines":
 						items = this.machines;

@@ -16,9 +16,9 @@ public class TextMeshSize : MonoBehaviour
         // Resizes only when the length changes, not on every frame.
         if (textLength != textMesh.text.Length)
         {
-            // Longer text shrinks the characters: 12 characters give 0.17 − 0.08 = 0.09, and 25 or
-            // more characters go below zero.
-            textMesh.characterSize = 0.17f - ((textMesh.text.Length / 12f) * 0.08f);
+            // Longer text shrinks the characters: 12 characters give 0.17 − 0.08 = 0.09, and longer
+            // text keeps the width of those 12 characters.
+            textMesh.characterSize = textMesh.text.Length <= 12 ? 0.17f - ((textMesh.text.Length / 12f) * 0.08f) : 0.09f * 12f / textMesh.text.Length;
             textLength = textMesh.text.Length;
         }
     }

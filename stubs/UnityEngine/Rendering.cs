@@ -87,9 +87,15 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		public bool isStopped { get { return false; } }
+		bool paused;
 
-		public void Simulate(float t, bool withChildren, bool restart) { }
+		public bool isStopped { get { return false; } }
+		public bool isPaused { get { return paused; } }
+
+		/// Leaves the system paused, as Unity does.
+		public void Simulate(float t, bool withChildren, bool restart) { paused = true; }
+
+		public void Play() { paused = false; }
 	}
 
 	public class Material : Object

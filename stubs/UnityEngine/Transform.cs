@@ -87,6 +87,7 @@ namespace UnityEngine
 		public Vector2 anchoredPosition { get; set; }
 		public Vector2 sizeDelta { get; set; }
 		public Vector2 offsetMin { get; set; }
+		public Vector2 pivot { get { return new Vector2(0.5f, 0.5f); } }
 
 		/// Pivot taken as the centre: the position is the inset plus half the size from that edge.
 		public void SetInsetAndSizeFromParentEdge(Edge edge, float inset, float size)

@@ -148,6 +148,9 @@ public class StartTests
 		Cmd("call ProfileSystem ProfileManager ShowProfiles");
 		Cmd("call SaveSlot(Clone)/Content SaveSlotUI Delete");
 		Assert.Equal("Do you really want to delete this save?\nYes\nNo", Screen("Dialog"));
+		RectTransform panel = Get<RectTransform>("Dialog/Content");
+		Cmd("wait 0.2");
+		Assert.Equal(190, panel.anchoredPosition.y - panel.sizeDelta.y / 2);
 		Cmd("call ProfileSystem StartScreenDialogManager ClickPrimary");
 		Assert.DoesNotContain("<name>Save0</name>", PlayerPrefs.GetString("Saves"));
 		Assert.Equal("Slot 1\nSlot 2\nSlot 3", Screen("Saves"));

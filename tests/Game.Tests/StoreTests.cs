@@ -37,6 +37,7 @@ public class StoreTests
 		Assert.True(Active("Store/PrevArrow"));
 		Cmd("call Manager Manager ModifyRep 1000");
 		Ok();
+		Assert.True(Active("Store/Content/Drinks/StoreSlotCoffee(Clone)#2/New"));
 		Cmd("call Store/Tabs/TabStations Tab SelectTab");
 		Assert.Equal("Starter St..\n$10000\nPro Statio..\n$25000", Screen("Store/Content/Stations"));
 		Assert.True(Active("Store/Content/Stations/StoreSlot(Clone)#1/New"));

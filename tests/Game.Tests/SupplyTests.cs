@@ -110,6 +110,20 @@ public class SupplyTests
 	}
 
 	[Fact]
+	public void ClosedDisplayOffersNoRemoveForTheFoodUnderThePointer()
+	{
+		Manager mng = Display();
+		StockSlot(1);
+		Cmd("point FoodSlot1/ChocolateCookies(Clone)");
+		Cmd("wait 0.1");
+		Cmd("call MainUI MainUIController CloseFoodManager");
+		Cmd("gui Remove");
+		Cmd("wait 0.1");
+		Assert.Single(mng.foodSlots);
+		Assert.NotNull(GameObject.Find("ChocolateCookies(Clone)"));
+	}
+
+	[Fact]
 	public void TheFoodSlotUnderThePointerIsHighlightedAndTheOldOneRestored()
 	{
 		Display();

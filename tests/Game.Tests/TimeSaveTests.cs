@@ -35,6 +35,9 @@ public class TimeSaveTests
 			"call AssignMachineControllerUI(Clone) AssignMachineControllerUI Assign", ok + ";wait 0.1", "call AirpotControllerUI(Clone)#0 AirpotControllerUI Unselected",
 			"call BrewerMenu BrewingController Brew" };
 		Assert.StartsWith("Hello entrepreneur", Screen("Dialog/Content/Message"));
+		RectTransform panel = Get<RectTransform>("Dialog/Content");
+		Cmd("wait 0.2");
+		Assert.Equal(234, panel.anchoredPosition.y - panel.sizeDelta.y / 2);
 		for (int i = 0; i < steps.Length; i++)
 		{
 			if (i == 4) { Buy("Stations", 0); Drop(4.5f, 2.5f); }
