@@ -326,19 +326,13 @@ public class StationConfig : MonoBehaviour
 
                     // Espresso machines share brewerControllers with brewers, so their batch
                     // references go the same way as a brewer's below.
-                    for(int i = 0; i < brewerControllers.Count; i++)
+                    int i = brewerControllers.IndexOf(machineController);
+                    for(int j = 0; j < mng.batchesReferences.Count; j++)
                     {
-                        if(brewerControllers[i] == machineController)
-                        {
-                            for(int j = 0; j < mng.batchesReferences.Count; j++)
-                            {
-                                mng.batchesReferences[j].Remove(i);
-                                mng.batchesReferences[j] = mng.batchesReferences[j].ConvertAll(k => k > i ? k - 1 : k);
-                            }
-                            brewerControllers.RemoveAt(i);
-                            break;
-                        }
+                        mng.batchesReferences[j].Remove(i);
+                        mng.batchesReferences[j] = mng.batchesReferences[j].ConvertAll(k => k > i ? k - 1 : k);
                     }
+                    brewerControllers.Remove(machineController);
 
                     if (store)
                     {
