@@ -30,6 +30,18 @@ public class CustomerTests
 
 	static Client[] Customers() { return GameObject.FindGameObjectsWithTag("Client").Select(g => g.GetComponent<Client>()).ToArray(); }
 
+	/// <summary>Customers A, B and C come to the line, B one second after A and C gap seconds after B; runs until C is third.</summary>
+	static Client[] ThreeInLine(string gap)
+	{
+		Client a = Come("A");
+		Cmd("wait 1");
+		Client b = Come("B");
+		Cmd("wait " + gap);
+		Client c = Come("C");
+		RunUntil(() => c.queue == 2, 5);
+		return new[] { a, b, c };
+	}
+
 	[Fact]
 	public void J29_CustomersQueueOrderPaySitLeaveAndReview()
 	{
@@ -94,12 +106,8 @@ public class CustomerTests
 	public void QueueIndexesFollowTheLineWhenOneGivesUp()
 	{
 		Manager mng = Quiet();
-		Client a = Come("A");
-		Cmd("wait 1");
-		Client b = Come("B");
-		Cmd("wait 1");
-		Client c = Come("C");
-		RunUntil(() => c.queue == 2, 5);
+		Client[] abc = ThreeInLine("1");
+		Client a = abc[0], b = abc[1], c = abc[2];
 		Assert.Equal("A#0,B#1,C#2", Line(mng));
 		b.speedHappiness = -50;
 		Cmd("wait 0.1");
@@ -114,16 +122,12 @@ public class CustomerTests
 	[Fact]
 	public void CustomerJoiningWhileTouchingTheOneAheadFollowsTheLine()
 	{
-		Manager mng = Quiet();
-		Client a = Come("A");
-		Cmd("wait 1");
-		Client b = Come("B");
+		Quiet();
+		// C comes while still touching B, so it joins the line in the stay handler
+		Client[] abc = ThreeInLine("0.1");
+		abc[1].speedHappiness = -50;
 		Cmd("wait 0.1");
-		Client c = Come("C");
-		RunUntil(() => c.queue == 2, 5);
-		b.speedHappiness = -50;
-		Cmd("wait 0.1");
-		Assert.Same(a.transform, c.ai.target);
+		Assert.Same(abc[0].transform, abc[2].ai.target);
 	}
 
 	[Fact]
