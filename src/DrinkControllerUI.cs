@@ -122,7 +122,7 @@ public class DrinkControllerUI : MonoBehaviour {
     }
 
     private void AddRequirement(Sprite machine, string machineType, float offset) {
-        GameObject r = (GameObject)Instantiate(machineRequirement);
+        GameObject r = Instantiate(machineRequirement);
         r.GetComponent<Image>().sprite = machine;
         // machineType is also the key passed to HasMachine, so the labels must match the station's
         // machine type names.

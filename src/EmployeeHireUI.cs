@@ -18,9 +18,9 @@ public class EmployeeHireUI : MonoBehaviour {
 
         int max = Mathf.Max(new int[] { employee.barista, employee.service, employee.speed });
 
-        float charSize1 = ((float)employee.barista / (float)max) * 180f;
-        float charSize2 = ((float)employee.service / (float)max) * 180f;
-        float charSize3 = ((float)employee.speed / (float)max) * 180f;
+        float charSize1 = ((float)employee.barista / max) * 180f;
+        float charSize2 = ((float)employee.service / max) * 180f;
+        float charSize3 = ((float)employee.speed / max) * 180f;
 
         chart1.sizeDelta = new Vector2(30, charSize1);
         chart2.sizeDelta = new Vector2(30, charSize2);

@@ -90,7 +90,7 @@ public class FoodManagerController : MonoBehaviour {
 
 	void CreateSlot(Manager.Food food, int index, float offset)
 	{
-		GameObject item = (GameObject)Instantiate (foodItem);
+		GameObject item = Instantiate (foodItem);
 
 		item.transform.FindChild ("Name").GetComponent<Text> ().text = food.name;
 		item.transform.FindChild ("Description").GetComponent<Text> ().text = food.description;

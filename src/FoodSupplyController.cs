@@ -57,7 +57,7 @@ public class FoodSupplyController : MonoBehaviour {
 
 	void CreateSlot(Manager.FoodCrate crate, int index, float offset)
 	{
-		GameObject item = (GameObject)Instantiate (beanSlotPrefab);
+		GameObject item = Instantiate (beanSlotPrefab);
 
 		item.GetComponent<FoodControllerUI> ().crate = crate;
 

@@ -63,7 +63,7 @@ public class ItemsMenuController : MonoBehaviour {
 
 	void CreateSlot(Manager.ItemGroup item, int index, float offset)
 	{
-		GameObject itemObj = (GameObject)Instantiate (itemSlotPrefab);
+		GameObject itemObj = Instantiate (itemSlotPrefab);
 		
 		itemObj.GetComponent<ItemControllerUI> ().itemGroup = item;
 		// The index is the item's position in storedItems at build time, so the list must be

@@ -235,7 +235,7 @@ public class MachineReplaceController : MonoBehaviour
     {
         for(int i = 0; i < machineQualityStars.Length; i++)
         {
-            if(i < (int)((float) stars * 0.1f))
+            if(i < (int)(stars * 0.1f))
             {
                 machineQualityStars[i].SetActive(true);
             }
@@ -250,7 +250,7 @@ public class MachineReplaceController : MonoBehaviour
     {
         for (int i = 0; i < machineSpeedStars.Length; i++)
         {
-            if (i < (int)((float) stars * 0.1f))
+            if (i < (int)(stars * 0.1f))
             {
                 machineSpeedStars[i].SetActive(true);
             }

@@ -65,7 +65,7 @@ public class MachineReplaceControllerUI : MonoBehaviour {
         for (int i = 0; i < qualityStars.Length; i++) {
             // Stats run in tenths of a star. For example, 37 shows 3 stars, and values over ten
             // times the array length fill every star.
-            if (i < (int)((float)stars * 0.1f)) {
+            if (i < (int)(stars * 0.1f)) {
                 qualityStars[i].SetActive(true);
             }else {
                 qualityStars[i].SetActive(false);
@@ -75,7 +75,7 @@ public class MachineReplaceControllerUI : MonoBehaviour {
 
     public void SetSpeedStars(int stars) {
         for (int i = 0; i < speedStars.Length; i++) {
-            if (i < (int)((float)stars * 0.1f)) {
+            if (i < (int)(stars * 0.1f)) {
                 speedStars[i].SetActive(true);
             } else {
                 speedStars[i].SetActive(false);

@@ -63,7 +63,7 @@ public class MachinesMenuController : MonoBehaviour {
 
 	void CreateSlot(Manager.MachineGroup item, int index, float offset)
 	{
-		GameObject itemObj = (GameObject)Instantiate (itemSlotPrefab);
+		GameObject itemObj = Instantiate (itemSlotPrefab);
 		
 		itemObj.GetComponent<MachineControllerUI> ().item = item;
 		// The index refers to the position in storedMachines when the list was built.

@@ -314,7 +314,7 @@ public class MainUIController : MonoBehaviour
                         missionProgressBorder.gameObject.SetActive(false);
 
                         // The float division and int cast truncate. For example, 3 of 8 gives 37%.
-                        missionProgress.text = ((int)(((float)currentObjective.currentValue / (float)currentObjective.completeValue) * 100)).ToString() + "%";
+                        missionProgress.text = ((int)(((float)currentObjective.currentValue / currentObjective.completeValue) * 100)).ToString() + "%";
                     }
                 }
 

@@ -2167,7 +2167,7 @@ public class Manager : MonoBehaviour
 				// PauseMecanim script on each character will do this now...
 				GameObject[] npcs = GameObject.FindGameObjectsWithTag("Client");
 				for(int i = 0; i < npcs.Length; i++) {
-					((Behaviour)npcs[i].GetComponent<AIPath>()).enabled = true;
+					npcs[i].GetComponent<AIPath>().enabled = true;
 					npcs[i].GetComponentInChildren<PauseMecanim>().Pause = false;
 				}
 				
@@ -2202,7 +2202,7 @@ public class Manager : MonoBehaviour
 			// PauseMecanim script on each character will do this now...
 			GameObject[] npcs = GameObject.FindGameObjectsWithTag("Client");
 			for(int i = 0; i < npcs.Length; i++) {
-				((Behaviour)npcs[i].GetComponent<AIPath>()).enabled = false; 
+				npcs[i].GetComponent<AIPath>().enabled = false; 
 				npcs[i].GetComponentInChildren<PauseMecanim>().Pause = true;
 			}
 			

@@ -99,7 +99,7 @@ public class MarketingMenuController : MonoBehaviour {
 
 	void CreateSlot(Manager.MarketingCampaign item, int index, float offset)
 	{
-		GameObject itemObj = (GameObject)Instantiate (itemSlotPrefab);
+		GameObject itemObj = Instantiate (itemSlotPrefab);
 		
 		itemObj.GetComponent<MarketingControllerUI> ().item = item;
 		itemObj.GetComponent<MarketingControllerUI> ().index = index;

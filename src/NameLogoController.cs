@@ -110,7 +110,7 @@ public class NameLogoController : MonoBehaviour {
 	/// </summary>
 	/// <param name="logo">Logo image.</param>
 	private void CreateSlot(Sprite logo, int index, int activeIndex, int xOffset, int yOffset){
-		GameObject tmpSlot = Instantiate(logoPrefab) as GameObject;
+		GameObject tmpSlot = Instantiate(logoPrefab);
 
 		tmpSlot.transform.FindChild("Background").GetComponent<Image>().sprite = logo;
 		tmpSlot.GetComponent<LogoControllerUI>().index = index;

@@ -155,7 +155,7 @@ public class Store : MonoBehaviour {
 
 		for (int x = 0; x < this.drinks.Count; x++)  {
 			
-			GameObject slot = (GameObject)Instantiate (this.slotPrefabCoffee);
+			GameObject slot = Instantiate (this.slotPrefabCoffee);
 			RectTransform rectTransform = slot.GetComponent<RectTransform>();	
 			rectTransform.SetParent(tab.transform, false);
 			
@@ -215,7 +215,7 @@ public class Store : MonoBehaviour {
 
 		for (int x = 0; x < this.food.Count; x++)  {
 			
-			GameObject slot = (GameObject)Instantiate (this.slotPrefab);
+			GameObject slot = Instantiate (this.slotPrefab);
 			RectTransform rectTransform = slot.GetComponent<RectTransform>();	
 			rectTransform.SetParent(tab.transform, false);
 			
@@ -267,9 +267,9 @@ public class Store : MonoBehaviour {
 			GameObject slot;
 
 			if (name == "Drinks") {
-				slot = (GameObject)Instantiate (this.slotPrefabCoffee);
+				slot = Instantiate (this.slotPrefabCoffee);
 			} else {
-				slot = (GameObject)Instantiate (this.slotPrefab);
+				slot = Instantiate (this.slotPrefab);
 			}
 
 			RectTransform rectTransform = slot.GetComponent<RectTransform>();	
@@ -376,7 +376,7 @@ public class Store : MonoBehaviour {
 		columns = 0;
 
 		for (int x = 0; x < mng.employeeMng.employeesStats.Count; x++) {
-			GameObject slot = (GameObject)Instantiate(this.EmployeeSlotPrefab);
+			GameObject slot = Instantiate(this.EmployeeSlotPrefab);
 			RectTransform rectTransform = slot.GetComponent<RectTransform>();	
 			rectTransform.SetParent(tab.transform, false);
 			
@@ -420,7 +420,7 @@ public class Store : MonoBehaviour {
 
 		// A trailing "add employee" card always follows the staff cards. It counts as a column, so
 		// an empty staff list still yields columns = 1.
-		GameObject addEmployee = (GameObject)Instantiate(this.AddEmployeePrefab);
+		GameObject addEmployee = Instantiate(this.AddEmployeePrefab);
 		RectTransform rectTransformAdd = addEmployee.GetComponent<RectTransform>();	
 		rectTransformAdd.SetParent(tab.transform, false);
 		

@@ -280,7 +280,7 @@ public class SupplyMenuController : MonoBehaviour
 	{
 		
 		//CREATE BUTTON
-		GameObject button = GameObject.Instantiate (batchSlotPrefab) as GameObject;
+		GameObject button = GameObject.Instantiate (batchSlotPrefab);
 
 		//SET ITEM REFERENCE
 		button.GetComponent<BatchControllerUI>().index = index;
@@ -363,7 +363,7 @@ public class SupplyMenuController : MonoBehaviour
 	private void CreateFoodSlot(Manager.FoodCrate crate, int index, float offset)
 	{
 		//CREATE BUTTON
-		GameObject button = GameObject.Instantiate (foodSlotPrefab) as GameObject;
+		GameObject button = GameObject.Instantiate (foodSlotPrefab);
 
 		//SET ITEM REFERENCE
 		button.GetComponent<CrateControllerUI>().index = index;
@@ -418,7 +418,7 @@ public class SupplyMenuController : MonoBehaviour
 	private void CreateSupplyRemaining(Manager.SupplyOrder order, float offset)
 	{
 		//CREATE BUTTON
-		GameObject button = GameObject.Instantiate (supplyRemainingPrefab) as GameObject;
+		GameObject button = GameObject.Instantiate (supplyRemainingPrefab);
 
 		//SET ITEM INFO
 		button.GetComponent<SupplyRemainingControllerUI>().order = order;

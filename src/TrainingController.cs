@@ -135,7 +135,7 @@ public class TrainingController : MonoBehaviour {
 	/// </summary>
 	/// <param name="course">Course.</param>
 	private void CreateSlot(EmployeeManager.Course course, int index, float offset){
-		GameObject tmpSlot = Instantiate(coursePrefab) as GameObject;
+		GameObject tmpSlot = Instantiate(coursePrefab);
 		CourseControllerUI courseUI = tmpSlot.GetComponent<CourseControllerUI>();
 		courseUI.employeeRef = employeeRef;
 		courseUI.course = course;

@@ -79,7 +79,7 @@ public class WelcomeUIController : MonoBehaviour {
 			offsetX = (i % 4) * 110;
 			offY = (i / 4) * -110;
 
-			GameObject tmpObj = Instantiate(logoPrefab) as GameObject;
+			GameObject tmpObj = Instantiate(logoPrefab);
 			tmpObj.GetComponent<LogoUI>().index = i;
 			tmpObj.GetComponent<Image>().sprite = mng.logosTextures[i];
 

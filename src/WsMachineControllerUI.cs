@@ -96,7 +96,7 @@ public class WsMachineControllerUI : MonoBehaviour {
 
     public void SetQualityStars(int stars) {
         for (int i = 0; i < qualityStars.Length; i++) {
-            if (i < (int)((float)stars * 0.1f)) {
+            if (i < (int)(stars * 0.1f)) {
                 qualityStars[i].SetActive(true);
             } else {
                 qualityStars[i].SetActive(false);
@@ -109,7 +109,7 @@ public class WsMachineControllerUI : MonoBehaviour {
     /// </summary>
     public void SetSpeedStars(int stars) {
         for (int i = 0; i < speedStars.Length; i++) {
-            if (i < (int)((float)stars * 0.1f)) {
+            if (i < (int)(stars * 0.1f)) {
                 speedStars[i].SetActive(true);
             } else {
                 speedStars[i].SetActive(false);

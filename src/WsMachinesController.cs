@@ -125,7 +125,7 @@ public class WsMachinesController : MonoBehaviour {
 	/// Creates a slot for each item.
 	/// </summary>
 	private void CreateSlot(Transform parentPanel, Manager.Machine item, MachineController controller, int index, float offset){
-		GameObject tmpSlot = Instantiate(itemPrefab) as GameObject;
+		GameObject tmpSlot = Instantiate(itemPrefab);
 
 		WsMachineControllerUI machineUI = tmpSlot.GetComponent<WsMachineControllerUI>();
 		machineUI.index = index;
@@ -198,7 +198,7 @@ public class WsMachinesController : MonoBehaviour {
 	/// Creates an empty slot.
 	/// </summary>
 	private void CreateEmptySlot(Transform parentPanel, int index, float offset){
-		GameObject tmpSlot = Instantiate(emptySlotPrefab) as GameObject;
+		GameObject tmpSlot = Instantiate(emptySlotPrefab);
 
 		tmpSlot.transform.SetParent(parentPanel, false);
 		tmpSlot.GetComponent<RectTransform>().SetInsetAndSizeFromParentEdge(RectTransform.Edge.Left, offset, 180);
