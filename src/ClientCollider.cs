@@ -28,11 +28,6 @@ public class ClientCollider : MonoBehaviour {
 
 	void OnTriggerExit(Collider c){
 
-		try {
-			Client clientCSrip = c.transform.GetComponent<Client> ();
-			Client clientScriptAITarget = clientScript.ai.target.GetComponent<Client> ();
-		} catch (System.Exception e) {
-		}
 		// Resumes walking once the customer ahead moves off.
 		if (c.tag == "Client" && c.transform.GetInstanceID() != transform.parent.transform.GetInstanceID()) {
 			if (c.transform == clientScript.ai.target) {

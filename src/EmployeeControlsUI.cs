@@ -88,7 +88,7 @@ public class EmployeeControlsUI : MonoBehaviour {
                 }
             }
         } catch (Exception ex) {
-            ExceptionHandling.ReportCrash($"{"Exception"}: {ex.Message}", ex.StackTrace);
+            ExceptionHandling.ReportCrash($"Exception: {ex.Message}", ex.StackTrace);
             Application.Quit();
         }
     }

@@ -1591,11 +1591,7 @@ public class Manager : MonoBehaviour
 						// customer's saved instanceId.
 						if(savingMng.activeCoffeeShop.customers[((KeyValuePair<int, Client>)element.Value).Key].target != -1)
 						{
-							Client c = ((KeyValuePair<int, Client>)element.Value).Value;
-							Hashtable hash = customerHash;
-							List<SavingSystem.sClient> l = savingMng.activeCoffeeShop.customers;
-							KeyValuePair<int, Client> kvp = ((KeyValuePair<int, Client>)element.Value);
-							c.SetTarget(((KeyValuePair<int, Client>)hash[l[kvp.Key].target]).Value);
+							((KeyValuePair<int, Client>)element.Value).Value.SetTarget(((KeyValuePair<int, Client>)customerHash[savingMng.activeCoffeeShop.customers[((KeyValuePair<int, Client>)element.Value).Key].target]).Value);
 						}
 						break;
 					case "Table":
@@ -3167,9 +3163,7 @@ public class Manager : MonoBehaviour
 		// The expected quality range follows the current reputation level. expectedQuality must
 		// have at least as many entries as repLevels, which it does (7 each). At level 0 the
 		// result is between 1 and 5.
-		float r = UnityEngine.Random.Range(expectedQuality[currentRepLevel].x, expectedQuality[currentRepLevel].y);
-
-		return r;
+		return UnityEngine.Random.Range(expectedQuality[currentRepLevel].x, expectedQuality[currentRepLevel].y);
 	}
 
 	/**

@@ -77,8 +77,7 @@ public class SavingSystem : MonoBehaviour
             {
                 using (TextReader r = new StringReader(LoadedSaves))
                 {
-                    List<Profile> profileList = (List<Profile>)ser.Deserialize(r);
-                    return profileList;
+                    return (List<Profile>)ser.Deserialize(r);
                 }
             }
             else
