@@ -51,7 +51,7 @@ public class AirpotControllerUI : MonoBehaviour {
   }
 
   public void Used() {
-      if(machine == null || machine.state != 1){
+      if(machine == null || machine.state != Enumerators.MachineState.Brewing){
         controller.action = true;
         mng.notificationMng.ShowMessage(10, "This container has " + (controller.remainingCoffee > 1 ? controller.remainingCoffee + " coffees, do you want to drop the coffee?" : controller.remainingCoffee + " coffee, do you want to drop the coffee?"),
           () => {

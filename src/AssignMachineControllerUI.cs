@@ -23,17 +23,17 @@ public class AssignMachineControllerUI : MonoBehaviour {
   void Update () {
     if (machine) {
       switch (machine.state) {
-      case 0:
+      case Enumerators.machineStates.Idle:
         idle.gameObject.SetActive (true);
         brewing.gameObject.SetActive (false);
         broken.gameObject.SetActive (false);
         break;
-      case 1:
+      case Enumerators.machineStates.Busy:
         idle.gameObject.SetActive (false);
         brewing.gameObject.SetActive (true);
         broken.gameObject.SetActive (false);
         break;
-      case 2:
+      case Enumerators.machineStates.Broken:
         idle.gameObject.SetActive (false);
         brewing.gameObject.SetActive (false);
         broken.gameObject.SetActive (true);
@@ -53,7 +53,7 @@ public class AssignMachineControllerUI : MonoBehaviour {
       } else {
         if (machine.activeBean == activeScreenBean) {
           assigned.SetActive (true);
-          if (machine.state == 1) {
+          if (machine.state == Enumerators.machineStates.Busy) {
             if (!removeDeact.activeInHierarchy) {
               remove.gameObject.SetActive (false);
               assign.gameObject.SetActive (false);

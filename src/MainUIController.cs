@@ -287,7 +287,7 @@ public class MainUIController : MonoBehaviour
                     if (objective.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("ObjectiveIdle"))
                     {
                         objective.GetComponent<Animator>().SetTrigger("CompleteObjective");
-                        mng.soundMng.PlaySound(6);
+                        mng.soundMng.PlaySound(Enumerators.Sound.Achievement);
                     }
                 }
                 else

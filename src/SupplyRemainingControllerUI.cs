@@ -18,13 +18,13 @@ public class SupplyRemainingControllerUI : MonoBehaviour {
 			// type 0 is a bean order and type 1 is a food order. Other types leave the text as it
 			// was.
 			switch (order.type) {
-			case 0: // BeanOrder
+			case Enumerators.supplyType.Bean: // BeanOrder
 					if(order.beanOrder != null) {
 						// The remaining time is cut down to whole seconds.
 						remainingText.text = "Ordering " + order.beanOrder.bean.name + " " + (int)order.remainingTime + "s";
 					}
 					break;
-			case 1: // FoodOrder
+			case Enumerators.supplyType.Food: // FoodOrder
 					if (order.foodOrder != null) {
 						remainingText.text = "Ordering " + order.foodOrder.name + " " + (int)order.remainingTime + "s";
 					}

@@ -144,13 +144,13 @@ public class WsMachinesController : MonoBehaviour {
 			switch (controller.state){
 			// State 0 shows as idle and 1 as brewing; any other value leaves the prefab's
 			// defaults.
-			case 0:
+			case (int)Enumerators.BrewerStates.Idle:
 				//Idle
 				tmpSlot.transform.FindChild("State").GetComponent<Text>().text = "Idle";
 				tmpSlot.transform.FindChild("Idle").gameObject.SetActive(true);
 				tmpSlot.transform.FindChild("Brewing").gameObject.SetActive(false);
 				break;
-			case 1:
+			case (int)Enumerators.BrewerStates.Brewing:
 				//Brewing
 				tmpSlot.transform.FindChild("State").GetComponent<Text>().text = "Brewing";
 				tmpSlot.transform.FindChild("Idle").gameObject.SetActive(false);
@@ -163,11 +163,11 @@ public class WsMachinesController : MonoBehaviour {
 			if (controller.active){
 				//Active
 				switch (controller.state){
-				case 0:
+				case (int)Enumerators.AirpotStates.Full:
 					//Idle
 					tmpSlot.transform.FindChild("State").GetComponent<Text>().text = "Filled with coffee";
 					break;
-				case 1:
+				case (int)Enumerators.AirpotStates.BeingUsed:
 					//Brewing
 					tmpSlot.transform.FindChild("State").GetComponent<Text>().text = "Used by brewer";
 					break;
