@@ -132,13 +132,13 @@ public class HireController : MonoBehaviour {
       GameObject.Destroy(child.gameObject);
     }
 
-    int panelIndex = 0;
+    int panelX = 0;
     foreach (EmployeeManager.Employee employee in employeeSearched) {
       GameObject item = Instantiate(hirePrefab);
       item.GetComponent<EmployeeHireUI> ().SetEmployee(employee);
       item.transform.SetParent(candidatesPanel, false);
-      item.GetComponent<RectTransform> ().anchoredPosition = new Vector2(panelIndex, 0);
-      panelIndex += 676;
+      item.GetComponent<RectTransform> ().anchoredPosition = new Vector2(panelX, 0);
+      panelX += 676;
     }
   }
 

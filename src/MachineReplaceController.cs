@@ -154,39 +154,39 @@ public class MachineReplaceController : MonoBehaviour
     /// </summary>
     private void CreateSlot(StationConfig.MachineSlot machine, MachineController machineController, int index, int offset)
     {
-        GameObject drinkSlot = Instantiate(machineSlotPrefab);
-        MachineReplaceControllerUI drinkUI = drinkSlot.GetComponent<MachineReplaceControllerUI>();
-        drinkUI.newMachine = this.machine;
-        drinkUI.machine = machine;
-        drinkUI.machineController = machineController;
-        drinkUI.index = index;
+        GameObject slotObj = Instantiate(machineSlotPrefab);
+        MachineReplaceControllerUI slotUI = slotObj.GetComponent<MachineReplaceControllerUI>();
+        slotUI.newMachine = this.machine;
+        slotUI.machine = machine;
+        slotUI.machineController = machineController;
+        slotUI.index = index;
 
-        drinkUI.SetQualityStars(machine.machineStats.quality);
-        drinkUI.SetSpeedStars(machine.machineStats.speed);
+        slotUI.SetQualityStars(machine.machineStats.quality);
+        slotUI.SetSpeedStars(machine.machineStats.speed);
 
-        drinkSlot.transform.FindChild("Name").GetComponent<Text>().text = machine.machineStats.name;
-        drinkSlot.transform.FindChild("Preview").GetComponent<Image>().sprite = machine.machineStats.preview;
+        slotObj.transform.FindChild("Name").GetComponent<Text>().text = machine.machineStats.name;
+        slotObj.transform.FindChild("Preview").GetComponent<Image>().sprite = machine.machineStats.preview;
 
         // Slots without a MachineController leave the State, Idle and Brewing children as the
         // prefab sets them.
         if (machineController)
         {
-            drinkSlot.transform.FindChild("State").gameObject.SetActive(true);
+            slotObj.transform.FindChild("State").gameObject.SetActive(true);
 
             switch(machine.machineStats.machineType)
             {
                 case "Brewer":
                     switch (machineController.state)
                     {
-                        case 0:
-                            drinkSlot.transform.FindChild("State").GetComponent<Text>().text = "Idle";
-                            drinkSlot.transform.FindChild("Idle").gameObject.SetActive(true);
-                            drinkSlot.transform.FindChild("Brewing").gameObject.SetActive(false);
+                        case (int)Enumerators.BrewerStates.Idle:
+                            slotObj.transform.FindChild("State").GetComponent<Text>().text = "Idle";
+                            slotObj.transform.FindChild("Idle").gameObject.SetActive(true);
+                            slotObj.transform.FindChild("Brewing").gameObject.SetActive(false);
                             break;
-                        case 1:
-                            drinkSlot.transform.FindChild("State").GetComponent<Text>().text = "Brewing";
-                            drinkSlot.transform.FindChild("Idle").gameObject.SetActive(false);
-                            drinkSlot.transform.FindChild("Brewing").gameObject.SetActive(true);
+                        case (int)Enumerators.BrewerStates.Brewing:
+                            slotObj.transform.FindChild("State").GetComponent<Text>().text = "Brewing";
+                            slotObj.transform.FindChild("Idle").gameObject.SetActive(false);
+                            slotObj.transform.FindChild("Brewing").gameObject.SetActive(true);
                             break;
                     }
                     break;
@@ -197,34 +197,34 @@ public class MachineReplaceController : MonoBehaviour
                     {
                         switch(machineController.state)
                         {
-                            case 0:
-                                drinkSlot.transform.FindChild("State").GetComponent<Text>().text = "Filled with coffee";
+                            case (int)Enumerators.AirpotStates.Full:
+                                slotObj.transform.FindChild("State").GetComponent<Text>().text = "Filled with coffee";
                                 break;
-                            case 1:
-                                drinkSlot.transform.FindChild("State").GetComponent<Text>().text = "Used by brewer";
+                            case (int)Enumerators.AirpotStates.BeingUsed:
+                                slotObj.transform.FindChild("State").GetComponent<Text>().text = "Used by brewer";
                                 break;
                         }
-                        drinkSlot.transform.FindChild("Idle").gameObject.SetActive(false);
-                        drinkSlot.transform.FindChild("Brewing").gameObject.SetActive(true);
+                        slotObj.transform.FindChild("Idle").gameObject.SetActive(false);
+                        slotObj.transform.FindChild("Brewing").gameObject.SetActive(true);
                     }
                     else
                     {
-                        drinkSlot.transform.FindChild("State").GetComponent<Text>().text = "Idle";
-                        drinkSlot.transform.FindChild("Idle").gameObject.SetActive(true);
-                        drinkSlot.transform.FindChild("Brewing").gameObject.SetActive(false);
+                        slotObj.transform.FindChild("State").GetComponent<Text>().text = "Idle";
+                        slotObj.transform.FindChild("Idle").gameObject.SetActive(true);
+                        slotObj.transform.FindChild("Brewing").gameObject.SetActive(false);
                     }
                     break;
                 // Other machine types show no state at all.
                 default:
-                    drinkSlot.transform.FindChild("State").gameObject.SetActive(false);
-                    drinkSlot.transform.FindChild("Idle").gameObject.SetActive(false);
-                    drinkSlot.transform.FindChild("Brewing").gameObject.SetActive(false);
+                    slotObj.transform.FindChild("State").gameObject.SetActive(false);
+                    slotObj.transform.FindChild("Idle").gameObject.SetActive(false);
+                    slotObj.transform.FindChild("Brewing").gameObject.SetActive(false);
                     break;
             }
         }
 
-        drinkSlot.transform.SetParent(itemsPanel.transform, false);
-        drinkSlot.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, offset);
+        slotObj.transform.SetParent(itemsPanel.transform, false);
+        slotObj.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, offset);
     }
 
     /// <summary>

@@ -377,14 +377,14 @@ public class Manager : MonoBehaviour
 
 		//Load the information of the MarketingCampaigns
 		AssetManager.LoadMarketing();
-		string[] array = AssetManager.GetMarketingCatalogue();
+		string[] marketingAssets = AssetManager.GetMarketingCatalogue();
 
-		for(int i = 0; i < array.Length; i++) {
+		for(int i = 0; i < marketingAssets.Length; i++) {
 			// Each campaign entry is
 			// "tier/name/description/cost/lowerTrend/higherTrend/timeImpact/lowerHold/higherHold".
 			// The tier is b, i or a, and other tiers are ignored. Parsing uses the current culture
 			// for floats.
-			string[] campaignData = array[i].Split('/');
+			string[] campaignData = marketingAssets[i].Split('/');
 
 			switch(campaignData[0]) {
 				case "b":
@@ -661,9 +661,9 @@ public class Manager : MonoBehaviour
 
 		savingMng.activeProfile.ownedFood.Clear();
 
-		foreach (string drink in ownedFood)
+		foreach (string food in ownedFood)
 		{
-			savingMng.activeProfile.ownedFood.Add(drink);
+			savingMng.activeProfile.ownedFood.Add(food);
 		}
 
 		savingMng.activeCoffeeShop.availableDrinks.Clear();
@@ -792,11 +792,11 @@ public class Manager : MonoBehaviour
 		// moved.
 		aStar.Scan();
 
-		EditShader[] array= FindObjectsOfType<EditShader>();
+		EditShader[] editShaders= FindObjectsOfType<EditShader>();
 
-		for(int i = 0; i < array.Length; i++)
+		for(int i = 0; i < editShaders.Length; i++)
 		{
-			array[i].SetNormalShader();
+			editShaders[i].SetNormalShader();
 		}
 
 		this.gameCamera.backgroundColor = new Color(208f / 255f, 208f / 255f, 208f / 255f);
@@ -816,11 +816,11 @@ public class Manager : MonoBehaviour
 
 		storeRef.DeactivateTabsMode("Edit");
 
-		EditShader[] array= FindObjectsOfType<EditShader>();
+		EditShader[] editShaders= FindObjectsOfType<EditShader>();
 
-		for(int i = 0; i < array.Length; i++)
+		for(int i = 0; i < editShaders.Length; i++)
 		{
-			array[i].SetEditShader();
+			editShaders[i].SetEditShader();
 		}
 
 		this.gameCamera.backgroundColor = new Color(15f / 255f, 28f / 255f, 156f / 255f);	
@@ -2522,17 +2522,17 @@ public class Manager : MonoBehaviour
 					if(stationConfig.brewerControllers[j].activeBean != null && stationConfig.brewerControllers[j].activeBean == availableBatches[i])
 					{
 						if(stationConfig.brewerControllers[j].activeMachine.machineType == "Brewer")
-							espresso = true;
-						else
 							brewer = true;
+						else
+							espresso = true;
 					}
 				}
 
-				if(!espresso) 
+				if(!brewer) 
 				{
 					availableBatches[i].brewer = 0;
 				}
-				if(!brewer)
+				if(!espresso)
 				{
 					availableBatches[i].espresso = 0;
 				}

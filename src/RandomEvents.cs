@@ -57,7 +57,7 @@ public class RandomEvents : MonoBehaviour {
 			{
 				int idx = GetRandomIndex();
 				nextRandom = Random.Range(600, 1000);
-				int e;
+				int amount;
 
 				switch(randomEvents[idx].key)
 				{
@@ -72,19 +72,19 @@ public class RandomEvents : MonoBehaviour {
 				case "moneyStolen":
 					// Random.Range with ints excludes the upper bound, so the stolen amount is
 					// 2000 to 2999 and the appended text reads like "$2417".
-					e = Random.Range(2000, 3000);
+					amount = Random.Range(2000, 3000);
 					randomEvents[idx].message = randomEvents[idx].possibleMessages[Random.Range(0, randomEvents[idx].possibleMessages.Length)];
-					randomEvents[idx].message += e;
-					randomEvents[idx].money = e;
+					randomEvents[idx].message += amount;
+					randomEvents[idx].money = amount;
 					mng.notificationMng.ShowAction(randomEvents[idx]);
 					break;
 				case "moneyOpportunity":
 					// Paid amount is 4000 to 5999, appended to the message and kept in money for
 					// Accept.
-					e = Random.Range(4000, 6000);
+					amount = Random.Range(4000, 6000);
 					randomEvents[idx].message = randomEvents[idx].possibleMessages[Random.Range(0, randomEvents[idx].possibleMessages.Length)];
-					randomEvents[idx].message += e;
-					randomEvents[idx].money = e;
+					randomEvents[idx].message += amount;
+					randomEvents[idx].money = amount;
 					mng.notificationMng.ShowAction(randomEvents[idx]);
 					break;
 				case "magazineAd":

@@ -296,18 +296,18 @@ public class SupplyMenuController : MonoBehaviour
     // hidden.
     if (batch.bean.roast != null)
     {
-      Dictionary<string, int> RoastSwitch = new Dictionary<string, int>(3)
+      Dictionary<string, int> roastIndices = new Dictionary<string, int>(3)
       {
         {"Blonde", 0},
         {"Medium", 1},
         {"Dark", 2},
       };
 
-      int iCase;
+      int roastIndex;
 
-      if (RoastSwitch.TryGetValue(batch.bean.roast, out iCase))
+      if (roastIndices.TryGetValue(batch.bean.roast, out roastIndex))
       {
-        switch (iCase)
+        switch (roastIndex)
         {
           case 0:
             button.transform.FindChild("Blonde").gameObject.SetActive(true);

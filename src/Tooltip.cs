@@ -194,28 +194,28 @@ public class Tooltip : MonoBehaviour {
 			int _yOffset = -1;
 
 
-			// Despite the names, yHeight is the fixed width of 240 and yWidth is the text height
-			// fitted to that width.
-			float yHeight = 240f;
-			float yWidth = descriptionStyle.CalcHeight(new GUIContent(text), yHeight * scale);
+			// boxWidth is the fixed width of 240 and textHeight is the text height fitted to that
+			// width.
+			float boxWidth = 240f;
+			float textHeight = descriptionStyle.CalcHeight(new GUIContent(text), boxWidth * scale);
 			// Empty text shows a header-only box.
 			if (text == string.Empty)
-				yWidth = 0;
+				textHeight = 0;
 
-			if(tooltipPosition.x + yHeight*scale > Screen.width)
+			if(tooltipPosition.x + boxWidth*scale > Screen.width)
 				_xOffset = -1;
 			
 			
-			if(tooltipPosition.y - (yWidth+38*scale) <= 0)
+			if(tooltipPosition.y - (textHeight+38*scale) <= 0)
 				_yOffset = 0;
 				
 			if(center)
-				GUI.BeginGroup(new Rect(tooltipPosition.x - (yHeight*(.5f))*scale, tooltipPosition.y + ((yWidth+38*scale)*_yOffset), yHeight*scale, yWidth+38*scale));
+				GUI.BeginGroup(new Rect(tooltipPosition.x - (boxWidth*(.5f))*scale, tooltipPosition.y + ((textHeight+38*scale)*_yOffset), boxWidth*scale, textHeight+38*scale));
 			else
-				GUI.BeginGroup(new Rect(tooltipPosition.x + (yHeight*scale)*_xOffset, tooltipPosition.y + ((yWidth+38*scale)*_yOffset), yHeight*scale, yWidth+38*scale));
+				GUI.BeginGroup(new Rect(tooltipPosition.x + (boxWidth*scale)*_xOffset, tooltipPosition.y + ((textHeight+38*scale)*_yOffset), boxWidth*scale, textHeight+38*scale));
 				
 			if(showHeader)
-				GUI.DrawTexture(new Rect(0,0,yHeight*scale,38*scale), header);
+				GUI.DrawTexture(new Rect(0,0,boxWidth*scale,38*scale), header);
 				
 			if(center)
 			{
@@ -229,9 +229,9 @@ public class Tooltip : MonoBehaviour {
 			}
 				
 			if(showHeader)
-				GUI.Label(new Rect(0,0,(yHeight-10)*scale,38*scale), title, titleStyle);
+				GUI.Label(new Rect(0,0,(boxWidth-10)*scale,38*scale), title, titleStyle);
 				
-			GUI.Label(new Rect(0,38*scale,yHeight*scale,yWidth), text, descriptionStyle);
+			GUI.Label(new Rect(0,38*scale,boxWidth*scale,textHeight), text, descriptionStyle);
 			GUI.EndGroup();
 		}
 	}
