@@ -194,8 +194,6 @@ public class Tooltip : MonoBehaviour {
 			int _yOffset = -1;
 
 
-			// boxWidth is the fixed width of 240 and textHeight is the text height fitted to that
-			// width.
 			float boxWidth = 240f;
 			float textHeight = descriptionStyle.CalcHeight(new GUIContent(text), boxWidth * scale);
 			// Empty text shows a header-only box.
